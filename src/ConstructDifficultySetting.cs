@@ -1,0 +1,7 @@
+public class ConstructDifficultySetting : LogicalRowDifficultySetting
+{
+	protected override RowSubtask GetRowSubtaskOfRightType()
+	{
+		return new ConstructSubtask();
+	}
+}

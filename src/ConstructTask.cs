@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ConstructTask : RowTask {
+    public ConstructTask()
+        : base() {
+        mTaskType = TaskType.ConstructTask;
+    }
+
+    public override void Instruction() {
+        ((AudioManager)PersistentSingleton<AudioManager>.INSTANCE).AddAudio(App.Language.GetAudioClip("RowGame_ConstructTask_Instruction"), new List<IAudioObserver>() { Singleton<MouseMouth>.INSTANCE });
+        Singleton<Bell>.INSTANCE.RingBellInstruction();
+    }
+
+    public override void RepeatInstruction() {
+        ((AudioManager)PersistentSingleton<AudioManager>.INSTANCE).AddAudio(App.Language.GetAudioClip("RowGame_ConstructTask_Instruction"), new List<IAudioObserver>() { Singleton<MouseMouth>.INSTANCE });
+    }
+}

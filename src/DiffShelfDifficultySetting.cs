@@ -1,0 +1,7 @@
+public class DiffShelfDifficultySetting : ShelfDifficultySetting {
+	protected override ShelfSubtask GetShelfSubtaskOfRightType()
+	{
+		return new DiffShelfSubtask();
+	}
+		
+}

@@ -1,0 +1,8 @@
+public class MazeNavigationDifficultySetting : NavigationDifficultySetting
+{
+	protected override NavigationSubtask GetInitiatedSubtask()
+	{
+		MazeNavigationSubtask subtask = new MazeNavigationSubtask();
+		return subtask;
+	}
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// Values are implicit ints in list order, not story order. None sits in the middle, so
+/// default(PlaySceneType) is RestlessPuppies, not None. Inserting a member shifts every value after
+/// it.
+/// </summary>
+public enum PlaySceneType
+{
+	RestlessPuppies,
+	JourneyThere,
+	NeedToReturn,
+	JourneyBack,
+	BackForSnack,
+	JourneyThereAgain,
+	OutsideAtelier,
+	Firework,
+	LightTurnedOn,
+	HowToNavigate,
+	FreedHelen,
+	NavigationVoice,
+	PreRowSelect,
+	RowSelect,
+	PrePanoramaMissingTops,
+	PanoramaMissingTops,
+	PrePainting,
+	Painting,
+	AllFoundCelebration,
+	Parade,
+	PreFetch,
+	Fetch,
+	Main,
+	None,
+	NavigationMaze,
+	PanoramaMemory,
+	PanoramaShadow,
+	RowRotate,
+	RowMistake,
+	RowConstruct,
+	NavigationVoice_2,
+	NavigationMaze_2,
+	MainPreNavigationVoice_2,
+	MainPreRowRotate,
+	MainPrePanoramaShadow,
+	MainPreNavigationMaze,
+	MainPrePanoramaMemory,
+	MainPreRowConstruct,
+	MainPreRowMistake,
+	MainPreNavigationMaze_2,
+	NivaCall,
+	Farewell,
+	MainTrial,
+	JourneyThereTrial,
+    Hoover,
+    MainPreHoover,
+    GalleryOrder,
+    ShelfDiff,
+    ShelfSame,
+    PlanetsOrder,
+    PlanetsConcept,
+    CardsPair,
+    CardsOpposite
+}

@@ -1,0 +1,7 @@
+public class RotateDifficultySetting : LogicalRowDifficultySetting
+{
+	protected override RowSubtask GetRowSubtaskOfRightType()
+	{
+		return new RotateSubtask();
+	}
+}

@@ -1,0 +1,6 @@
+public class SameShelfDifficultySetting : ShelfDifficultySetting {
+	protected override ShelfSubtask GetShelfSubtaskOfRightType()
+	{
+		return new SameShelfSubtask();
+	}
+}

@@ -1,0 +1,7 @@
+public class SelectDifficultySetting : LogicalRowDifficultySetting
+{
+	protected override RowSubtask GetRowSubtaskOfRightType()
+	{
+		return new SelectRowSubtask();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// No members shown; this is only a named marker component.
+/// </summary>
+public class mapUI : FirstScript {
+
+
+
+}
