@@ -47,7 +47,7 @@ public class EqualConceptPlanetsSubtask : ConceptPlanetsSubtask {
 
 			Dictionary<string, int> chckDict = this.CountObjOnPlanets();
 
-			this.TO.DO++;
+			TO.DO++;
 		 
 			// Locks input for the length of the feedback.
 			TouchManager.LockFor(3.3f);

@@ -58,7 +58,7 @@ public class ExtremeConceptPlanetsSubtask : ConceptPlanetsSubtask
 
 			Dictionary<string, int> chckDict = this.CountObjOnPlanets();
 
-			this.TO.DO++;
+			TO.DO++;
 
 			TouchManager.LockFor(3.3f);
 			bool correctOrbit = false;
@@ -98,7 +98,7 @@ public class ExtremeConceptPlanetsSubtask : ConceptPlanetsSubtask
 	}
 
 	public override void ShowSolution(int pChosenSolution) {
-		this.TO.DO++;
+		TO.DO++;
 
 		Transform[] transforms = GameObject.Find("asteroids").GetComponentsInChildren<Transform>();
 		Dictionary<string, GameObject> positions = new Dictionary<string, GameObject>();

@@ -85,6 +85,11 @@ public abstract class Measured
 
 	#region Methods
 
+	// The task classes are plain C#, so these forward to UnityEngine.Object as in a MonoBehaviour.
+	protected static UnityEngine.Object Instantiate(UnityEngine.Object pOriginal) { return UnityEngine.Object.Instantiate(pOriginal); }
+	protected static void Destroy(UnityEngine.Object pObj) { UnityEngine.Object.Destroy(pObj); }
+	protected static void DestroyImmediate(UnityEngine.Object pObj) { UnityEngine.Object.DestroyImmediate(pObj); }
+
 	public virtual void RestartStats()
 	{
 		mPlayed = 0;

@@ -462,7 +462,7 @@ public class PlayField : Singleton<PlayField>, ITouchable {
 				FieldPosition pos = new FieldPosition(Mathf.RoundToInt(hit.point.x), Mathf.RoundToInt(hit.point.z));
 				
 				if(IsFieldAvailable(pos) && IsNeighbourOfLastPosition(pos)){
-					Avatar.OnTouchBeganPuppy();
+					Avatar.OnTouchBeganPuppy(Avatar.Puppy);
 				}
 			}
 		}
@@ -474,7 +474,7 @@ public class PlayField : Singleton<PlayField>, ITouchable {
 	public void OnTouchEnded(){
 		if(Avatar.IsTouched) {
 
-			Avatar.OnTouchEndedPuppy();
+			Avatar.OnTouchEndedPuppy(Avatar.Puppy);
 
 			// Snaps to the nearest tile before reporting the move, so the reported position is
 			// always whole.
