@@ -11,7 +11,8 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		/// <summary>Set by Host.DataPath (the player's setting; tests use a temporary folder).</summary>
-		public static string persistentDataPath { get { return Host.DataPath; } }
+		/// <summary>Exists, as on a device.</summary>
+		public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.DataPath); return Host.DataPath; } }
 		public static string dataPath { get { return System.IO.Path.Combine(Host.DataPath, "Assets"); } }
 		public static string loadedLevelName { get { return Host.sLoadedLevelName; } }
 		public static int loadedLevel { get { return Host.sLoadedLevel; } }

@@ -581,6 +581,7 @@ namespace UnityEngine
 			foreach (GameObject go in LiveObjects())
 			{
 				go.mDestroyed = true;
+				go.mComponents.ForEach(c => c.mDestroyed = true);
 			}
 			sObjects.Clear();
 			sPending.Clear();
@@ -594,6 +595,10 @@ namespace UnityEngine
 			sTime = sRealtime = sDeltaTime = 0f;
 			sTimeScale = 1f;
 			sLogCallback = null;
+			SceneLoaded = null;
+			ClipPlayed = null;
+			Logged = null;
+			QuitRequested = null;
 			Input.Reset();
 			GUI.Reset();
 		}
@@ -762,6 +767,18 @@ namespace UnityEngine
 			{
 				QuitRequested();
 			}
+		}
+
+		/// <summary>A blank placeholder asset (texture, clip, skin, material, font, shader).</summary>
+		public static Object Placeholder(Type pType, string pName)
+		{
+			if (pType == typeof(AudioClip))
+			{
+				return PlaceholderClip(pName);
+			}
+			Object o = (Object)Activator.CreateInstance(pType == typeof(Texture) ? typeof(Texture2D) : pType, true);
+			o.name = pName;
+			return o;
 		}
 
 		/// <summary>A blank placeholder clip of the nominal length, named after its asset.</summary>

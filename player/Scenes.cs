@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The scene table: per scene name, the GameObjects that carry the project's scripts and the objects
+/// the scripts look up (by name, tag or inspector field), with blank placeholder art. Every scene's
+/// objects hang under one root whose first child is the LoopGate, as in the game's scenes.
+/// </summary>
+public static partial class Scenes
+{
+	static GameObject sRoot;
+
+	public static void Register()
+	{
+		Host.RegisterScene("start", StartScene);
+		Host.RegisterScene("gate", Gate);
+		Host.RegisterScene("switchUser", () => Menu<SwitchUser>());
+		Host.RegisterScene("createUser", () => UserMenu<CreateUser>());
+		Host.RegisterScene("editUser", () => UserMenu<EditUser>());
+		Host.RegisterScene("options", () => Menu<Options>());
+		Host.RegisterScene("store", () => Menu<Store>());
+		Host.RegisterScene("aboutApp", AboutApp);
+	}
+
+	#region Helpers
+	/// <summary>Starts a scene: its root, the LoopGate and a camera tagged MainCamera.</summary>
+	static void Begin()
+	{
+		sRoot = new GameObject("Scene");
+		Make("LoopGate").AddComponent<LoopGate>();
+		MainCamera(sRoot.transform);
+	}
+
+	static Camera MainCamera(Transform pParent)
+	{
+		GameObject cam = new GameObject("Main Camera");
+		cam.transform.parent = pParent;
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0f, 0f, -10f);
+		return cam.AddComponent<Camera>();
+	}
+
+	/// <summary>A scene object under the root.</summary>
+	static GameObject Make(string pName, Transform pParent = null)
+	{
+		GameObject go = new GameObject(pName);
+		go.transform.parent = pParent ?? sRoot.transform;
+		return go;
+	}
+
+	/// <summary>Adds a script and gives its empty art fields (textures, clips, skins, materials, fonts)
+	/// blank placeholders named after the field, as the inspector would hold them.</summary>
+	static T Add<T>(GameObject pGo) where T : Component
+	{
+		T c = pGo.AddComponent<T>();
+		for (Type t = typeof(T); t != null && t.Assembly != typeof(UnityEngine.Object).Assembly; t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				bool inspector = f.IsPublic || f.GetCustomAttribute<SerializeField>() != null;
+				if (inspector && IsArt(f.FieldType) && f.GetValue(c) == null)
+				{
+					f.SetValue(c, Host.Placeholder(f.FieldType, f.Name));
+				}
+			}
+		}
+		return c;
+	}
+
+	static bool IsArt(Type pType)
+	{
+		return pType == typeof(Texture2D) || pType == typeof(Texture) || pType == typeof(AudioClip) || pType == typeof(GUISkin)
+			|| pType == typeof(Material) || pType == typeof(Font) || pType == typeof(Shader);
+	}
+	#endregion
+
+	#region Start, gate and menus
+	static void StartScene()
+	{
+		Begin();
+		StartScene start = Add<StartScene>(Make("StartScene"));
+		start.IntroMusic = Host.PlaceholderClip("IntroMusic");
+		start.TSlogoGraphics = Make("TSlogoGraphics");
+		start.AppImgGraphics = Make("AppImgGraphics");
+		start.AppImgGraphics.SetActive(false);
+	}
+
+	/// <summary>The persistent objects: App with TouchManager, GeneralGUI, FingerPrint and
+	/// FeedbackManager on one object kept across loads, AudioManager, Fader, the store's event
+	/// objects, a camera, and the LoopGate last.</summary>
+	static void Gate()
+	{
+		GameObject app = new GameObject("App");
+		Add<App>(app);
+		Add<TouchManager>(app);
+		Add<GeneralGUI>(app);
+		Add<FingerPrint>(app);
+		Add<FeedbackManager>(app);
+		new GameObject("StoreEvents").transform.parent = app.transform;
+		new GameObject("CoreEvents").transform.parent = app.transform;
+		Add<AudioManager>(new GameObject("AudioManager"));
+		Add<Fader>(new GameObject("Fader"));
+		MainCamera(null);
+		new GameObject("LoopGate").AddComponent<LoopGate>();
+	}
+
+	static T Menu<T>() where T : Component
+	{
+		Begin();
+		return Add<T>(Make(typeof(T).Name));
+	}
+
+	static void UserMenu<T>() where T : Component
+	{
+		T menu = Menu<T>();
+		SimpleMainMenu main = Add<SimpleMainMenu>(Make("SimpleMainMenu"));
+		menu.GetType().GetField("mMainMenu").SetValue(menu, main);
+	}
+
+	static void AboutApp()
+	{
+		AboutApp about = Menu<AboutApp>();
+		about.UserMessageConnection = Host.BuildAsset(() =>
+		{
+			GameObject go = new GameObject("UserMessageConnection");
+			go.AddComponent<UserMessageConnection>();
+			return go;
+		});
+	}
+	#endregion
+}
