@@ -22,7 +22,21 @@ public static partial class Scenes
 		Host.RegisterScene("options", () => Menu<Options>());
 		Host.RegisterScene("store", () => Menu<Store>());
 		Host.RegisterScene("aboutApp", AboutApp);
+		RegisterMain();
+		RegisterRow();
+		RegisterPanorama();
+		RegisterNavigation();
+		RegisterStory();
+		RegisterExtensions();
 	}
+
+	// Each part of the game registers its scenes and prefabs in its own file.
+	static partial void RegisterMain();
+	static partial void RegisterRow();
+	static partial void RegisterPanorama();
+	static partial void RegisterNavigation();
+	static partial void RegisterStory();
+	static partial void RegisterExtensions();
 
 	#region Helpers
 	/// <summary>Starts a scene: its root, the LoopGate and a camera tagged MainCamera.</summary>
