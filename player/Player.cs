@@ -5,13 +5,13 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The player's commands: wait S, gui, click TEXT, type TEXT, touch NAME, drag NAME NAME2, key NAME,
+/// The player's commands: wait S, gui, click TEXT, pull TEXT, type TEXT, touch NAME, drag NAME NAME2, key NAME,
 /// objects [FILTER], quit. It prints scene loads, clips played and log lines as they happen. No
 /// command unlocks content or jumps to a scene.
 /// </summary>
 public class Player
 {
-	const string Usage = "usage: wait S | gui | click TEXT | type TEXT | touch NAME | drag NAME NAME2 | key NAME | objects [FILTER] | quit";
+	const string Usage = "usage: wait S | gui | click TEXT | pull TEXT | type TEXT | touch NAME | drag NAME NAME2 | key NAME | objects [FILTER] | quit";
 	const int DragFrames = 10;
 
 	readonly TextWriter mOut;
@@ -78,6 +78,13 @@ public class Player
 				{
 					Host.PressControl(arg);
 					Frames(2);
+					return;
+				}
+				break;
+			case "pull":
+				if (arg.Length > 0)
+				{
+					Pull(arg);
 					return;
 				}
 				break;
@@ -172,6 +179,23 @@ public class Player
 			}
 		}
 		Host.Touch(TouchPhase.Ended, to);
+		Frames(2);
+	}
+
+	/// <summary>Pulls a hanging button (HangingButton) down: holds the control with that text and
+	/// moves the finger from the top of the screen to its bottom.</summary>
+	void Pull(string pText)
+	{
+		Vector3 top = new Vector3(Screen.width / 2f, Screen.height, 0f);
+		Host.PressControl(pText);
+		Host.Touch(TouchPhase.Began, top);
+		Frames(1);
+		for (int i = 1; i <= DragFrames; i++)
+		{
+			Host.Touch(TouchPhase.Moved, new Vector3(top.x, top.y - Screen.height * i / DragFrames, 0f));
+			Frames(1);
+		}
+		Host.Touch(TouchPhase.Ended, new Vector3(top.x, 0f, 0f));
 		Frames(2);
 	}
 

@@ -16,7 +16,7 @@ public static partial class Scenes
 	{
 		Host.RegisterScene("start", StartScene);
 		Host.RegisterScene("gate", Gate);
-		Host.RegisterScene("switchUser", () => Menu<SwitchUser>());
+		Host.RegisterScene("switchUser", SwitchUserScene);
 		Host.RegisterScene("createUser", () => UserMenu<CreateUser>());
 		Host.RegisterScene("editUser", () => UserMenu<EditUser>());
 		Host.RegisterScene("options", () => Menu<Options>());
@@ -109,7 +109,7 @@ public static partial class Scenes
 		GameObject app = new GameObject("App");
 		Add<App>(app);
 		Add<TouchManager>(app);
-		Add<GeneralGUI>(app);
+		Add<GeneralGUI>(app).mScrollSwipe = Add<VerticalSwipe>(app);
 		Add<FingerPrint>(app);
 		Add<FeedbackManager>(app);
 		new GameObject("StoreEvents").transform.parent = app.transform;
@@ -124,6 +124,16 @@ public static partial class Scenes
 	{
 		Begin();
 		return Add<T>(Make(typeof(T).Name));
+	}
+
+	/// <summary>SwitchUser speaks its prompts through the guide mouse (Mouse3D and its mouth).</summary>
+	static void SwitchUserScene()
+	{
+		Menu<SwitchUser>();
+		Mouse3D mouse = Add<Mouse3D>(Make("Mouse3D"));
+		mouse.Animator = mouse.gameObject.AddComponent<Animator>();
+		mouse.Mouth = Add<MouseMouth>(Make("MouseMouth", mouse.transform));
+		mouse.Mouth.mMouthAnim = mouse.Mouth.gameObject.AddComponent<Animator>();
 	}
 
 	static void UserMenu<T>() where T : Component
