@@ -97,14 +97,15 @@ public class User
 	}
 	
 	/// <summary>
-	/// Takes the next number from Config.INSTANCE.MUsersCnt and saves preferences right away, so
+	/// Takes the next number from Config.INSTANCE.MUsersCnt, keeps the raised count in
+	/// Preferences.usersCnt (which Preferences.Load gives back to Config) and saves preferences right away, so
 	/// every profile built this way gets a distinct Cnt even if the game quits before the profile
 	/// is saved.
 	/// </summary>
 	public User(string pName, string pImageName, bool pIsGirl, DateTime pDayOfBirth, float pTimeLimit = 60 * 60 )
 	{
 		this.mCnt = Config.INSTANCE.MUsersCnt;
-		Config.INSTANCE.MUsersCnt ++;
+		Preferences.INSTANCE.usersCnt = ++Config.INSTANCE.MUsersCnt;
 		Preferences.Save();		
 		
 		this.mName = pName;
