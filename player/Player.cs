@@ -5,13 +5,13 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The player's commands: wait S, gui, click TEXT, type TEXT, touch NAME, drag NAME NAME2, key NAME,
-/// objects [FILTER], quit. It prints scene loads, clips played and log lines as they happen. No
+/// The player's commands: wait S, gui, click TEXT, pull TEXT, type TEXT, touch NAME, drag NAME NAME2,
+/// key NAME, objects [FILTER], quit. It prints scene loads, clips played and log lines as they happen. No
 /// command unlocks content or jumps to a scene.
 /// </summary>
 public class Player
 {
-	const string Usage = "usage: wait S | gui | click TEXT | type TEXT | touch NAME | drag NAME NAME2 | key NAME | objects [FILTER] | quit";
+	const string Usage = "usage: wait S | gui | click TEXT | pull TEXT | type TEXT | touch NAME | drag NAME NAME2 | key NAME | objects [FILTER] | quit";
 	const int DragFrames = 10;
 
 	readonly TextWriter mOut;
@@ -78,6 +78,13 @@ public class Player
 				{
 					Host.PressControl(arg);
 					Frames(2);
+					return;
+				}
+				break;
+			case "pull":
+				if (arg.Length > 0)
+				{
+					Pull(arg);
 					return;
 				}
 				break;
@@ -170,6 +177,29 @@ public class Player
 				Host.Touch(TouchPhase.Moved, Vector3.Lerp(from, to, (float)i / DragFrames));
 				Frames(1);
 			}
+		}
+		Host.Touch(TouchPhase.Ended, to);
+		Frames(2);
+	}
+
+	/// <summary>Presses a hanging button (a GUI control with that text or texture name) and pulls it
+	/// down with one finger over half the screen's height.</summary>
+	void Pull(string pText)
+	{
+		Vector2 from;
+		if (!Host.ControlScreenPoint(pText, out from))
+		{
+			mOut.WriteLine("no control " + pText);
+			return;
+		}
+		Vector3 to = from - new Vector2(0f, Screen.height / 2f);
+		Host.PressControl(pText);
+		Host.Touch(TouchPhase.Began, from);
+		Frames(1);
+		for (int i = 1; i <= DragFrames; i++)
+		{
+			Host.Touch(TouchPhase.Moved, Vector3.Lerp(from, to, (float)i / DragFrames));
+			Frames(1);
 		}
 		Host.Touch(TouchPhase.Ended, to);
 		Frames(2);

@@ -109,7 +109,7 @@ public static partial class Scenes
 		GameObject app = new GameObject("App");
 		Add<App>(app);
 		Add<TouchManager>(app);
-		Add<GeneralGUI>(app);
+		Add<GeneralGUI>(app).mScrollSwipe = app.AddComponent<VerticalSwipe>();
 		Add<FingerPrint>(app);
 		Add<FeedbackManager>(app);
 		new GameObject("StoreEvents").transform.parent = app.transform;

@@ -57,6 +57,7 @@ public class Menu3D : FirstScript
 		if(Economy.IsTrialVersion)
 		{
 			Items = PrepareTrialVersionItems(TrialItems, Items);
+			mItemsCnt = Items.Length;
 		}
 		RewindToGameScene(UserManager.CurrentUser.LastGameScene);
 		PopulateDiskWithItems();

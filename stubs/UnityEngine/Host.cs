@@ -708,6 +708,23 @@ namespace UnityEngine
 			GUI.Press(pText);
 		}
 
+		/// <summary>The screen point (y up) of the middle of the last pass's control with this text or
+		/// texture name, through GUI.matrix; false when no such control was drawn.</summary>
+		public static bool ControlScreenPoint(string pText, out Vector2 pPoint)
+		{
+			pPoint = Vector2.zero;
+			foreach (GUI.Control c in GUI.LastPass)
+			{
+				if (c.Text == pText)
+				{
+					Vector3 p = GUI.matrix.MultiplyPoint3x4(new Vector3(c.Rect.x + c.Rect.width / 2f, c.Rect.y + c.Rect.height / 2f, 0f));
+					pPoint = new Vector2(p.x, Screen.height - p.y);
+					return true;
+				}
+			}
+			return false;
+		}
+
 		/// <summary>Types this text into the focused text field (else the first) on the next pass.</summary>
 		public static void TypeText(string pText)
 		{

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MainTests
+{
+	/// <summary>Starts the game, gives it a trial user as CreateUser does, and goes to "main" for a
+	/// checkpoint as the game's scenes do (RequestedScene, then App.LoadScene).</summary>
+	static Play InMain(PlaySceneType pCheckpoint)
+	{
+		Play play = new Play().Do("wait 20");
+		User user = new User("Ema", "img", true, DateTime.UtcNow);
+		user.ReachedPlayScene = PlaySceneType.JourneyThereTrial;
+		UserManager.SUsers.AddFirst(user);
+		UserManager.CurrentUser = user;
+		SceneManager.RequestedScene = pCheckpoint;
+		App.LoadScene(SceneManager.MAIN, false);
+		return play.Do("wait 1");
+	}
+
+	static string[] Lines(Play pPlay, string pPrefix)
+	{
+		return pPlay.Text.Split('\n').Where(l => l.StartsWith(pPrefix)).Select(l => l.Trim()).ToArray();
+	}
+
+	[Fact]
+	public void CheckpointSpeaksSavesProgressAndTheMouseGoesOn()
+	{
+		Play play = InMain(PlaySceneType.MainTrial).Do("wait 8", "touch Mouse3D", "wait 3");
+
+		Assert.Equal(new[] { "clip: MainScene_Greetings", "clip: MainScene_FindGamesWithCogWheels", "clip: MainScene_TouchMeAndLetsGo" }, Lines(play, "clip: MainScene"));
+		Assert.Equal(PlaySceneType.MainTrial, UserManager.CurrentUser.ReachedPlayScene);
+		Assert.Contains(Directory.GetFiles(play.DataPath, "*", SearchOption.AllDirectories), f => f.Contains("Ema"));
+		Assert.Equal("scene: panorama_shadow", Lines(play, "scene: ").Last());
+		Assert.True(SceneManager.IsStorylineRun);
+	}
+
+	[Theory]
+	[InlineData(PlaySceneType.FreedHelen, true, false)]
+	[InlineData(PlaySceneType.AllFoundCelebration, true, true)]
+	[InlineData(PlaySceneType.MainTrial, false, false)]
+	public void CheckpointSwitchesItsObjects(PlaySceneType pCheckpoint, bool pHelen, bool pCelebration)
+	{
+		InMain(pCheckpoint);
+
+		Assert.Equal(pCheckpoint, TheMainScene.INSTANCE.Type);
+		Assert.Equal(pHelen, GameObject.Find("Helen") != null);
+		Assert.Equal(pCelebration, GameObject.Find("Celebration") != null);
+	}
+
+	[Fact]
+	public void TurningTheDiscShowsEveryItemAndAnItemLoadsItsGame()
+	{
+		Play play = InMain(PlaySceneType.MainTrial);
+		HashSet<string> seen = new HashSet<string>();
+		for (int i = 0; i < 18; i++)
+		{
+			play.Do("drag MenuCogWheel GearTooth");
+			seen.UnionWith(UnityEngine.Object.FindObjectsOfType<Menu3DItem>().Select(m => m.name));
+		}
+		Assert.Equal(15, seen.Count);
+
+		// Back by one item at a time to the second trial game.
+		play = InMain(PlaySceneType.MainTrial).Do("drag MenuCogWheel GearTooth", "touch GreenArea", "wait 3");
+		Assert.Equal("scene: navigation_maze", Lines(play, "scene: ").Last());
+		Assert.False(SceneManager.IsStorylineRun);
+	}
+
+	[Fact]
+	public void LockedItemSaysSoAndTheBuyButtonLeadsToTheStore()
+	{
+		// The three trial games come first; the fourth item is the first full-game one.
+		Play play = InMain(PlaySceneType.MainTrial).Do("wait 8", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "touch GreenArea", "wait 1");
+		Assert.Contains("clip: MainScene_LockedGame", play.Text);
+		Assert.Equal("scene: main", Lines(play, "scene: ").Last());
+
+		play.Do("wait 5");
+		string buy = GUI.LastPass.Select(c => c.Text).First(t => t == "Odemknout úkoly" || t == "Celá hra");
+		play.Do("pull " + buy, "wait 2");
+		Assert.Equal("scene: store", Lines(play, "scene: ").Last());
+	}
+
+	[Fact]
+	public void InGameMenuPausesOpensTheOverlayAndSteps()
+	{
+		Play play = InMain(PlaySceneType.MainTrial).Do("pull mPauseImg");
+		Assert.True(App.Paused);
+		Assert.Equal(0f, Time.timeScale);
+
+		play.Do("pull mPlayImg");
+		Assert.False(App.Paused);
+		Assert.Equal(1f, Time.timeScale);
+
+		play.Do("pull Menu", "gui");
+		foreach (string item in new[] { "Zpět", "Na začátek", "Nový hráč", "Upravit hráče", "Obchod", "Nastavení", "O aplikaci", "Konec" })
+		{
+			Assert.Contains("button \"" + item + "\"", play.Text);
+		}
+		Assert.True(GeneralGUI.SMenuBtnPressed);
+
+		play.Do("click Zpět", "pull mPrevImg", "wait 3");
+		Assert.Equal("scene: outsideAtelier", Lines(play, "scene: ").Last());
+
+		play = InMain(PlaySceneType.MainTrial).Do("key escape", "wait 3");
+		Assert.Equal("scene: outsideAtelier", Lines(play, "scene: ").Last());
+	}
+
+	[Fact]
+	public void QuitFromTheSideMenuSavesAndEnds()
+	{
+		Play play = InMain(PlaySceneType.MainTrial).Do("pull Menu", "click Konec");
+
+		Assert.True(play.Player.HasQuit);
+		Assert.EndsWith("quit", play.Text.Trim());
+		Assert.True(File.Exists(Path.Combine(play.DataPath, "spatialOrientation", "Config")));
+	}
+
+	[Theory]
+	[InlineData(PlaySceneType.OutsideAtelier, PlaySceneType.MainTrial)]
+	[InlineData(PlaySceneType.MainTrial, PlaySceneType.PanoramaShadow)]
+	[InlineData(PlaySceneType.Parade, PlaySceneType.MainTrial)]
+	[InlineData(PlaySceneType.FreedHelen, PlaySceneType.Main)]
+	public void TrialNextSceneLoopsBackToMainTrial(PlaySceneType pFrom, PlaySceneType pNext)
+	{
+		new Play();
+		SceneManager.Init();
+
+		Assert.Equal(pNext, SceneManager.NextSceneType(pFrom));
+	}
+
+	[Theory]
+	[InlineData(PlaySceneType.MainTrial, PlaySceneType.OutsideAtelier)]
+	[InlineData(PlaySceneType.JourneyThereTrial, PlaySceneType.Main)]
+	[InlineData(PlaySceneType.NavigationMaze, PlaySceneType.MainTrial)]
+	public void TrialPrevSceneType(PlaySceneType pFrom, PlaySceneType pPrev)
+	{
+		new Play();
+		SceneManager.Init();
+
+		Assert.Equal(pPrev, SceneManager.PrevSceneType(pFrom));
+	}
+
+	[Theory]
+	[InlineData(PlaySceneType.JourneyThereTrial, PlaySceneType.MainTrial, true)]
+	[InlineData(PlaySceneType.MainTrial, PlaySceneType.OutsideAtelier, false)]
+	[InlineData(PlaySceneType.None, PlaySceneType.OutsideAtelier, true)]
+	[InlineData(PlaySceneType.JourneyThereTrial, PlaySceneType.FreedHelen, false)]
+	public void IsSceneFurtherInTheTrialStory(PlaySceneType pFirst, PlaySceneType pFurther, bool pExpected)
+	{
+		new Play();
+		SceneManager.Init();
+
+		Assert.Equal(pExpected, SceneManager.IsSceneFurtherInTheStory(pFirst, pFurther));
+	}
+
+	[Fact]
+	public void PurchasedGameWalksTheStoryAndEveryCheckpointHasItsSetting()
+	{
+		Play play = InMain(PlaySceneType.MainTrial);
+		Soomla.Store.StoreEvents.RaiseMarketPurchase((Soomla.Store.PurchasableVirtualItem)Economy.WholeContentItem, string.Empty, null);
+		play.Do("wait 2");
+		Assert.False(Economy.IsTrialVersion);
+
+		List<PlaySceneType> walk = new List<PlaySceneType> { SceneManager.SceneOrder[0] };
+		while (walk.Last() != PlaySceneType.Main)
+		{
+			walk.Add(SceneManager.NextSceneType(walk.Last()));
+		}
+		Assert.Equal(SceneManager.SceneOrder, walk);
+
+		foreach (PlaySceneType checkpoint in walk.Where(t => SceneManager.SceneLoadName[t] == SceneManager.MAIN))
+		{
+			SceneManager.RequestToLoad(checkpoint);
+			play.Do("wait 3");
+			Assert.Equal(checkpoint, TheMainScene.INSTANCE.TheSetting.PlaySceneType);
+			Assert.Equal(checkpoint == PlaySceneType.Farewell ? PlaySceneType.Main : checkpoint, UserManager.CurrentUser.ReachedPlayScene);
+		}
+		// The purchase must not outlive this test.
+		new Play();
+	}
+}
