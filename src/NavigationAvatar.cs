@@ -129,7 +129,7 @@ public class NavigationAvatar : Singleton<NavigationAvatar>, IAudioObserver, INa
     public void UserMoveAvatar(FieldPosition pNewPosition)
     {
         // Is the avatar going somewhere new?
-        bool newPosition = (pNewPosition != Position);
+        bool newPosition = !pNewPosition.Equals(Position);
 
         AbsDirection newDirection = NewDirection(Position, pNewPosition);
         MoveAvatar(pNewPosition, newDirection);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>Starts the player on a fresh data folder, as `dotnet run --project player` does.</summary>
@@ -39,7 +40,12 @@ public sealed class Play
 				}
 				if (t.TypeInitializer != null)
 				{
-					t.TypeInitializer.Invoke(null, null);
+					// Reflection runs a type initializer only once per process; a direct call runs it again.
+					DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+					ILGenerator il = rerun.GetILGenerator();
+					il.Emit(OpCodes.Call, t.TypeInitializer);
+					il.Emit(OpCodes.Ret);
+					rerun.Invoke(null, null);
 				}
 			}
 		}

@@ -250,6 +250,25 @@ namespace UnityEngine
 				}
 				return copy;
 			}
+			// A script's own [Serializable] class held by value is copied field by field, as Unity
+			// serializes it.
+			Type type = pValue == null ? null : pValue.GetType();
+			if (type != null && type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(type)
+				&& (type.Namespace == null || !type.Namespace.StartsWith("System")))
+			{
+				object copy = Activator.CreateInstance(type, true);
+				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
+						{
+							f.SetValue(copy, Remap(f.GetValue(pValue), pMap));
+						}
+					}
+				}
+				return copy;
+			}
 			return pValue;
 		}
 	}
