@@ -10,7 +10,6 @@ public class NavigationTests
 	static Play Open(string pScene, bool pFull = false)
 	{
 		Play play = new Play().Do("wait 20");
-		System.IO.File.WriteAllText("/tmp/navx/probe.txt", (Directions.Absolute == null) + " " + (Economy.WholeContentItem == null));
 		User user = new User("Ema", "noImg", true, System.DateTime.UtcNow, 1800f);
 		UserManager.SUsers.AddFirst(user);
 		UserManager.CurrentUser = user;
@@ -56,11 +55,65 @@ public class NavigationTests
 		Assert.Equal(new FieldPosition(0, 0), At);
 		WalkToFinish(play);
 		play.Do("wait 10");
-		System.IO.File.WriteAllText("/tmp/navx/maze.txt", play.Text);
 
 		// 13 steps against 11 optimal is under 1.2 times: the skill rises by 2.
 		Assert.Equal(2, UserManager.CurrentUser.GetSkill(SubtaskType.MazeNavigationSubtask));
 		Assert.DoesNotContain("exception:", play.Text);
-		System.IO.File.WriteAllText("/tmp/navx/maze.txt", play.Text);
+	}
+
+	static VoiceNavigationSubtask Voice { get { return (VoiceNavigationSubtask)NavigationGame.INSTANCE.Task.CurrentSubtask; } }
+
+	/// <summary>One step onto a street tile beside the puppy that is not the next path tile: the
+	/// feedback is negative and the puppy goes back.</summary>
+	static void WrongStep(Play pPlay)
+	{
+		FieldPosition start = new FieldPosition(At);
+		Atom here = PlayField.INSTANCE.GetAtom(At);
+		Atom wrong = Directions.Absolute.Select(d => here.Neighbour(d)).First(a => a != null && a.tile.tag == "green" && a != Voice.Pathway.Current.Next.Value);
+		int negative = Count(pPlay, "clip: Negative");
+		Step(pPlay, wrong.position);
+		pPlay.Do("wait 2");
+		Assert.Equal(negative + 1, Count(pPlay, "clip: Negative"));
+		Assert.Equal(start, At);
+	}
+
+	static int Count(Play pPlay, string pLine)
+	{
+		return pPlay.Text.Split('\n').Count(l => l.StartsWith(pLine));
+	}
+
+	/// <summary>Follows the spoken path tile by tile, after each instruction has been said, until the
+	/// subtask reaches the finish.</summary>
+	static int WalkChains(Play pPlay)
+	{
+		int steps = 0;
+		VoiceNavigationSubtask subtask = Voice;
+		for (int i = 0; i < 300 && !subtask.IsFinished; i++)
+		{
+			if (PersistentSingleton<AudioManager>.INSTANCE.SecondsToFinishAllAudio > 0 || subtask.Pathway.Current.Next == null)
+			{
+				pPlay.Do("wait 1");
+				continue;
+			}
+			Step(pPlay, subtask.Pathway.Current.Next.Value.position);
+			steps++;
+		}
+		Assert.True(subtask.IsFinished);
+		return steps;
+	}
+
+	[Theory]
+	[InlineData("navigation_voice")]
+	[InlineData("howToNavigate")]
+	public void VoiceNavigationIsWalkedByTheSpokenChain(string pScene)
+	{
+		Play play = Open(pScene, true);
+		Assert.Contains("clip: NavigationGame_Command_", play.Text);
+		WrongStep(play);
+		int steps = WalkChains(play);
+		play.Do("wait 8");
+
+		Assert.Contains("scene: main", play.Text);
+		Assert.DoesNotContain("exception:", play.Text);
 	}
 }
