@@ -69,7 +69,7 @@ public class WalkableCmdSet
 		aCommand.Restrictions[0] = new BlockOfTiles(aMilestone, new Interval(new IntVar(1, false), new IntVar(3, false)), 
 		                                            pRelDirection, NavCmdConsts.FREE_SPACE_NOTATION, true, false, true);
 		aCommand.Restrictions[1] = new BlockOfTiles("straight",
-			                                            new Interval(new IntVar(0), new IntVar(-1, true, "straightUpper", aMilestone)), 
+			                                            new Interval(new IntVar(1), new IntVar(-1, true, "straightUpper", aMilestone)), 
 			                                            RelDirection.STRAIGHT, NavCmdConsts.FREE_SPACE_NOTATION, 
 			                                            true, true, true);
 		string aBridge = "bridge";

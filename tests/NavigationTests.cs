@@ -116,4 +116,59 @@ public class NavigationTests
 		Assert.Contains("scene: main", play.Text);
 		Assert.DoesNotContain("exception:", play.Text);
 	}
+
+	/// <summary>The town playfield on its own, as a subtask makes it from its prefab.</summary>
+	static PlayField Town()
+	{
+		new Play();
+		PlayField field = ((GameObject)Object.Instantiate(Resources.Load("Navigation/Town"))).GetComponent<PlayField>();
+		return field;
+	}
+
+	// Town rows from z = 0: "...B...", ".H.H.H.", "......." and so on; houses on odd x and z.
+	[Theory]
+	[InlineData(NavCmdType.GoStraight, 0, 2, AbsDirection.EAST, NavCmdType.NONE, true)]
+	[InlineData(NavCmdType.TurnLeft, 1, 2, AbsDirection.EAST, NavCmdType.NONE, false)]
+	[InlineData(NavCmdType.TurnLeft, 2, 2, AbsDirection.EAST, NavCmdType.NONE, true)]
+	[InlineData(NavCmdType.TurnAroundAndGo, 0, 2, AbsDirection.EAST, NavCmdType.NONE, false)]
+	[InlineData(NavCmdType.FirstStreetLeft, 1, 2, AbsDirection.EAST, NavCmdType.NONE, true)]
+	[InlineData(NavCmdType.GoAcrossBridge, 1, 0, AbsDirection.EAST, NavCmdType.NONE, true)]
+	[InlineData(NavCmdType.GoAcrossBridge, 0, 2, AbsDirection.EAST, NavCmdType.NONE, false)]
+	[InlineData(NavCmdType.ThenGoStraight, 0, 2, AbsDirection.EAST, NavCmdType.GoStraight, false)]
+	[InlineData(NavCmdType.ThenGoStraight, 0, 2, AbsDirection.EAST, NavCmdType.TurnLeft, true)]
+	public void CommandCanBeUsedWhereItsTilesFit(NavCmdType pType, int pX, int pZ, AbsDirection pFacing, NavCmdType pPrev, bool pExpected)
+	{
+		PlayField field = Town();
+		Command cmd = NavCmdSetManager.GetCmd(pType);
+		Assert.Equal(pExpected, cmd.CanBeUsed(new MockUpAvatar(new FieldPosition(pX, pZ), pFacing), field, pPrev));
+	}
+
+	[Fact]
+	public void TurnBeforeBridgeLeadsFromTheTileAfterTheAvatar()
+	{
+		PlayField field = Town();
+		MockUpAvatar avatar = new MockUpAvatar(new FieldPosition(1, 0), AbsDirection.EAST);
+		Command cmd = NavCmdSetManager.GetCmd(NavCmdType.ThenBeforeBridgeLeft);
+		Assert.True(cmd.CanBeUsed(avatar, field, NavCmdType.GoStraight));
+
+		Pathway path = new Pathway();
+		path.Add(field.GetAtom(avatar.Position));
+		path.Add(cmd, field, avatar);
+		Assert.Equal(new[] { "[1, 0]", "[2, 0]", "[2, 1]" }, path.First.List.Select(a => a.position.ToString()).ToArray());
+	}
+
+	/// <summary>The skill rises only above 90 % right steps and falls only below 60 %.</summary>
+	[Theory]
+	[InlineData(10, 10, 7)]
+	[InlineData(9, 10, 5)]
+	[InlineData(6, 10, 5)]
+	[InlineData(5, 10, 2)]
+	public void VoiceSkillFollowsTheShareOfRightSteps(int pRight, int pSteps, int pSkill)
+	{
+		new Play();
+		UserManager.CurrentUser.SetSkill(SubtaskType.VoiceNavigationSubtask.ToString(), 5);
+		VoiceNavigationSubtask subtask = new VoiceNavigationSubtask { Task = new VoiceNavigationTask(), Played = pSteps, Successful = pRight };
+		subtask.Finished();
+		Assert.Equal(pSkill, UserManager.CurrentUser.GetSkill(SubtaskType.VoiceNavigationSubtask));
+	}
 }
