@@ -20,7 +20,7 @@ public static partial class Scenes
 		Host.RegisterScene("createUser", () => UserMenu<CreateUser>());
 		Host.RegisterScene("editUser", () => UserMenu<EditUser>());
 		Host.RegisterScene("options", () => Menu<Options>());
-		Host.RegisterScene("store", () => Menu<Store>());
+		Host.RegisterScene("store", StoreScene);
 		Host.RegisterScene("aboutApp", AboutApp);
 		RegisterMain();
 		RegisterRow();
@@ -133,9 +133,29 @@ public static partial class Scenes
 		menu.GetType().GetField("mMainMenu").SetValue(menu, main);
 	}
 
+	/// <summary>The store with its scroll swipe and an icon per task and per interlude it names.</summary>
+	static void StoreScene()
+	{
+		Store store = Menu<Store>();
+		store.mScrollSwipe = Add<VerticalSwipe>(Make("VerticalSwipe"));
+		store.TaskIcons = Icons("TaskIcon", 9);
+		store.InterludeIcons = Icons("InterludeIcon", 3);
+	}
+
+	static Texture2D[] Icons(string pName, int pCount)
+	{
+		Texture2D[] icons = new Texture2D[pCount];
+		for (int i = 0; i < pCount; i++)
+		{
+			icons[i] = (Texture2D)Host.Placeholder(typeof(Texture2D), pName + i);
+		}
+		return icons;
+	}
+
 	static void AboutApp()
 	{
 		AboutApp about = Menu<AboutApp>();
+		about.mScrollSwipe = Add<VerticalSwipe>(Make("VerticalSwipe"));
 		about.UserMessageConnection = Host.BuildAsset(() =>
 		{
 			GameObject go = new GameObject("UserMessageConnection");

@@ -21,6 +21,7 @@ namespace UnityEngine
 		static List<Control> sDrawing = new List<Control>();
 		static List<Control> sLastPass = new List<Control>();
 		static string sPress;
+		static int sPressSkip;
 		static string sTyped;
 		static string sNextName, sFocusName;
 		static int sTextIndex, sFocusIndex = -1;
@@ -41,10 +42,33 @@ namespace UnityEngine
 		/// <summary>The controls of the last finished pass.</summary>
 		public static IList<Control> LastPass { get { return sLastPass.AsReadOnly(); } }
 
-		/// <summary>Presses, on the next pass, the control with that text or texture name.</summary>
+		/// <summary>Presses, on the next pass, the control with that text or texture name; "TEXT#N" the
+		/// N-th control drawn with that text or option.</summary>
 		internal static void Press(string pText)
 		{
+			int hash = pText.LastIndexOf('#');
+			int n;
+			if (hash > 0 && int.TryParse(pText.Substring(hash + 1), out n) && n > 0)
+			{
+				pText = pText.Substring(0, hash);
+			}
+			else
+			{
+				n = 1;
+			}
 			sPress = pText;
+			sPressSkip = n - 1;
+		}
+
+		/// <summary>Whether the pressed text is this control's, counting off the "#N" ordinal.</summary>
+		static bool Hit(bool pMatch)
+		{
+			if (pMatch && sPressSkip > 0)
+			{
+				sPressSkip--;
+				return false;
+			}
+			return pMatch;
 		}
 
 		/// <summary>Gives the focused text field (else the first one) this text on the next pass.</summary>
@@ -87,7 +111,7 @@ namespace UnityEngine
 
 		static bool Pressed(string pText)
 		{
-			if (sPress != null && pText != null && sPress == pText)
+			if (Hit(sPress != null && pText != null && sPress == pText))
 			{
 				sPress = null;
 				changed = true;
@@ -122,7 +146,7 @@ namespace UnityEngine
 			Control c = Record(pKind, pSelected >= 0 && pSelected < pTexts.Length ? pTexts[pSelected] : string.Empty, pRect);
 			c.Options = pTexts;
 			int i = sPress == null ? -1 : Array.IndexOf(pTexts, sPress);
-			if (i >= 0)
+			if (Hit(i >= 0))
 			{
 				sPress = null;
 				changed |= i != pSelected;
