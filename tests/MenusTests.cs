@@ -32,15 +32,21 @@ public class MenusTests
 		return string.Join("\n", GUI.LastPass.Select(c => c.Kind + " \"" + c.Text + "\""));
 	}
 
-	/// <summary>From the start to a menu of the side menu; with a data folder, a restart on it.</summary>
-	static Play ToMenu(string pButton, string pDataPath = null)
+	/// <summary>The start; with a data folder, a restart on it.</summary>
+	static Play Start(string pDataPath = null)
 	{
 		Play play = new Play();
 		if (pDataPath != null)
 		{
 			Host.DataPath = pDataPath;
 		}
-		return play.Do("wait 20", "click " + pButton, "wait 1");
+		return play;
+	}
+
+	/// <summary>From the start to a menu of the side menu.</summary>
+	static Play ToMenu(string pButton, string pDataPath = null)
+	{
+		return Start(pDataPath).Do("wait 20", "click " + pButton, "wait 1");
 	}
 
 	/// <summary>Types the gate's answer, off by pOffset, digit by digit.</summary>
@@ -52,12 +58,15 @@ public class MenusTests
 	}
 
 	[Fact]
-	public void SolutionTurnedOffStaysOffAfterRestart()
+	public void SolutionTurnedOffStaysOffAfterRestartAndANewUser()
 	{
 		Play first = ToMenu("Nastavení").Do("click Vypnout#2", "wait 1");
 		ToMenu("Nastavení", first.DataPath);
-
 		Assert.Equal(new[] { "Zapnout", "Vypnout" }, GUI.LastPass.Where(c => c.Kind == "toolbar").Select(c => c.Text).Take(2));
+
+		Start(first.DataPath).Do("wait 20", "click Napiš jméno...", "type Adam", "click Kluk", "click Uložit", "wait 5");
+		Assert.Single(UserManager.SUsers);
+		Start(first.DataPath);
 		Assert.False(Preferences.INSTANCE.showSolution);
 	}
 
