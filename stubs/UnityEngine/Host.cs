@@ -608,6 +608,11 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the given real length.</summary>
 		public static void Step(float pSeconds)
 		{
+			if (WWW.sPending > 0)
+			{
+				// A request runs in real time: frames wait for it as they would on a device.
+				System.Threading.Thread.Sleep((int)(pSeconds * 1000f));
+			}
 			sFrame++;
 			sDeltaTime = pSeconds * sTimeScale;
 			sTime += sDeltaTime;

@@ -125,11 +125,14 @@ namespace UnityEngine
 	public sealed class WWW
 	{
 		static readonly HttpClient sClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		/// <summary>Requests in flight: while there are any, the Host keeps frames to real time.</summary>
+		internal static int sPending;
 		readonly Task<string> mRequest;
 		string mError;
 
 		public WWW(string pUrl, WWWForm pForm)
 		{
+			System.Threading.Interlocked.Increment(ref sPending);
 			mRequest = Send(pUrl, pForm);
 		}
 
@@ -149,6 +152,10 @@ namespace UnityEngine
 			{
 				mError = e.Message;
 				return string.Empty;
+			}
+			finally
+			{
+				System.Threading.Interlocked.Decrement(ref sPending);
 			}
 		}
 
