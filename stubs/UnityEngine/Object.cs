@@ -210,7 +210,8 @@ namespace UnityEngine
 				bool engineType = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly)
+					// Unity does not serialize multidimensional arrays, so clones do not get them.
+					if (f.IsNotSerialized || f.IsInitOnly || (f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1))
 					{
 						continue;
 					}

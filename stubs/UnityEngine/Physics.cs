@@ -108,7 +108,8 @@ namespace UnityEngine
 			{
 				Collider c = (Collider)o;
 				float d;
-				if (c.enabled && ((1 << c.gameObject.layer) & pLayerMask) != 0 && c.bounds.IntersectRay(pRay, out d)
+				// As Unity, a collider the ray starts inside is not hit.
+				if (c.enabled && ((1 << c.gameObject.layer) & pLayerMask) != 0 && !c.bounds.Contains(pRay.origin) && c.bounds.IntersectRay(pRay, out d)
 					&& d <= pDistance && (!found || d < pHit.mDistance))
 				{
 					found = true;
