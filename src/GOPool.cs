@@ -71,6 +71,8 @@ public class GOPool : Singleton<GOPool> {
         if (instanceObj == null) {                               
             instanceObj = Instantiate(pPrefab) as GameObject;
             instanceObj.name = pDicKey;
+            // A hidden prefab gives a hidden clone, so it is shown as a pooled object is.
+            instanceObj.SetActive(true);
         }
         return instanceObj;
     }

@@ -99,6 +99,8 @@ public class MistakeRowSubtask : RowSubtask {
 		// The odd item is reparented to the subtask before CombineChildren runs, so it stays a
 		// separate object that can be moved away.
 		mObjectNotBelongingToOthers = Layout.instances[selectedObjModelNumber];
+		// Its slot is cleared so CombineChildren leaves its parts in place.
+		Layout.instances[selectedObjModelNumber] = null;
         mObjectNotBelongingToOthers.transform.parent = Trans;
 		mPositionOfObjectInQuestion = mObjectNotBelongingToOthers.transform.position;
 
@@ -191,15 +193,18 @@ public class MistakeRowSubtask : RowSubtask {
 			// Colliders are turned off first so no further taps can reach the row while the result
 			// is being shown.
 			for (int i = 0; i < Layout.instances.Length; ++i) {
-				Layout.instances[i].collider.enabled = false;
+				if (Layout.instances[i] != null)
+					Layout.instances[i].collider.enabled = false;
 			}
 			
 			evaluating = false;
+			IncreasePlayed();
 			
             if (mObjectNotBelongingToOthers != null && mSelectedObject != null) {
                 GameObj gameObject = mObjectNotBelongingToOthers.GetComponent<GameObj>();
                 // Correctness is decided by GameObj.EqualBy, not by object identity.
                 if (gameObject != null && gameObject.EqualBy(mSelectedObject.GetComponent<GameObj>())) {
+                   IncreaseSuccessful();
                    FinishedCorrectly();
 				}
                 else FinishedIncorrectly();
