@@ -312,6 +312,7 @@ public class MissingTopsSubtask : PanoramaSubtask
         if (evaluating)
             if (AreAllTopsPlaced())
             {
+				evaluating = false;
 				int right = 0;
                 ModelTop mt = null;
                 List<string> rightTops = new List<string>();

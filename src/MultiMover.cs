@@ -49,8 +49,8 @@ public class MultiMover : FirstScript {
     		switch (currentMoveType) {
     			case MoveType.AllAtOnce:
                     // In AllAtOnce mode only the first mover is watched at first; each finish
-                    // hands the watch to the next, so FinishedEvent fires after the last mover in
-                    // list order finishes.
+                    // hands the watch to the next, passing over movers already finished, so
+                    // FinishedEvent fires once all have finished.
                     mCurrent.Value.FinishedEvent += 
                         new SimpleMover.MoverAction(OneFinishedMove);
                     foreach (SimpleMover mover in Movers) {
@@ -97,6 +97,8 @@ public class MultiMover : FirstScript {
                 new SimpleMover.MoverAction(OneFinishedMove);
             if (currentMoveType == MoveType.OneByOne) {    
 	            mCurrent.Value.Play();
+            } else if (mCurrent.Value.MovingFinished) {
+                OneFinishedMove(pObjectMoved);
             }
         } else if (FinishedEvent != null) {
             FinishedEvent(this);

@@ -280,6 +280,7 @@ public class ShadowSubtask : PanoramaSubtask
     {
         if (evaluating && AllPlaced()) 
         {
+            evaluating = false;
             int correctNum = 0;
             List<string> correctA = new List<string>();
             List<string> wrongA = new List<string>();            

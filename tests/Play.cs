@@ -19,6 +19,10 @@ public sealed class Play
 		Player.Start();
 	}
 
+	/// <summary>Value-type and string statics as first seen: a type initializer runs once per process,
+	/// so invoking it again restores nothing.</summary>
+	static readonly System.Collections.Generic.Dictionary<FieldInfo, object> sInitial = new System.Collections.Generic.Dictionary<FieldInfo, object>();
+
 	/// <summary>A fresh process's static state: every static field back to its initial value.</summary>
 	static void ResetStatics(params Assembly[] pAssemblies)
 	{
@@ -34,7 +38,11 @@ public sealed class Play
 				{
 					if (!f.IsLiteral && !f.IsInitOnly)
 					{
-						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+						if (!sInitial.ContainsKey(f))
+						{
+							sInitial[f] = f.FieldType.IsValueType || f.FieldType == typeof(string) ? f.GetValue(null) : null;
+						}
+						f.SetValue(null, sInitial[f] ?? (f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null));
 					}
 				}
 				if (t.TypeInitializer != null)

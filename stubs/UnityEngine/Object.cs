@@ -235,7 +235,7 @@ namespace UnityEngine
 			if (array != null)
 			{
 				Array copy = (Array)array.Clone();
-				for (int i = 0; i < copy.Length; i++)
+				for (int i = 0; i < copy.Length && copy.Rank == 1; i++)
 				{
 					copy.SetValue(Remap(copy.GetValue(i), pMap), i);
 				}

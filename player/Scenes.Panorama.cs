@@ -1,0 +1,97 @@
+using UnityEngine;
+
+/// <summary>
+/// The Panorama games (missing tops, shadow, memory) and Hoover: their scenes and the prefabs their
+/// XML names (layouts and models, with blank art).
+/// </summary>
+public static partial class Scenes
+{
+	static partial void RegisterPanorama()
+	{
+		Host.RegisterScene("panorama_missingTops", () => Panorama("MissingTopsTask", PlaySceneType.PanoramaMissingTops));
+		Host.RegisterScene("panorama_shadow", () => Panorama("ShadowTask", PlaySceneType.PanoramaShadow));
+		Host.RegisterScene("panorama_memory", () => Panorama("MemoryPanoramaTask", PlaySceneType.PanoramaMemory));
+		Host.RegisterPrefab("panorama/layout/objectsInRow_4", () => RowLayout(4));
+		for (int i = 0; i < 3; i++)
+		{
+			string name = "house_" + i;
+			Host.RegisterPrefab("panorama/models/" + name, () => House(name));
+		}
+	}
+
+	#region Panorama
+	static void Panorama(string pTaskType, PlaySceneType pType)
+	{
+		Begin();
+		ReferenceObject();
+		PanoramaGame game = Add<PanoramaGame>(Make("PanoramaGame"));
+		game.taskType = pTaskType;
+		game.Type = pType;
+		game.replacementShader = null;
+		game.topRowSpot = Make("topRowSpot").transform;
+		game.topRowSpot.position = new Vector3(0f, 1.5f, 1f);
+		game.bottomRowSpot = Make("bottomRowSpot").transform;
+		game.bottomRowSpot.position = new Vector3(0f, -1.5f, 0f);
+		// The option area lies behind the options and is not hit by their rays (layer Ignore Raycast).
+		game.optionArea = Make("optionArea");
+		game.optionArea.layer = 2;
+		game.optionArea.transform.position = new Vector3(0f, -1.5f, 0f);
+		game.optionArea.transform.localScale = new Vector3(12f, 3f, 0.1f);
+		game.optionArea.AddComponent<MeshRenderer>();
+		game.optionArea.AddComponent<BoxCollider>();
+		Add<Bell>(Make("Bell"));
+		Mouth();
+	}
+
+	/// <summary>The mouse that speaks the instructions; its mouth's animator plays Talking and Smile.</summary>
+	static void Mouth()
+	{
+		GameObject mouse = Make("MouseMouth");
+		Add<MouseMouth>(mouse).mMouthAnim = mouse.AddComponent<Animator>();
+	}
+
+	/// <summary>App's reference object for scale and rotation of placed models (unit scale, no rotation).</summary>
+	static void ReferenceObject()
+	{
+		App app = PersistentSingleton<App>.INSTANCE;
+		if (app.referenceObject == null)
+		{
+			app.referenceObject = new GameObject("referenceObject");
+			Object.DontDestroyOnLoad(app.referenceObject);
+		}
+	}
+
+	/// <summary>A layout of proxies in a row, 2 apart.</summary>
+	static GameObject RowLayout(int pCount)
+	{
+		GameObject go = new GameObject("layout");
+		Layout layout = go.AddComponent<Layout>();
+		layout.proxies = new GameObject[pCount];
+		for (int i = 0; i < pCount; i++)
+		{
+			GameObject proxy = new GameObject("proxy_" + i);
+			proxy.transform.parent = go.transform;
+			proxy.transform.localPosition = new Vector3((i - (pCount - 1) / 2f) * 2f, 0f, 0f);
+			layout.proxies[i] = proxy;
+		}
+		return go;
+	}
+
+	/// <summary>A building: a GameModel with a box collider and renderer, and its top as the last level.</summary>
+	static GameObject House(string pName)
+	{
+		GameObject go = new GameObject(pName);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<BoxCollider>();
+		GameModel model = go.AddComponent<GameModel>();
+		GameObject top = new GameObject("top_" + pName);
+		top.transform.parent = go.transform;
+		top.transform.localPosition = new Vector3(0f, 0.75f, 0f);
+		top.transform.localScale = new Vector3(1f, 0.5f, 1f);
+		top.AddComponent<MeshRenderer>();
+		top.AddComponent<BoxCollider>();
+		model.levels = new[] { top.transform };
+		return go;
+	}
+	#endregion
+}
