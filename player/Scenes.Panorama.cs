@@ -35,7 +35,7 @@ public static partial class Scenes
 		// The option area lies behind the options and is not hit by their rays (layer Ignore Raycast).
 		game.optionArea = Make("optionArea");
 		game.optionArea.layer = 2;
-		game.optionArea.transform.position = new Vector3(0f, -1.5f, 0f);
+		game.optionArea.transform.position = new Vector3(0f, -3.5f, 0f);
 		game.optionArea.transform.localScale = new Vector3(12f, 3f, 0.1f);
 		game.optionArea.AddComponent<MeshRenderer>();
 		game.optionArea.AddComponent<BoxCollider>();
@@ -89,7 +89,8 @@ public static partial class Scenes
 		top.transform.localPosition = new Vector3(0f, 0.75f, 0f);
 		top.transform.localScale = new Vector3(1f, 0.5f, 1f);
 		top.AddComponent<MeshRenderer>();
-		top.AddComponent<BoxCollider>();
+		// A deep collider: a top held nearer the camera still meets its model's trigger.
+		top.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 3f);
 		model.levels = new[] { top.transform };
 		return go;
 	}

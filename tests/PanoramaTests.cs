@@ -4,10 +4,18 @@ using Xunit;
 
 public class PanoramaTests
 {
-	/// <summary>A new user, then the game's own scene load, as the hub does.</summary>
-	static Play Open(string pScene)
+	/// <summary>A new user, then the game's own scene load, as the hub does; the full content
+	/// after the store's purchase event.</summary>
+	static Play Open(string pScene, bool pBought = false)
 	{
 		Play play = new Play().Do("wait 20", "type Ema", "click Holka", "click Uložit", "wait 3");
+		if (pBought)
+		{
+			// Economy's item as its initializer makes it (the test's reset of statics leaves it null).
+			Soomla.Store.LifetimeVG item = new Soomla.Store.LifetimeVG("Whole Content", "", Economy.WHOLE_CONTENT_ID, new Soomla.Store.PurchaseWithMarket(Economy.WHOLE_CONTENT_ID, 4.0));
+			Soomla.Store.StoreEvents.RaiseMarketPurchase(item, "", new System.Collections.Generic.Dictionary<string, string>());
+			play.Do("wait 3");
+		}
 		App.LoadScene(pScene);
 		play.Do("wait 8");
 		return play;
@@ -58,6 +66,39 @@ public class PanoramaTests
 		Assert.Equal(0, UserManager.CurrentUser.GetSkill(SubtaskType.ShadowSubtask));
 		Assert.Single(play.Text.Split('\n'), l => l.StartsWith("clip: Negative"));
 		float[] success = StatsOf("ShadowSubtask");
+		Assert.Equal(2, success.Length);
+		Assert.True(success[0] == 1f && success[1] < 1f);
+	}
+
+	/// <summary>The task row's models whose tops are missing.</summary>
+	static GameModel[] Topless()
+	{
+		return Object.FindObjectsOfType<GameModel>().Where(g => g.collider.enabled && g.levels.Length > 0 && g.TopLevel != null && !g.TopLevel.gameObject.activeSelf).ToArray();
+	}
+
+	[Fact]
+	public void MissingTopsRightThenWrong()
+	{
+		Play play = Open("panorama_missingTops", true);
+		Assert.False(Economy.IsTrialVersion);
+		// Right: each top onto the model it came from.
+		foreach (ModelTop top in Object.FindObjectsOfType<ModelTop>())
+		{
+			Drag(play, top.gameObject, Topless().First(g => ModelTop.AreTwoTopsSame(g.TopLevel, top.transform)).gameObject);
+		}
+		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
+		play.Do("click BellImg", "wait 8");
+		Assert.Equal(1, UserManager.CurrentUser.GetSkill(SubtaskType.MissingTopsSubtask));
+		// Wrong: each top onto a model with the other top.
+		foreach (ModelTop top in Object.FindObjectsOfType<ModelTop>())
+		{
+			Drag(play, top.gameObject, Topless().First(g => !ModelTop.AreTwoTopsSame(g.TopLevel, top.transform)).gameObject);
+		}
+		play.Do("click BellImg", "wait 1", "click BellImg", "wait 30");
+		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
+		Assert.Equal(0, UserManager.CurrentUser.GetSkill(SubtaskType.MissingTopsSubtask));
+		Assert.Single(play.Text.Split('\n'), l => l.StartsWith("clip: Negative"));
+		float[] success = StatsOf("MissingTopsSubtask");
 		Assert.Equal(2, success.Length);
 		Assert.True(success[0] == 1f && success[1] < 1f);
 	}
