@@ -41,6 +41,30 @@ public static partial class Scenes
 		game.optionArea.AddComponent<BoxCollider>();
 		Add<Bell>(Make("Bell"));
 		Mouth();
+		if (pType == PlaySceneType.PanoramaMemory)
+		{
+			MemoryDesk(game);
+		}
+	}
+
+	/// <summary>The memory game's FlipDesk (tagged "green") at the top row, the panorama (tagged "0")
+	/// at the bottom row, the SolutionChariot off to the side, and the pool of copies.</summary>
+	static void MemoryDesk(PanoramaGame pGame)
+	{
+		GameObject desk = Make("FlipDesk");
+		desk.tag = "green";
+		desk.transform.position = pGame.topRowSpot.position;
+		Add<FlipDesk>(desk).RotationStep = 180f;
+		GameObject panorama = Make("Panorama");
+		panorama.tag = "0";
+		panorama.transform.position = pGame.bottomRowSpot.position;
+		GameObject chariot = Make("SolutionChariot");
+		chariot.transform.position = new Vector3(20f, 0f, 5f);
+		SolutionChariot solution = Add<SolutionChariot>(chariot);
+		solution.LayoutSpot = Make("LayoutSpot", chariot.transform).transform;
+		solution.LayoutSpot.localPosition = Vector3.zero;
+		solution.Animator = chariot.AddComponent<Animator>();
+		Add<GOPool>(Make("GOPool"));
 	}
 
 	/// <summary>The mouse that speaks the instructions; its mouth's animator plays Talking and Smile.</summary>
@@ -67,12 +91,21 @@ public static partial class Scenes
 		GameObject go = new GameObject("layout");
 		Layout layout = go.AddComponent<Layout>();
 		layout.proxies = new GameObject[pCount];
+		layout.instanceContext = new GameObject[pCount];
 		for (int i = 0; i < pCount; i++)
 		{
 			GameObject proxy = new GameObject("proxy_" + i);
 			proxy.transform.parent = go.transform;
 			proxy.transform.localPosition = new Vector3((i - (pCount - 1) / 2f) * 2f, 0f, 0f);
 			layout.proxies[i] = proxy;
+			// The platform a model stands on (the memory game's drop spots), wider than the model.
+			GameObject platform = new GameObject("platform_" + i);
+			platform.transform.parent = go.transform;
+			platform.transform.localPosition = proxy.transform.localPosition;
+			platform.transform.localScale = new Vector3(1.8f, 1f, 1f);
+			platform.AddComponent<MeshRenderer>();
+			platform.AddComponent<BoxCollider>();
+			layout.instanceContext[i] = platform;
 		}
 		return go;
 	}

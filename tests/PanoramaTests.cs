@@ -102,4 +102,36 @@ public class PanoramaTests
 		Assert.Equal(2, success.Length);
 		Assert.True(success[0] == 1f && success[1] < 1f);
 	}
+
+	/// <summary>Copies taken from the stacks onto the platforms left to right: the remembered row
+	/// shifted by pShift.</summary>
+	static void RebuildRow(Play pPlay, int pShift)
+	{
+		GameObject[] row = ((MemoryPanoramaSubtask)App.CurrentGame.Task.CurrentSubtask).Layout.instances;
+		GameObject[] platforms = Object.FindObjectsOfType<BoxCollider>().Where(c => c.name == "platform" && c.enabled).Select(c => c.gameObject).OrderBy(g => g.transform.position.x).ToArray();
+		for (int i = 0; i < platforms.Length; i++)
+		{
+			string name = row[(i + pShift) % row.Length].name;
+			Drag(pPlay, Object.FindObjectsOfType<StackOfModels>().First(s => s.name == name).gameObject, platforms[i]);
+		}
+	}
+
+	[Fact]
+	public void MemoryRightThenWrong()
+	{
+		Play play = Open("panorama_memory", true);
+		play.Do("wait 10");
+		RebuildRow(play, 0);
+		play.Do("click BellImg", "wait 8");
+		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
+		Assert.Equal(1, UserManager.CurrentUser.GetSkill(SubtaskType.MemoryPanoramaSubtask));
+		play.Do("wait 10");
+		RebuildRow(play, 1);
+		play.Do("click BellImg", "wait 30");
+		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
+		Assert.Equal(0, UserManager.CurrentUser.GetSkill(SubtaskType.MemoryPanoramaSubtask));
+		float[] success = StatsOf("MemoryPanoramaSubtask");
+		Assert.Equal(2, success.Length);
+		Assert.True(success[0] == 1f && success[1] < 1f);
+	}
 }
