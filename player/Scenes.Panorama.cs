@@ -11,7 +11,8 @@ public static partial class Scenes
 		Host.RegisterScene("panorama_missingTops", () => Panorama("MissingTopsTask", PlaySceneType.PanoramaMissingTops));
 		Host.RegisterScene("panorama_shadow", () => Panorama("ShadowTask", PlaySceneType.PanoramaShadow));
 		Host.RegisterScene("panorama_memory", () => Panorama("MemoryPanoramaTask", PlaySceneType.PanoramaMemory));
-		Host.RegisterPrefab("panorama/layout/objectsInRow_4", () => RowLayout(4));
+		Host.RegisterPrefab("panorama/layout/objectsInRow_4", () => RowLayout(4, false));
+		Host.RegisterPrefab("panorama/layout/platformsInRow_4", () => RowLayout(4, true));
 		for (int i = 0; i < 3; i++)
 		{
 			string name = "house_" + i;
@@ -85,19 +86,23 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>A layout of proxies in a row, 2 apart.</summary>
-	static GameObject RowLayout(int pCount)
+	/// <summary>A layout of proxies in a row, 2 apart, with or without the platforms they stand on.</summary>
+	static GameObject RowLayout(int pCount, bool pPlatforms)
 	{
 		GameObject go = new GameObject("layout");
 		Layout layout = go.AddComponent<Layout>();
 		layout.proxies = new GameObject[pCount];
-		layout.instanceContext = new GameObject[pCount];
+		layout.instanceContext = new GameObject[pPlatforms ? pCount : 0];
 		for (int i = 0; i < pCount; i++)
 		{
 			GameObject proxy = new GameObject("proxy_" + i);
 			proxy.transform.parent = go.transform;
 			proxy.transform.localPosition = new Vector3((i - (pCount - 1) / 2f) * 2f, 0f, 0f);
 			layout.proxies[i] = proxy;
+			if (!pPlatforms)
+			{
+				continue;
+			}
 			// The platform a model stands on (the memory game's drop spots), wider than the model.
 			GameObject platform = new GameObject("platform_" + i);
 			platform.transform.parent = go.transform;
