@@ -13,6 +13,12 @@ public static partial class Scenes
 		Host.RegisterScene("panorama_memory", () => Panorama("MemoryPanoramaTask", PlaySceneType.PanoramaMemory));
 		Host.RegisterPrefab("panorama/layout/objectsInRow_4", () => RowLayout(4, false));
 		Host.RegisterPrefab("panorama/layout/platformsInRow_4", () => RowLayout(4, true));
+		Host.RegisterScene("hoover", Hoover);
+		Host.RegisterPrefab("hoover/context/room_0/context_0", () => new GameObject("context_0"));
+		Host.RegisterPrefab("hoover/context/room_0/Under/spotLayout_0", () => SpotLayout("HooverGame_Under_Table", "HooverGame_On_Table"));
+		Host.RegisterPrefab("hoover/context/room_0/On/spotLayout_0", () => SpotLayout("HooverGame_On_Chair", "HooverGame_Under_Chair"));
+		Host.RegisterPrefab("hoover/objects/apple", () => HooverableObject("apple", "Apple"));
+		Host.RegisterPrefab("hoover/objects/pear", () => HooverableObject("pear", "Pear"));
 		for (int i = 0; i < 3; i++)
 		{
 			string name = "house_" + i;
@@ -130,6 +136,63 @@ public static partial class Scenes
 		// A deep collider: a top held nearer the camera still meets its model's trigger.
 		top.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 3f);
 		model.levels = new[] { top.transform };
+		return go;
+	}
+	#endregion
+
+	#region Hoover
+	static void Hoover()
+	{
+		Begin();
+		ReferenceObject();
+		HooverGame game = Add<HooverGame>(Make("HooverGame"));
+		game.Type = PlaySceneType.Hoover;
+		game.RefHooverableObject = Make("RefHooverableObject");
+		game.RefHooverableObject.AddComponent<MeshRenderer>();
+		game.SolutionArrow = Make("SolutionArrow");
+		game.SolutionArrow.SetActive(false);
+		Make("cameraFocus");
+		// The hoover: it drives in at a corner (its event switches it on) and out (its event stops it).
+		GameObject hoover = Make("Hoover");
+		Animator animator = hoover.AddComponent<Animator>();
+		foreach (string corner in new[] { "TL", "TR", "BL", "BR" })
+		{
+			animator.AddTransition(corner, corner);
+			animator.AddStateEvent(corner, "SwitchHooverOn");
+		}
+		animator.AddTransition("out", "out");
+		animator.AddStateEvent("out", "TopLeftFinish");
+		GameObject spot = Make("SuckingSpot", hoover.transform);
+		spot.tag = "SuckingSpot";
+		spot.transform.position = new Vector3(0f, -4f, 0f);
+		spot.AddComponent<BoxCollider>().isTrigger = true;
+		Add<HooverAnimationStateMachine>(hoover).mSuckingSpot = spot;
+		Mouth();
+	}
+
+	/// <summary>A spot layout: the right spot and one wrong spot, each named for the clip that says where it is.</summary>
+	static GameObject SpotLayout(string pRight, string pWrong)
+	{
+		GameObject go = new GameObject("spotLayout");
+		string[] names = { pRight, pWrong };
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject spot = new GameObject(i == 0 ? "rightSpot" : "wrongSpot");
+			spot.tag = i == 0 ? HooverSubtask.HOOVER_RIGHT_SPOT_TAG : HooverSubtask.HOOVER_WRONG_SPOT_TAG;
+			spot.transform.parent = go.transform;
+			spot.transform.localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 0f);
+			spot.AddComponent<HooverSpot>().mNameOfLocation = names[i];
+		}
+		return go;
+	}
+
+	/// <summary>An object to hoover: box collider, renderer and the name of its kind.</summary>
+	static GameObject HooverableObject(string pName, string pType)
+	{
+		GameObject go = new GameObject(pName);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<GOAppellation>().TypeOfObject = pType;
 		return go;
 	}
 	#endregion

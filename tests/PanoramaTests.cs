@@ -134,4 +134,27 @@ public class PanoramaTests
 		Assert.Equal(2, success.Length);
 		Assert.True(success[0] == 1f && success[1] < 1f);
 	}
+
+	/// <summary>The current question's object on its right spot, or one on a wrong spot.</summary>
+	static GameObject HooverTarget(bool pRight)
+	{
+		Subtask current = App.CurrentGame.Task.CurrentSubtask;
+		return Object.FindObjectsOfType<HooverObject>().First(h => h.Subtask == current && (h.tag == HooverSubtask.HOOVER_RIGHT_SPOT_TAG) == pRight).gameObject;
+	}
+
+	[Fact]
+	public void HooverRightThenWrong()
+	{
+		Play play = Open("hoover", true);
+		play.Do("wait 12");
+		Drag(play, HooverTarget(true), HooverTarget(true));
+		play.Do("wait 20");
+		Drag(play, HooverTarget(false), HooverTarget(false));
+		play.Do("wait 20");
+		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
+		float[] success = StatsOf("PreposHooverSubtask");
+		Assert.Equal(2, success.Length);
+		Assert.Contains(1f, success);
+		Assert.Contains(0f, success);
+	}
 }
