@@ -15,8 +15,8 @@ public static partial class Scenes
 		Host.RegisterPrefab("panorama/layout/platformsInRow_4", () => RowLayout(4, true));
 		Host.RegisterScene("hoover", Hoover);
 		Host.RegisterPrefab("hoover/context/room_0/context_0", () => new GameObject("context_0"));
-		Host.RegisterPrefab("hoover/context/room_0/Under/spotLayout_0", () => SpotLayout("HooverGame_Under_Table", "HooverGame_On_Table"));
-		Host.RegisterPrefab("hoover/context/room_0/On/spotLayout_0", () => SpotLayout("HooverGame_On_Chair", "HooverGame_Under_Chair"));
+		Host.RegisterPrefab("hoover/context/room_0/Under/spotLayout_0", () => SpotLayout("HooverGame_Under_Table", "HooverGame_On_Table", -1.5f));
+		Host.RegisterPrefab("hoover/context/room_0/On/spotLayout_0", () => SpotLayout("HooverGame_On_Chair", "HooverGame_Under_Chair", 1.5f));
 		Host.RegisterPrefab("hoover/objects/apple", () => HooverableObject("apple", "Apple"));
 		Host.RegisterPrefab("hoover/objects/pear", () => HooverableObject("pear", "Pear"));
 		for (int i = 0; i < 3; i++)
@@ -170,8 +170,9 @@ public static partial class Scenes
 		Mouth();
 	}
 
-	/// <summary>A spot layout: the right spot and one wrong spot, each named for the clip that says where it is.</summary>
-	static GameObject SpotLayout(string pRight, string pWrong)
+	/// <summary>A spot layout: the right spot and one wrong spot, each named for the clip that says
+	/// where it is, at this height (each layout's objects apart from the others').</summary>
+	static GameObject SpotLayout(string pRight, string pWrong, float pY)
 	{
 		GameObject go = new GameObject("spotLayout");
 		string[] names = { pRight, pWrong };
@@ -180,7 +181,7 @@ public static partial class Scenes
 			GameObject spot = new GameObject(i == 0 ? "rightSpot" : "wrongSpot");
 			spot.tag = i == 0 ? HooverSubtask.HOOVER_RIGHT_SPOT_TAG : HooverSubtask.HOOVER_WRONG_SPOT_TAG;
 			spot.transform.parent = go.transform;
-			spot.transform.localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 0f);
+			spot.transform.localPosition = new Vector3(i == 0 ? -2f : 2f, pY, 0f);
 			spot.AddComponent<HooverSpot>().mNameOfLocation = names[i];
 		}
 		return go;

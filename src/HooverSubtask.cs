@@ -112,10 +112,10 @@ public class HooverSubtask : ReplacingSubtask {
 
     public override void FinishedIncorrectly()
     {
-        Finished();
+        // Finished and counted on the current subtask, which may differ from this one when the
+        // wrong subtask's object was sucked.
+        Task.CurrentSubtask.Finished();
         Singleton<FeedbackManager>.INSTANCE.NegativeFeedback(false);
-        // Counted on the current subtask, which may differ from this one when the wrong subtask's
-        // object was sucked.
         Task.CurrentSubtask.IncreasePlayed();
 
         if (Preferences.INSTANCE.showSolution)

@@ -157,4 +157,23 @@ public class PanoramaTests
 		Assert.Contains(1f, success);
 		Assert.Contains(0f, success);
 	}
+
+	[Fact]
+	public void HooverObjectOfAnotherQuestionFailsTheCurrentOneAndRuinsItsOwn()
+	{
+		Play play = Open("hoover", true);
+		play.Do("wait 12");
+		Subtask current = App.CurrentGame.Task.CurrentSubtask;
+		GameObject other = Object.FindObjectsOfType<HooverObject>().First(h => h.Subtask != current && h.tag == HooverSubtask.HOOVER_RIGHT_SPOT_TAG).gameObject;
+		Drag(play, other, other);
+		play.Do("wait 40");
+		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
+		Assert.Single(play.Text.Split('\n'), l => l.StartsWith("clip: Negative"));
+		Assert.Contains("scene: nivaCall", play.Text);
+		// Only the question asked is saved, failed, with the time it took.
+		Stats[] stats = StatsManager.SStatsToSend.Where(s => s.SubtaskType == "PreposHooverSubtask").ToArray();
+		Assert.Single(stats);
+		Assert.Equal(0f, stats[0].Success);
+		Assert.True(stats[0].TimeOfPlay > 0f);
+	}
 }
