@@ -176,4 +176,61 @@ public class PanoramaTests
 		Assert.Equal(0f, stats[0].Success);
 		Assert.True(stats[0].TimeOfPlay > 0f);
 	}
+
+	[Theory]
+	[InlineData("top_house_0", 0f, 1f, true)]
+	[InlineData("top_house_1", 0f, 1f, false)]
+	[InlineData("top_house_0", 0.5f, 1f, true)]
+	[InlineData("top_house_0", 90f, 1f, false)]
+	[InlineData("top_house_0", 0f, 1.005f, true)]
+	[InlineData("top_house_0", 0f, 1.5f, false)]
+	public void TopFitsByNameAngleAndScale(string pName, float pAngle, float pScale, bool pSame)
+	{
+		new Play();
+		Transform missing = new GameObject("top_house_0").transform;
+		Transform option = new GameObject(pName).transform;
+		option.rotation = Quaternion.Euler(0f, pAngle, 0f);
+		option.localScale = Vector3.one * pScale;
+		Assert.Equal(pSame, ModelTop.AreTwoTopsSame(missing, option));
+	}
+
+	[Theory]
+	[InlineData(new[] { "a", "b", "c" }, new[] { "a", "b", "c" }, 3)]
+	[InlineData(new[] { "c", "b", "a" }, new[] { "a", "b", "c" }, 1)]
+	[InlineData(new[] { "b", "c", "a" }, new[] { "a", "b", "c" }, 0)]
+	public void MemoryRowIsComparedLeftToRight(string[] pRow, string[] pRemembered, int pCorrect)
+	{
+		new Play();
+		FlipDesk desk = new GameObject("FlipDesk").AddComponent<FlipDesk>();
+		// Placed from the right: the desk orders them by position.
+		for (int i = pRow.Length - 1; i >= 0; i--)
+		{
+			GameObject go = new GameObject(pRow[i]);
+			go.transform.position = new Vector3(i, 0f, 0f);
+			desk.AddModel(go.AddComponent<RememberedModel>());
+		}
+		int correct;
+		bool same = desk.SamePattern(pRemembered.Select(n => new GameObject(n)).ToArray(), out correct);
+		Assert.Equal(pCorrect, correct);
+		Assert.Equal(pCorrect == pRemembered.Length, same);
+	}
+
+	[Fact]
+	public void MultiMoverAllAtOnceEndsWhenTheLastMoverEnds()
+	{
+		Play play = new Play().Do("wait 20");
+		MultiMover multi = new GameObject("multi").AddComponent<MultiMover>();
+		bool finished = false;
+		multi.Init(m => finished = true);
+		// The first mover is the slow one: the second has finished before the watch reaches it.
+		foreach (float speed in new[] { 1f, 3f })
+		{
+			SimpleMover mover = new GameObject("mover").AddComponent<SimpleMover>();
+			mover.Init(mover.transform, Vector3.one, speed);
+			multi.Movers.AddLast(mover);
+		}
+		multi.Play(MultiMover.MoveType.AllAtOnce);
+		play.Do("wait 2");
+		Assert.True(finished);
+	}
 }
