@@ -26,7 +26,7 @@ public class PanoramaTests
 	static void Drag(Play pPlay, GameObject pFrom, GameObject pTo)
 	{
 		Vector3 from = Camera.main.WorldToScreenPoint(pFrom.collider.bounds.center);
-		Vector3 to = Camera.main.WorldToScreenPoint(pTo.collider.bounds.center);
+		Vector3 to = Camera.main.WorldToScreenPoint(pTo.collider != null ? pTo.collider.bounds.center : pTo.transform.position);
 		Host.Touch(TouchPhase.Began, from);
 		pPlay.Player.Run(Host.FrameTime);
 		for (int i = 1; i <= 10; i++)
@@ -48,6 +48,13 @@ public class PanoramaTests
 	public void ShadowRightThenWrong()
 	{
 		Play play = Open("panorama_shadow");
+		// Harmless: a chunk dropped between the shadows goes back, and the Bell judges nothing yet.
+		Chunk first = Object.FindObjectsOfType<Chunk>()[0];
+		Vector3 origin = first.transform.position;
+		Drag(play, first.models[0].gameObject, GameObject.Find("topRowSpot"));
+		play.Do("click BellImg", "wait 3");
+		Assert.Equal(origin, first.transform.position);
+		Assert.DoesNotContain("clip: Negative", play.Text);
 		// Right: every chunk onto its own shadow.
 		foreach (Chunk chunk in Object.FindObjectsOfType<Chunk>())
 		{
