@@ -1,0 +1,166 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The extension games on the disc: planets (order, concept), cards (pair, opposite), shelf (same,
+/// different) and gallery (order), with the layouts and objects their subtasks load.
+/// </summary>
+public static partial class Scenes
+{
+	static partial void RegisterExtensions()
+	{
+		Host.RegisterScene("planets_order", () => Planets(PlaySceneType.PlanetsOrder, TaskType.OrderPlanetsTask));
+		Host.RegisterScene("planets_concept", () => Planets(PlaySceneType.PlanetsConcept, TaskType.ConceptPlanetsTask));
+		RegisterPlanetsPrefabs();
+	}
+
+	#region Shared
+	/// <summary>A game's controller on its own object: scene type and task file name set before Awake.</summary>
+	static T GameScene<T>(PlaySceneType pType, TaskType pTask) where T : Game<T>
+	{
+		Begin();
+		EnsureReferenceObject();
+		T game = Add<T>(Make(typeof(T).Name));
+		game.Type = pType;
+		game.taskType = pTask.ToString();
+		Add<MaterialHolder>(Make("MaterialHolder"));
+		MouseMouth mouth = Add<MouseMouth>(Make("MouseMouth"));
+		mouth.mMouthAnim = mouth.gameObject.AddComponent<Animator>();
+		return game;
+	}
+
+	/// <summary>App's reference object (an inspector field in the gate): the unit object that
+	/// layouts' proxies are scaled against.</summary>
+	static void EnsureReferenceObject()
+	{
+		App app = (App)Object.FindObjectOfType(typeof(App));
+		if (app != null && app.referenceObject == null)
+		{
+			app.referenceObject = new GameObject("ReferenceObject");
+			app.referenceObject.transform.parent = app.transform;
+		}
+	}
+
+	/// <summary>A touchable piece: a unit box collider and a renderer.</summary>
+	static GameObject Piece(string pName, Transform pParent, Vector3 pPosition, string pTag = null)
+	{
+		GameObject go = new GameObject(pName);
+		go.transform.parent = pParent;
+		go.transform.localPosition = pPosition;
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<MeshRenderer>();
+		if (pTag != null)
+		{
+			go.tag = pTag;
+		}
+		return go;
+	}
+
+	static GameObject Child(string pName, Transform pParent, Vector3 pPosition, string pTag = null)
+	{
+		GameObject go = new GameObject(pName);
+		go.transform.parent = pParent;
+		go.transform.localPosition = pPosition;
+		if (pTag != null)
+		{
+			go.tag = pTag;
+		}
+		return go;
+	}
+
+	static void Prefab(string pPath, System.Func<GameObject> pBuild)
+	{
+		Host.RegisterPrefab(pPath, pBuild);
+	}
+
+	static GameObject PiecePrefab(string pPath)
+	{
+		string name = pPath.Substring(pPath.LastIndexOf('/') + 1);
+		return Piece(name, null, Vector3.zero);
+	}
+	#endregion
+
+	#region Planets
+	/// <summary>The planets game: the controller with its first-touch detector and orbit ellipse, the
+	/// camera animator whose Move state sends OnHalfway, the Bell and the mouse's mouth.</summary>
+	static void Planets(PlaySceneType pType, TaskType pTask)
+	{
+		PlanetsGame game = GameScene<PlanetsGame>(pType, pTask);
+		game.FirstTouchDetector = Add<FirstTouchDetector>(Make("FirstTouchDetector"));
+		Ellipse ellipse = Add<Ellipse>(Make("Ellipse"));
+		ellipse.E = Child("E", ellipse.transform, new Vector3(-1f, 3f, 0f));
+		ellipse.F = Child("F", ellipse.transform, new Vector3(1f, 3f, 0f));
+		game.Ellipse = ellipse;
+		GameObject cam = sRoot.transform.FindChild("Main Camera").gameObject;
+		Animator animator = cam.AddComponent<Animator>();
+		animator.AddTransition("move", "Move");
+		animator.AddStateEvent("Move", "OnHalfway");
+		Add<PlanetsCameraAnimator>(cam);
+		Add<Bell>(Make("Bell"));
+	}
+
+	static readonly string[] sOrderLayouts = { "size/3", "size/4", "size/5a", "amount/4", "amount/5", "amount/6", "numbers/3_1", "numbers/3_2",
+		"numbers/4", "numbers/5", "numbers/6", "amountAndNumbers/3", "amountAndNumbers/4", "amountAndNumbers/5" };
+	static readonly string[] sConceptLayouts = { "2_asteroid/3_obj", "2_asteroid/4_obj", "2_asteroid/5_obj", "2_asteroid/6_obj", "2_asteroid/8_obj",
+		"2_asteroid/8_obj_v2", "2_asteroid/12_obj", "3_asteroid/7_obj", "3_asteroid/6_obj", "3_asteroid/5_obj_v2", "3_asteroid/6_obj_v2" };
+
+	static void RegisterPlanetsPrefabs()
+	{
+		foreach (string layout in sOrderLayouts)
+		{
+			string name = layout.Substring(layout.IndexOf('/') + 1);
+			int count = name[0] - '0';
+			Prefab("planets/order/layout/" + layout, () => OrderLayout(count));
+		}
+		foreach (string layout in sConceptLayouts)
+		{
+			int asteroids = layout[0] - '0';
+			string obj = layout.Substring(layout.IndexOf('/') + 1);
+			int count = int.Parse(obj.Substring(0, obj.IndexOf('_')));
+			Prefab("planets/concept/layout/" + layout, () => ConceptLayout(asteroids, count));
+		}
+		Prefab("planets/objects/ball", () => PiecePrefab("ball"));
+		for (int i = 1; i <= OrderPlanetsSubtask.MAXIMUM_NUMBER_OF_ASTEROIDS; i++)
+		{
+			int n = i;
+			Prefab("planets/objects/stars" + n, () => PiecePrefab("stars" + n));
+			Prefab("planets/numbers/" + n, () => PiecePrefab("number" + n));
+		}
+	}
+
+	/// <summary>Asteroid1..N in a row below the orbit; above them, Orbit1..N each hold an
+	/// ObjToAsteroid marker tagged with the asteroid its RefPlanetsObject belongs on.</summary>
+	static GameObject OrderLayout(int pCount)
+	{
+		GameObject layout = new GameObject("OrderLayout");
+		for (int i = 1; i <= pCount; i++)
+		{
+			float x = (i - (pCount + 1) / 2f) * 2f;
+			Piece("Asteroid" + i, layout.transform, new Vector3(x, -3f, 0f), "Asteroid" + i).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			Transform orbit = Child("Orbit" + i, layout.transform, Vector3.zero).transform;
+			Transform marker = Child("ObjToAsteroid", orbit, Vector3.zero, "Asteroid" + i).transform;
+			Child("Ref", marker, new Vector3((i - (pCount + 1) / 2f) * 0.9f, 4.54f, 0f), "RefPlanetsObject");
+		}
+		return layout;
+	}
+
+	/// <summary>"asteroids" holds one Asteroid1-tagged group of colour-tagged asteroids (Green,
+	/// Orange, and Blue for three); Obj1..N each hold a RefPlanetsObject above them.</summary>
+	static GameObject ConceptLayout(int pAsteroids, int pCount)
+	{
+		GameObject layout = new GameObject("ConceptLayout");
+		Transform group = Child("Asteroid1", Child("asteroids", layout.transform, Vector3.zero).transform, Vector3.zero, ConceptPlanetsObject.ASTEROIDS_TAG).transform;
+		string[] colors = { "Green", "Orange", "Blue" };
+		for (int i = 0; i < pAsteroids; i++)
+		{
+			Piece(colors[i], group, new Vector3((i - (pAsteroids - 1) / 2f) * 3f, -3f, 0f), colors[i]).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+		}
+		for (int i = 1; i <= pCount; i++)
+		{
+			Transform holder = Child("Obj" + i, layout.transform, Vector3.zero).transform;
+			Child("Ref", holder, new Vector3((i - (pCount + 1) / 2f) * 1.2f, 3f, 0f), "RefPlanetsObject");
+		}
+		return layout;
+	}
+	#endregion
+}

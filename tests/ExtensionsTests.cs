@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+public class ExtensionsTests
+{
+	readonly ITestOutputHelper mLog;
+
+	public ExtensionsTests(ITestOutputHelper pLog)
+	{
+		mLog = pLog;
+	}
+
+	/// <summary>The full content bought by the test's own purchase call, then a disc scene started
+	/// by the game's own code.</summary>
+	static Play Start(string pScene)
+	{
+		Play play = new Play().Do("wait 20");
+		Soomla.Store.StoreEvents.RaiseMarketPurchase(new Soomla.Store.LifetimeVG("Whole Content", string.Empty, Economy.WHOLE_CONTENT_ID, new Soomla.Store.PurchaseWithMarket(Economy.WHOLE_CONTENT_ID, 4.0)), string.Empty, new Dictionary<string, string>());
+		play.Do("wait 2");
+		App.LoadScene(pScene);
+		return play.Do("wait 12");
+	}
+
+	/// <summary>Drags each planets object onto the asteroid its marker names, or (wrong) onto the
+	/// next one's, then rings the Bell.</summary>
+	static void PlaceOrder(Play pPlay, bool pRight)
+	{
+		int count = GameObject.FindGameObjectsWithTag("PlanetsObject").Length;
+		for (int i = 1; i <= count; i++)
+		{
+			string target = GameObject.Find("Orbit" + (pRight ? i : i % count + 1) + "/ObjToAsteroid").tag;
+			pPlay.Do("drag Orbit" + i + "/ObjToAsteroid/ball(Clone) " + target);
+		}
+		pPlay.Do("click BellImg");
+	}
+
+	[Fact]
+	public void Scratch()
+	{
+		Play play = Start("planets_order");
+		PlaceOrder(play, true);
+		play.Do("objects Clone", "wait 15");
+		mLog.WriteLine(play.Text.Substring(play.Text.IndexOf("scene: planets")));
+		mLog.WriteLine("skill " + UserManager.CurrentUser.GetSkill("SizeOrderPlanetsSubtask")+ " " + UserManager.CurrentUser.GetSkill("OrderPlanetsTask"));
+	}
+}
