@@ -12,6 +12,10 @@ public static partial class Scenes
 		Host.RegisterScene("planets_order", () => Planets(PlaySceneType.PlanetsOrder, TaskType.OrderPlanetsTask));
 		Host.RegisterScene("planets_concept", () => Planets(PlaySceneType.PlanetsConcept, TaskType.ConceptPlanetsTask));
 		RegisterPlanetsPrefabs();
+		Host.RegisterScene("cards_pair", () => Cards(PlaySceneType.CardsPair, TaskType.PairCardsTask));
+		Host.RegisterScene("cards_opposite", () => Cards(PlaySceneType.CardsOpposite, TaskType.OppositeCardsTask));
+		Prefab("cards/context/3x3", () => CardsContext(3));
+		Prefab("cards/context/1x3", () => CardsContext(1));
 	}
 
 	#region Shared
@@ -161,6 +165,47 @@ public static partial class Scenes
 			Child("Ref", holder, new Vector3((i - (pCount + 1) / 2f) * 1.2f, 3f, 0f), "RefPlanetsObject");
 		}
 		return layout;
+	}
+	#endregion
+
+	#region Cards
+	/// <summary>The cards game: the controller with the nine lines that link a left slot to a right
+	/// one (index 3 * slot + slot), the Bell and the mouse's mouth.</summary>
+	static void Cards(PlaySceneType pType, TaskType pTask)
+	{
+		CardsGame game = GameScene<CardsGame>(pType, pTask);
+		game.ProtoConnections = new GameObject[9];
+		for (int i = 0; i < game.ProtoConnections.Length; i++)
+		{
+			game.ProtoConnections[i] = Make("Connection" + i);
+			game.ProtoConnections[i].AddComponent<MeshRenderer>();
+			game.ProtoConnections[i].SetActive(false);
+		}
+		Add<Bell>(Make("Bell"));
+	}
+
+	/// <summary>Left0..N-1 (tagged Left) and Right0..2 slots, each with a Frame and a Canvas holding
+	/// the card (tagged ResGalleryObject) that the subtask paints.</summary>
+	static GameObject CardsContext(int pLeft)
+	{
+		GameObject context = new GameObject("CardsContext");
+		for (int i = 0; i < 3; i++)
+		{
+			if (i < pLeft)
+			{
+				CardSlot(context.transform, "Left" + i, new Vector3(-3f, 2f - 2f * i, 0f)).tag = "Left";
+			}
+			CardSlot(context.transform, "Right" + i, new Vector3(3f, 2f - 2f * i, 0f));
+		}
+		return context;
+	}
+
+	static GameObject CardSlot(Transform pParent, string pName, Vector3 pPosition)
+	{
+		GameObject slot = Child(pName, pParent, pPosition);
+		Child("Frame", slot.transform, Vector3.zero, "Frame").AddComponent<MeshRenderer>();
+		Piece("Card", Child("Canvas", slot.transform, Vector3.zero).transform, Vector3.zero, "ResGalleryObject");
+		return slot;
 	}
 	#endregion
 }

@@ -37,13 +37,27 @@ public class ExtensionsTests
 		pPlay.Do("click BellImg");
 	}
 
+	/// <summary>Links each left card to the right card of its pair (or, wrong, to the next right
+	/// slot), then rings the Bell.</summary>
+	static void LinkCards(Play pPlay, int pLeft, bool pRight)
+	{
+		for (int i = 0; i < pLeft; i++)
+		{
+			string tag = GameObject.Find("Left" + i + "/Canvas").tag;
+			int right = Enumerable.Range(0, 3).First(j => GameObject.Find("Right" + j + "/Canvas").tag == tag);
+			pPlay.Do("drag Left" + i + "/Canvas Right" + (pRight ? right : (right + 1) % 3) + "/Canvas");
+		}
+		pPlay.Do("click BellImg");
+	}
+
 	[Fact]
 	public void Scratch()
 	{
-		Play play = Start("planets_order");
-		PlaceOrder(play, true);
-		play.Do("objects Clone", "wait 15");
-		mLog.WriteLine(play.Text.Substring(play.Text.IndexOf("scene: planets")));
-		mLog.WriteLine("skill " + UserManager.CurrentUser.GetSkill("SizeOrderPlanetsSubtask")+ " " + UserManager.CurrentUser.GetSkill("OrderPlanetsTask"));
+		Play play = Start("cards_opposite");
+		play.Do("wait 10", "objects Canvas");
+		LinkCards(play, 1, true);
+		play.Do("objects Connection", "wait 15");
+		mLog.WriteLine(play.Text.Substring(play.Text.IndexOf("scene: cards")));
+		mLog.WriteLine("skill " + UserManager.CurrentUser.GetSkill("OppositeCardsSubtask"));
 	}
 }
