@@ -16,6 +16,15 @@ public static partial class Scenes
 		Host.RegisterScene("cards_opposite", () => Cards(PlaySceneType.CardsOpposite, TaskType.OppositeCardsTask));
 		Prefab("cards/context/3x3", () => CardsContext(3));
 		Prefab("cards/context/1x3", () => CardsContext(1));
+		Host.RegisterScene("shelf_same", () => Shelf(PlaySceneType.ShelfSame, TaskType.SameShelfTask));
+		Host.RegisterScene("shelf_diff", () => Shelf(PlaySceneType.ShelfDiff, TaskType.DiffShelfTask));
+		RegisterShelfPrefabs();
+		Host.RegisterScene("gallery_order", Gallery);
+		for (int n = 2; n <= 6; n++)
+		{
+			int count = n;
+			Prefab("gallery/order/layout/size" + count, () => GalleryLayout(count));
+		}
 	}
 
 	#region Shared
@@ -206,6 +215,123 @@ public static partial class Scenes
 		Child("Frame", slot.transform, Vector3.zero, "Frame").AddComponent<MeshRenderer>();
 		Piece("Card", Child("Canvas", slot.transform, Vector3.zero).transform, Vector3.zero, "ResGalleryObject");
 		return slot;
+	}
+	#endregion
+
+	#region Shelf
+	/// <summary>The shelf game: the controller with the material holder and solution arrow, the
+	/// highlight, the camera's shelf slide, the Bell and the mouse's mouth.</summary>
+	static void Shelf(PlaySceneType pType, TaskType pTask)
+	{
+		ShelfGame game = GameScene<ShelfGame>(pType, pTask);
+		game.mMaterialHolder = (MaterialHolder)Object.FindObjectOfType(typeof(MaterialHolder));
+		game.SolutionArrow = Make("SolutionArrow");
+		game.SolutionArrow.AddComponent<MeshRenderer>();
+		Add<SolutionArrow>(game.SolutionArrow);
+		GameObject highlight = Make("Highlight");
+		highlight.AddComponent<MeshRenderer>();
+		Add<Highlight>(highlight);
+		CameraShelfSlide slide = Add<CameraShelfSlide>(sRoot.transform.FindChild("Main Camera").gameObject);
+		slide.mBottomLeft = Make("BottomLeft");
+		slide.mBottomRight = Make("BottomRight");
+		slide.mTopLeft = Make("TopLeft");
+		slide.mTopRight = Make("TopRight");
+		Add<Bell>(Make("Bell"));
+	}
+
+	static void RegisterShelfPrefabs()
+	{
+		Prefab("shelf/layout/shelfBox", () => ShelfBox(false));
+		Prefab("shelf/layout/shelfBoxHowTo", () => ShelfBox(true));
+		foreach (string layout in new[] { "4", "5", "6", "4a" })
+		{
+			int count = layout[0] - '0';
+			Prefab("shelf/layout/" + layout, () => ShelfRow(count));
+		}
+		Prefab("shelf/objects/teddyBlue", () => PiecePrefab("teddyBlue"));
+		Prefab("shelf/objects/teddy", () =>
+		{
+			GameObject teddy = PiecePrefab("teddy");
+			RelatedGameObj related = teddy.AddComponent<RelatedGameObj>();
+			GameObject[] blue = { (GameObject)Resources.Load("shelf/objects/teddyBlue") };
+			related.ListsOfRelatedObjects = new RelatedGameObj.RelationContainer[3];
+			for (int i = 0; i < 3; i++)
+			{
+				related.ListsOfRelatedObjects[i] = new RelatedGameObj.RelationContainer
+				{
+					RelatedBy = RelatedGameObj.Type.ColorVariation, DifficultyType = (DifficultyLevel.Type)i, RelatedObjects = blue
+				};
+			}
+			return teddy;
+		});
+	}
+
+	/// <summary>The box of six shelves (Shelf1..6, tagged LayoutShelf1..6, each a Layout with two
+	/// ShelfObject places); the how-to box also holds the left and right duck, snail and locomotive.</summary>
+	static GameObject ShelfBox(bool pHowTo)
+	{
+		GameObject box = new GameObject("ShelfBox");
+		for (int i = 1; i <= SameShelfTask.NUMBER_OF_SUBTASKS; i++)
+		{
+			GameObject shelf = Child("Shelf" + i, box.transform, new Vector3(((i - 1) % 3 - 1) * 4f, i <= 3 ? 2f : -2f, 0f), "LayoutShelf" + i);
+			shelf.AddComponent<Layout>();
+			Child("Left", shelf.transform, new Vector3(-0.8f, 0f, 0f), "ShelfObject");
+			Child("Right", shelf.transform, new Vector3(0.8f, 0f, 0f), "ShelfObject");
+		}
+		if (pHowTo)
+		{
+			string[] toys = { "Duck", "Snail", "Loccomotive" };
+			for (int i = 0; i < toys.Length; i++)
+			{
+				Piece("left" + toys[i], box.transform, new Vector3(-1f, 6f + 2f * i, 0f)).AddComponent<Rigidbody>();
+				Piece("right" + toys[i], box.transform, new Vector3(1f, 6f + 2f * i, 0f)).AddComponent<Rigidbody>();
+			}
+		}
+		return box;
+	}
+
+	/// <summary>One shelf of N ShelfObject places in a row.</summary>
+	static GameObject ShelfRow(int pCount)
+	{
+		GameObject row = new GameObject("ShelfRow");
+		for (int i = 0; i < pCount; i++)
+		{
+			Child("Place" + i, row.transform, new Vector3((i - (pCount - 1) / 2f) * 1.6f, 0f, 0f), "ShelfObject");
+		}
+		return row;
+	}
+	#endregion
+
+	#region Gallery
+	/// <summary>The gallery game: the controller with a canvas material per photo, the camera's
+	/// gallery slide, the Bell and the mouse's mouth.</summary>
+	static void Gallery()
+	{
+		GalleryGame game = GameScene<GalleryGame>(PlaySceneType.GalleryOrder, TaskType.OrderGalleryTask);
+		game.CanvasMats = new Material[6];
+		for (int i = 0; i < game.CanvasMats.Length; i++)
+		{
+			game.CanvasMats[i] = (Material)Host.Placeholder(typeof(Material), "CanvasMat" + i);
+		}
+		CameraGallerySlide slide = Add<CameraGallerySlide>(sRoot.transform.FindChild("Main Camera").gameObject);
+		slide.mLeft = Make("GalleryLeft");
+		slide.mRight = Make("GalleryRight");
+		Add<Bell>(Make("Bell"));
+	}
+
+	/// <summary>Frames on the wall (Place0..N-1, tagged Photo0..N-1, each holding a Frame) behind
+	/// the row of photos below (Slot0..N-1, tagged Photo0..N-1, each holding a Canvas).</summary>
+	static GameObject GalleryLayout(int pCount)
+	{
+		GameObject layout = new GameObject("GalleryLayout");
+		layout.AddComponent<Layout>();
+		for (int i = 0; i < pCount; i++)
+		{
+			float x = (i - (pCount - 1) / 2f) * 2f;
+			Piece("Frame", Child("Place" + i, layout.transform, new Vector3(x, 2f, 1f), "Photo" + i).transform, Vector3.zero, "Frame");
+			Piece("Canvas", Child("Slot" + i, layout.transform, new Vector3(x, -2f, 0f), "Photo" + i).transform, Vector3.zero, "ResGalleryObject");
+		}
+		return layout;
 	}
 	#endregion
 }

@@ -50,14 +50,27 @@ public class ExtensionsTests
 		pPlay.Do("click BellImg");
 	}
 
-	[Fact]
-	public void Scratch()
+	[Theory]
+	[InlineData("shelf_diff")]
+	[InlineData("shelf_same")]
+	[InlineData("gallery_order")]
+	public void Scratch(string pScene)
 	{
-		Play play = Start("cards_opposite");
-		play.Do("wait 10", "objects Canvas");
-		LinkCards(play, 1, true);
-		play.Do("objects Connection", "wait 15");
-		mLog.WriteLine(play.Text.Substring(play.Text.IndexOf("scene: cards")));
-		mLog.WriteLine("skill " + UserManager.CurrentUser.GetSkill("OppositeCardsSubtask"));
+		Play play = Start(pScene);
+		play.Do("wait 15", "objects Clone", "objects Canvas", "objects Frame");
+		if (pScene == "shelf_diff") play.Do("touch teddyBlue(Clone)");
+		if (pScene == "shelf_same") play.Do("click BellImg");
+		if (pScene == "gallery_order")
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				string tag = GameObject.Find("Slot" + i).tag;
+				play.Do("drag Slot" + i + "/Canvas Place" + tag.Substring(5) + "/Frame");
+			}
+			play.Do("objects Canvas", "click BellImg");
+		}
+		play.Do("wait 15");
+		mLog.WriteLine(play.Text.Substring(play.Text.IndexOf("scene: " + pScene)));
+		mLog.WriteLine("skill " + UserManager.CurrentUser.GetSkill("DiffShelfSubtaskColorDiff") + UserManager.CurrentUser.GetSkill("SameShelfSubtaskColorDiff") + UserManager.CurrentUser.GetSkill("OrderGallerySubtask"));
 	}
 }
