@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-public class ExtensionsTests
+public class ExtensionsTests : System.IDisposable
 {
 	readonly ITestOutputHelper mLog;
 
@@ -13,12 +13,18 @@ public class ExtensionsTests
 		mLog = pLog;
 	}
 
+	/// <summary>Leaves a fresh process's state (the store unpaid) to the tests after these.</summary>
+	public void Dispose()
+	{
+		new Play();
+	}
+
 	/// <summary>The full content bought by the test's own purchase call, then a disc scene started
 	/// by the game's own code.</summary>
 	static Play Start(string pScene)
 	{
 		Play play = new Play().Do("wait 20");
-		Soomla.Store.StoreEvents.RaiseMarketPurchase(new Soomla.Store.LifetimeVG("Whole Content", string.Empty, Economy.WHOLE_CONTENT_ID, new Soomla.Store.PurchaseWithMarket(Economy.WHOLE_CONTENT_ID, 4.0)), string.Empty, new Dictionary<string, string>());
+		Soomla.Store.StoreEvents.RaiseMarketPurchase(Economy.WholeContentItem, string.Empty, new Dictionary<string, string>());
 		play.Do("wait 2");
 		App.LoadScene(pScene);
 		return play.Do("wait 12");
@@ -62,6 +68,26 @@ public class ExtensionsTests
 		if (pScene == "shelf_same") play.Do("click BellImg");
 		if (pScene == "gallery_order")
 		{
+			var c = GameObject.Find("Slot0/Canvas");
+			var cam = Camera.main;
+			mLog.WriteLine("cam " + cam.name + " " + cam.transform.position + " allowed " + TouchManager.AllowedToTouch + " comp " + c.GetComponent<OrderGalleryObject>());
+			Vector3 sp = cam.WorldToScreenPoint(c.transform.position);
+			mLog.WriteLine("sp " + sp);
+			Host.Touch(TouchPhase.Began, sp); play.Do("wait 0.04");
+			mLog.WriteLine("after began " + c.transform.position + " chosen " + DragAndDrop.SomeChosen);
+			Host.Touch(TouchPhase.Moved, sp + new Vector3(0, 50, 0)); play.Do("wait 0.04");
+			mLog.WriteLine("after move " + c.transform.position);
+			Vector3 fp = cam.WorldToScreenPoint(GameObject.Find("Place0/Frame").transform.position);
+			Host.Touch(TouchPhase.Moved, fp); play.Do("wait 0.04");
+			mLog.WriteLine("at frame " + c.transform.position);
+			RaycastHit h; Physics.Raycast(cam.ScreenPointToRay(fp), out h, 1000f, -1);
+			RaycastHit h2; bool f2 = Physics.Raycast(new Ray(c.collider.bounds.center, Vector3.forward), out h2, float.PositiveInfinity, TouchManager.IgnoreRayMask);
+			mLog.WriteLine("frame enabled " + GameObject.Find("Place0/Frame").collider.enabled + " " + GameObject.FindGameObjectsWithTag("Frame").Length);
+			var fb = GameObject.Find("Place0/Frame").collider.bounds; mLog.WriteLine("fb " + fb.min + fb.max + " contains " + fb.Contains(c.collider.bounds.center) + " c " + c.collider.bounds.min + c.collider.bounds.max);
+			mLog.WriteLine("self " + f2 + " " + h2.collider?.name + " " + h2.collider?.transform.parent.name + " " + c.collider.bounds.center);
+			mLog.WriteLine("hit " + h.collider?.name + " placeable " + c.GetComponent<OrderGalleryObject>().IsPlaceable() + " layer " + GameObject.Find("Place0/Frame").layer + " " + GameObject.Find("Place0/Frame").collider.bounds.center);
+			Host.Touch(TouchPhase.Ended, fp); play.Do("wait 0.04");
+			mLog.WriteLine("ended " + c.transform.position + " frame " + c.GetComponent<OrderGalleryObject>().MFrame);
 			for (int i = 0; i < 3; i++)
 			{
 				string tag = GameObject.Find("Slot" + i).tag;

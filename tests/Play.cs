@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>Starts the player on a fresh data folder, as `dotnet run --project player` does.</summary>
@@ -39,7 +40,13 @@ public sealed class Play
 				}
 				if (t.TypeInitializer != null)
 				{
-					t.TypeInitializer.Invoke(null, null);
+					// ConstructorInfo.Invoke does not run a type initializer that already ran; a call
+					// emitted to it does.
+					DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+					ILGenerator il = init.GetILGenerator();
+					il.Emit(OpCodes.Call, t.TypeInitializer);
+					il.Emit(OpCodes.Ret);
+					init.Invoke(null, null);
 				}
 			}
 		}

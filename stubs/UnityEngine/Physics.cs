@@ -99,7 +99,8 @@ namespace UnityEngine
 			return Raycast(pRay, out pHit, Mathf.Infinity, DefaultRaycastLayers);
 		}
 
-		/// <summary>The nearest enabled collider whose world bounds the ray meets.</summary>
+		/// <summary>The nearest enabled collider whose world bounds the ray meets; as in Unity, a
+		/// collider the ray starts inside is not hit.</summary>
 		public static bool Raycast(Ray pRay, out RaycastHit pHit, float pDistance, int pLayerMask)
 		{
 			pHit = new RaycastHit();
@@ -108,7 +109,7 @@ namespace UnityEngine
 			{
 				Collider c = (Collider)o;
 				float d;
-				if (c.enabled && ((1 << c.gameObject.layer) & pLayerMask) != 0 && c.bounds.IntersectRay(pRay, out d)
+				if (c.enabled && ((1 << c.gameObject.layer) & pLayerMask) != 0 && c.bounds.IntersectRay(pRay, out d) && !c.bounds.Contains(pRay.origin)
 					&& d <= pDistance && (!found || d < pHit.mDistance))
 				{
 					found = true;
