@@ -1,17 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
-public class ExtensionsTests : System.IDisposable
+/// <summary>The extension games on the disc, each played through one subtask, right and wrong.</summary>
+public class ExtensionsTests : IDisposable
 {
-	readonly ITestOutputHelper mLog;
-
-	public ExtensionsTests(ITestOutputHelper pLog)
-	{
-		mLog = pLog;
-	}
+	const string User = "Ema";
 
 	/// <summary>Leaves a fresh process's state (the store unpaid) to the tests after these.</summary>
 	public void Dispose()
@@ -19,84 +16,143 @@ public class ExtensionsTests : System.IDisposable
 		new Play();
 	}
 
-	/// <summary>The full content bought by the test's own purchase call, then a disc scene started
-	/// by the game's own code.</summary>
-	static Play Start(string pScene)
+	/// <summary>A user of the game, the full content bought by the test's own purchase call, then the
+	/// disc scene started by the game's own code.</summary>
+	static Play Start(string pScene, string pSkillKey = null, int pSkill = 0)
 	{
 		Play play = new Play().Do("wait 20");
+		User user = new User(User, "noImg");
+		UserManager.SUsers.AddFirst(user);
+		UserManager.CurrentUser = user;
 		Soomla.Store.StoreEvents.RaiseMarketPurchase(Economy.WholeContentItem, string.Empty, new Dictionary<string, string>());
+		if (pSkillKey != null)
+		{
+			user.SetSkill(pSkillKey, pSkill);
+		}
 		play.Do("wait 2");
+		// As leaving the hub for a disc item does: the play is off the storyline.
+		SceneManager.IsStorylineRun = false;
 		App.LoadScene(pScene);
 		return play.Do("wait 12");
 	}
 
-	/// <summary>Drags each planets object onto the asteroid its marker names, or (wrong) onto the
-	/// next one's, then rings the Bell.</summary>
-	static void PlaceOrder(Play pPlay, bool pRight)
+	/// <summary>The end of a job: feedback, skill changed, stats saved and back at the user's
+	/// checkpoint.</summary>
+	static void AssertEnd(Play pPlay, string pFeedback, string pSkillKey, int pSkill, string pTask)
 	{
-		int count = GameObject.FindGameObjectsWithTag("PlanetsObject").Length;
-		for (int i = 1; i <= count; i++)
-		{
-			string target = GameObject.Find("Orbit" + (pRight ? i : i % count + 1) + "/ObjToAsteroid").tag;
-			pPlay.Do("drag Orbit" + i + "/ObjToAsteroid/ball(Clone) " + target);
-		}
-		pPlay.Do("click BellImg");
+		string scene = Application.loadedLevelName;
+		pPlay.Do("wait 25");
+		string after = pPlay.Text.Substring(pPlay.Text.LastIndexOf("scene: " + scene));
+		Assert.Contains("clip: " + pFeedback, after);
+		Assert.Equal(pSkill, UserManager.CurrentUser.GetSkill(pSkillKey));
+		Assert.Contains(pTask, File.ReadAllText(Path.Combine(pPlay.DataPath, "spatialOrientation", "stats", "sts.bst")));
+		Assert.EndsWith("scene: " + SceneManager.SceneLoadName[UserManager.CurrentUser.ReachedPlayScene], after.Split('\n').Last(l => l.StartsWith("scene: ")).Trim());
+		Assert.DoesNotContain("exception:", pPlay.Text);
 	}
 
-	/// <summary>Links each left card to the right card of its pair (or, wrong, to the next right
-	/// slot), then rings the Bell.</summary>
-	static void LinkCards(Play pPlay, int pLeft, bool pRight)
+	static void Bell(Play pPlay)
 	{
-		for (int i = 0; i < pLeft; i++)
-		{
-			string tag = GameObject.Find("Left" + i + "/Canvas").tag;
-			int right = Enumerable.Range(0, 3).First(j => GameObject.Find("Right" + j + "/Canvas").tag == tag);
-			pPlay.Do("drag Left" + i + "/Canvas Right" + (pRight ? right : (right + 1) % 3) + "/Canvas");
-		}
 		pPlay.Do("click BellImg");
 	}
 
 	[Theory]
-	[InlineData("shelf_diff")]
-	[InlineData("shelf_same")]
-	[InlineData("gallery_order")]
-	public void Scratch(string pScene)
+	[InlineData(true, "Positive", 1)]
+	[InlineData(false, "Negative", 0)]
+	public void PlanetsOrderPutsObjectsOnTheirAsteroids(bool pRight, string pFeedback, int pSkill)
+	{
+		Play play = Start("planets_order");
+		int count = GameObject.FindGameObjectsWithTag("PlanetsObject").Length;
+		for (int i = 1; i <= count; i++)
+		{
+			string asteroid = GameObject.Find("Orbit" + (pRight ? i : i % count + 1) + "/ObjToAsteroid").tag;
+			play.Do("drag Orbit" + i + "/ObjToAsteroid/ball(Clone) " + asteroid);
+		}
+		Bell(play);
+		AssertEnd(play, pFeedback, "SizeOrderPlanetsSubtask", pSkill, "OrderPlanetsTask");
+	}
+
+	/// <summary>Equal: as many objects on green as on orange.</summary>
+	[Theory]
+	[InlineData(2, "Positive", 1)]
+	[InlineData(3, "Negative", 0)]
+	public void PlanetsConceptPutsObjectsAsTheConceptAsks(int pOnGreen, string pFeedback, int pSkill)
+	{
+		Play play = Start("planets_concept");
+		PlaceConcept(play, i => i <= pOnGreen ? "Green" : "Orange");
+		Bell(play);
+		AssertEnd(play, pFeedback, "EqualConceptPlanetsSubtask", pSkill, "ConceptPlanetsTask");
+	}
+
+	static void PlaceConcept(Play pPlay, Func<int, string> pAsteroid)
+	{
+		int count = GameObject.FindGameObjectsWithTag("PlanetsObject").Length;
+		for (int i = 1; i <= count; i++)
+		{
+			pPlay.Do("drag Obj" + i + "/ball(Clone) " + pAsteroid(i));
+		}
+	}
+
+	[Theory]
+	[InlineData("cards_pair", 3, true, "Positive", "PairCardsSubtask", 1, "PairCardsTask")]
+	[InlineData("cards_pair", 3, false, "Games_Solution_ItShouldBeLikeThis", "PairCardsSubtask", 0, "PairCardsTask")]
+	[InlineData("cards_opposite", 1, true, "Positive", "OppositeCardsSubtask", 1, "OppositeCardsTask")]
+	[InlineData("cards_opposite", 1, false, "Games_Solution_ItShouldBeLikeThis", "OppositeCardsSubtask", 0, "OppositeCardsTask")]
+	public void CardsLinkPairsOrOpposites(string pScene, int pLeft, bool pRight, string pFeedback, string pSkillKey, int pSkill, string pTask)
 	{
 		Play play = Start(pScene);
-		play.Do("wait 15", "objects Clone", "objects Canvas", "objects Frame");
-		if (pScene == "shelf_diff") play.Do("touch teddyBlue(Clone)");
-		if (pScene == "shelf_same") play.Do("click BellImg");
-		if (pScene == "gallery_order")
+		for (int i = 0; i < pLeft; i++)
 		{
-			var c = GameObject.Find("Slot0/Canvas");
-			var cam = Camera.main;
-			mLog.WriteLine("cam " + cam.name + " " + cam.transform.position + " allowed " + TouchManager.AllowedToTouch + " comp " + c.GetComponent<OrderGalleryObject>());
-			Vector3 sp = cam.WorldToScreenPoint(c.transform.position);
-			mLog.WriteLine("sp " + sp);
-			Host.Touch(TouchPhase.Began, sp); play.Do("wait 0.04");
-			mLog.WriteLine("after began " + c.transform.position + " chosen " + DragAndDrop.SomeChosen);
-			Host.Touch(TouchPhase.Moved, sp + new Vector3(0, 50, 0)); play.Do("wait 0.04");
-			mLog.WriteLine("after move " + c.transform.position);
-			Vector3 fp = cam.WorldToScreenPoint(GameObject.Find("Place0/Frame").transform.position);
-			Host.Touch(TouchPhase.Moved, fp); play.Do("wait 0.04");
-			mLog.WriteLine("at frame " + c.transform.position);
-			RaycastHit h; Physics.Raycast(cam.ScreenPointToRay(fp), out h, 1000f, -1);
-			RaycastHit h2; bool f2 = Physics.Raycast(new Ray(c.collider.bounds.center, Vector3.forward), out h2, float.PositiveInfinity, TouchManager.IgnoreRayMask);
-			mLog.WriteLine("frame enabled " + GameObject.Find("Place0/Frame").collider.enabled + " " + GameObject.FindGameObjectsWithTag("Frame").Length);
-			var fb = GameObject.Find("Place0/Frame").collider.bounds; mLog.WriteLine("fb " + fb.min + fb.max + " contains " + fb.Contains(c.collider.bounds.center) + " c " + c.collider.bounds.min + c.collider.bounds.max);
-			mLog.WriteLine("self " + f2 + " " + h2.collider?.name + " " + h2.collider?.transform.parent.name + " " + c.collider.bounds.center);
-			mLog.WriteLine("hit " + h.collider?.name + " placeable " + c.GetComponent<OrderGalleryObject>().IsPlaceable() + " layer " + GameObject.Find("Place0/Frame").layer + " " + GameObject.Find("Place0/Frame").collider.bounds.center);
-			Host.Touch(TouchPhase.Ended, fp); play.Do("wait 0.04");
-			mLog.WriteLine("ended " + c.transform.position + " frame " + c.GetComponent<OrderGalleryObject>().MFrame);
-			for (int i = 0; i < 3; i++)
-			{
-				string tag = GameObject.Find("Slot" + i).tag;
-				play.Do("drag Slot" + i + "/Canvas Place" + tag.Substring(5) + "/Frame");
-			}
-			play.Do("objects Canvas", "click BellImg");
+			string tag = GameObject.Find("Left" + i + "/Canvas").tag;
+			int right = Enumerable.Range(0, 3).First(j => GameObject.Find("Right" + j + "/Canvas").tag == tag);
+			play.Do("drag Left" + i + "/Canvas Right" + (pRight ? right : (right + 1) % 3) + "/Canvas");
 		}
-		play.Do("wait 15");
-		mLog.WriteLine(play.Text.Substring(play.Text.IndexOf("scene: " + pScene)));
-		mLog.WriteLine("skill " + UserManager.CurrentUser.GetSkill("DiffShelfSubtaskColorDiff") + UserManager.CurrentUser.GetSkill("SameShelfSubtaskColorDiff") + UserManager.CurrentUser.GetSkill("OrderGallerySubtask"));
+		Bell(play);
+		AssertEnd(play, pFeedback, pSkillKey, pSkill, pTask);
+	}
+
+	/// <summary>Same shelf: the Bell says "same", touching a toy says "different". Different shelf:
+	/// the odd toy is the blue teddy.</summary>
+	[Theory]
+	[InlineData("shelf_same", true, "SameShelfSubtaskColorDiff", "SameShelfTask")]
+	[InlineData("shelf_same", false, "SameShelfSubtaskColorDiff", "SameShelfTask")]
+	[InlineData("shelf_diff", true, "DiffShelfSubtaskColorDiff", "DiffShelfTask")]
+	[InlineData("shelf_diff", false, "DiffShelfSubtaskColorDiff", "DiffShelfTask")]
+	public void ShelfSaysSameOrDifferent(string pScene, bool pRight, string pSkillKey, string pTask)
+	{
+		Play play = Start(pScene);
+		play.Do("wait 10");
+		bool differs = GameObject.Find("teddyBlue(Clone)") != null;
+		if (pScene == "shelf_diff")
+		{
+			play.Do("touch " + (pRight ? "teddyBlue(Clone)" : "teddy(Clone)"));
+		}
+		else if (differs == pRight)
+		{
+			play.Do("touch teddy(Clone)", "wait 10", "click BellImg");
+		}
+		else
+		{
+			Bell(play);
+		}
+		string feedback = pRight ? "Positive" : pScene == "shelf_same" ? (differs ? "ShelfGame_SameTask_TheseAreDifferent" : "ShelfGame_SameTask_ThoseWereSame") : "ShelfGame_DiffTask_ThisOneIsDifferent";
+		AssertEnd(play, feedback, pSkillKey, pRight ? 1 : 0, pTask);
+	}
+
+	[Theory]
+	[InlineData(true, "Positive", 1)]
+	[InlineData(false, "Negative", 0)]
+	public void GalleryPutsThePhotosInOrder(bool pRight, string pFeedback, int pSkill)
+	{
+		Play play = Start("gallery_order");
+		// The option the Options menu sets: without the solution's animation, the wrong order ends
+		// at once.
+		Preferences.INSTANCE.showSolution = pRight;
+		for (int i = 0; i < 3; i++)
+		{
+			int photo = int.Parse(GameObject.Find("Slot" + i).tag.Substring("Photo".Length));
+			play.Do("drag Slot" + i + "/Canvas Place" + (pRight || photo == 2 ? photo : 1 - photo) + "/Frame");
+		}
+		Bell(play);
+		AssertEnd(play, pFeedback, "OrderGallerySubtask", pSkill, "OrderGalleryTask");
 	}
 }
