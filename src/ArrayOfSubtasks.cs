@@ -27,6 +27,7 @@ public class ArrayOfSubtasks
 	[XmlArrayItem("MemoryPanoramaSubtask", typeof(MemoryPanoramaSubtask))]
 
 	[XmlArrayItem("EqualConceptPlanetsSubtask", typeof(EqualConceptPlanetsSubtask))]
+	[XmlArrayItem("ExtremeConceptPlanetsSubtask", typeof(ExtremeConceptPlanetsSubtask))]
 	[XmlArrayItem("NothingConceptPlanetsSubtask", typeof(NothingConceptPlanetsSubtask))]
 	[XmlArrayItem("MoreLessConceptPlanetsSubtask", typeof(MoreLessConceptPlanetsSubtask))]
 

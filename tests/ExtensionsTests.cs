@@ -92,6 +92,19 @@ public class ExtensionsTests : IDisposable
 		}
 	}
 
+	/// <summary>High skill: Extreme, its content read from the level's list, asks for as many on
+	/// blue as on green and fewer on orange (7 objects).</summary>
+	[Theory]
+	[InlineData("Blue,Blue,Blue,Green,Green,Green,Orange", "Positive")]
+	[InlineData("Blue,Blue,Green,Green,Green,Orange,Orange", "Negative")]
+	public void PlanetsConceptExtremeComparesThreeAsteroids(string pAsteroids, string pFeedback)
+	{
+		Play play = Start("planets_concept", "ConceptPlanetsTask", 8);
+		PlaceConcept(play, i => pAsteroids.Split(',')[i - 1]);
+		Bell(play);
+		AssertEnd(play, pFeedback, "ExtremeConceptPlanetsSubtask", pFeedback == "Positive" ? 1 : 0, "ConceptPlanetsTask");
+	}
+
 	[Theory]
 	[InlineData("cards_pair", 3, true, "Positive", "PairCardsSubtask", 1, "PairCardsTask")]
 	[InlineData("cards_pair", 3, false, "Games_Solution_ItShouldBeLikeThis", "PairCardsSubtask", 0, "PairCardsTask")]
