@@ -74,9 +74,8 @@ public class DiffShelfSubtask : ShelfSubtask
 
     protected override void PickLayout()
     {
-        // Skill is read under the plain subtask type here, while AddBasicInfo reads it under type
-        // plus diff type.
-        int skill = UserManager.CurrentUser.GetSkill(this.SubtaskType.ToString());
+        // Skill is read under the subtask type plus diff type, the key it is written under.
+        int skill = UserManager.CurrentUser.GetSkill(this.SubtaskType.ToString() + this.ObjectDiffType.ToString());
         switch (this.ObjectDiffType)
         {
             case DiffType.ColorDiff:

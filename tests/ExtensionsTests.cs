@@ -105,6 +105,21 @@ public class ExtensionsTests : IDisposable
 		AssertEnd(play, pFeedback, "ExtremeConceptPlanetsSubtask", pFeedback == "Positive" ? 1 : 0, "ConceptPlanetsTask");
 	}
 
+	/// <summary>Medium skill starts with Nothing: no object on the asteroid the instruction names.</summary>
+	[Theory]
+	[InlineData(false, "Positive", 1)]
+	[InlineData(true, "Negative", 0)]
+	public void PlanetsConceptNothingLeavesTheNamedAsteroidEmpty(bool pOnEmpty, string pFeedback, int pSkill)
+	{
+		Play play = Start("planets_concept", "ConceptPlanetsTask", 4);
+		string empty = play.Text.Contains("clip: PlanetsGame_NothingSubtask_NothingOnGreen") ? "Green" : "Orange";
+		PlaceConcept(play, i => pOnEmpty == (empty == "Green") ? "Green" : "Orange");
+		Bell(play);
+		play.Do("wait 5");
+		Assert.Contains("clip: " + pFeedback, play.Text.Substring(play.Text.LastIndexOf("clip: BellRing")));
+		Assert.Equal(pSkill, UserManager.CurrentUser.GetSkill("NothingConceptPlanetsSubtask"));
+	}
+
 	[Theory]
 	[InlineData("cards_pair", 3, true, "Positive", "PairCardsSubtask", 1, "PairCardsTask")]
 	[InlineData("cards_pair", 3, false, "Games_Solution_ItShouldBeLikeThis", "PairCardsSubtask", 0, "PairCardsTask")]
@@ -149,6 +164,25 @@ public class ExtensionsTests : IDisposable
 		}
 		string feedback = pRight ? "Positive" : pScene == "shelf_same" ? (differs ? "ShelfGame_SameTask_TheseAreDifferent" : "ShelfGame_SameTask_ThoseWereSame") : "ShelfGame_DiffTask_ThisOneIsDifferent";
 		AssertEnd(play, feedback, pSkillKey, pRight ? 1 : 0, pTask);
+	}
+
+	/// <summary>The whole order reversed is not judged: the child hears to start on the other side
+	/// and plays on.</summary>
+	[Fact]
+	public void GalleryReversedOrderAsksToStartOnTheOtherSide()
+	{
+		Play play = Start("gallery_order");
+		for (int i = 0; i < 3; i++)
+		{
+			int photo = int.Parse(GameObject.Find("Slot" + i).tag.Substring("Photo".Length));
+			play.Do("drag Slot" + i + "/Canvas Place" + (2 - photo) + "/Frame");
+		}
+		Bell(play);
+		play.Do("wait 5");
+		string after = play.Text.Substring(play.Text.LastIndexOf("clip: BellRing"));
+		Assert.Contains("clip: GalleryGame_OrderTask_Solution_StartOnOtherSide", after);
+		Assert.DoesNotContain("clip: Negative", after);
+		Assert.Equal("gallery_order", Application.loadedLevelName);
 	}
 
 	[Theory]
