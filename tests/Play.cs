@@ -40,13 +40,12 @@ public sealed class Play
 				}
 				if (t.TypeInitializer != null)
 				{
-					// ConstructorInfo.Invoke does not run a type initializer that already ran; a call
-					// emitted to it does.
-					DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
-					ILGenerator il = init.GetILGenerator();
+					// Reflection no longer reruns a type initializer that has run; a direct call does.
+					DynamicMethod cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+					ILGenerator il = cctor.GetILGenerator();
 					il.Emit(OpCodes.Call, t.TypeInitializer);
 					il.Emit(OpCodes.Ret);
-					init.Invoke(null, null);
+					cctor.Invoke(null, null);
 				}
 			}
 		}

@@ -99,8 +99,7 @@ namespace UnityEngine
 			return Raycast(pRay, out pHit, Mathf.Infinity, DefaultRaycastLayers);
 		}
 
-		/// <summary>The nearest enabled collider whose world bounds the ray meets; as in Unity, a
-		/// collider the ray starts inside is not hit.</summary>
+		/// <summary>The nearest enabled collider whose world bounds the ray meets.</summary>
 		public static bool Raycast(Ray pRay, out RaycastHit pHit, float pDistance, int pLayerMask)
 		{
 			pHit = new RaycastHit();
@@ -109,7 +108,8 @@ namespace UnityEngine
 			{
 				Collider c = (Collider)o;
 				float d;
-				if (c.enabled && ((1 << c.gameObject.layer) & pLayerMask) != 0 && c.bounds.IntersectRay(pRay, out d) && !c.bounds.Contains(pRay.origin)
+				// As Unity, a collider the ray starts inside is not hit.
+				if (c.enabled && ((1 << c.gameObject.layer) & pLayerMask) != 0 && !c.bounds.Contains(pRay.origin) && c.bounds.IntersectRay(pRay, out d)
 					&& d <= pDistance && (!found || d < pHit.mDistance))
 				{
 					found = true;
