@@ -18,7 +18,9 @@ public static partial class Scenes
 		SceneManager.GAME_NAVIGATION_VOICE, SceneManager.GAME_ROW_SELECT, SceneManager.GAME_PANORAMA_MISSING_TOPS,
 		SceneManager.GAME_NAVIGATION_VOICE_2, SceneManager.GAME_ROW_ROTATE, SceneManager.GAME_PANORAMA_SHADOW,
 		SceneManager.GAME_NAVIGATION_MAZE, SceneManager.GAME_PANORAMA_MEMORY, SceneManager.GAME_ROW_CONSTRUCT,
-		SceneManager.GAME_NAVIGATION_MAZE_2, SceneManager.GAME_ROW_MISTAKE, SceneManager.GAME_HOOVER
+		SceneManager.GAME_NAVIGATION_MAZE_2, SceneManager.GAME_ROW_MISTAKE, SceneManager.GAME_HOOVER,
+		// The extension games, reached only from the disc (Scenes.Extensions.cs).
+		"planets_order", "planets_concept", "cards_pair", "cards_opposite", "shelf_same", "shelf_diff", "gallery_order"
 	};
 
 	/// <summary>The trial's games, in the trial's order.</summary>

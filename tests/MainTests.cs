@@ -56,12 +56,12 @@ public class MainTests
 	{
 		Play play = InMain(PlaySceneType.MainTrial);
 		HashSet<string> seen = new HashSet<string>();
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < 25; i++)
 		{
 			play.Do("drag MenuCogWheel GearTooth");
 			seen.UnionWith(UnityEngine.Object.FindObjectsOfType<Menu3DItem>().Select(m => m.name));
 		}
-		Assert.Equal(15, seen.Count);
+		Assert.Equal(22, seen.Count);
 
 		// Back by one item at a time to the second trial game.
 		play = InMain(PlaySceneType.MainTrial).Do("drag MenuCogWheel GearTooth", "touch GreenArea", "wait 3");
