@@ -203,6 +203,14 @@ public class Player
 	{
 		pPoint = Vector3.zero;
 		GameObject go = GameObject.Find(pName);
+		int hash = pName.LastIndexOf('#');
+		int nth;
+		if (go == null && hash > 0 && int.TryParse(pName.Substring(hash + 1), out nth))
+		{
+			// NAME#N: the N-th active object of that name, in the order `objects` lists them.
+			go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+				.Where(g => g.name == pName.Substring(0, hash)).Skip(nth - 1).FirstOrDefault();
+		}
 		if (go == null)
 		{
 			mOut.WriteLine("no active object " + pName);

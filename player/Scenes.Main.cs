@@ -23,10 +23,12 @@ public static partial class Scenes
 		"planets_order", "planets_concept", "cards_pair", "cards_opposite", "shelf_same", "shelf_diff", "gallery_order"
 	};
 
-	/// <summary>The trial's games, in the trial's order.</summary>
+	/// <summary>The trial's games and its interlude, in the trial's order.</summary>
 	static readonly string[] sTrialScenes =
 	{
-		SceneManager.GAME_PANORAMA_SHADOW, SceneManager.GAME_NAVIGATION_MAZE, SceneManager.GAME_ROW_CONSTRUCT
+		SceneManager.GAME_PANORAMA_SHADOW, SceneManager.GAME_NAVIGATION_MAZE, SceneManager.GAME_ROW_CONSTRUCT,
+		// The trial's interlude: nothing else in the trial leads to it.
+		SceneManager.INTERLUDE_PARADE
 	};
 
 	static partial void RegisterMain()

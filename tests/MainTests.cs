@@ -56,12 +56,12 @@ public class MainTests
 	{
 		Play play = InMain(PlaySceneType.MainTrial);
 		HashSet<string> seen = new HashSet<string>();
-		for (int i = 0; i < 25; i++)
+		for (int i = 0; i < 26; i++)
 		{
 			play.Do("drag MenuCogWheel GearTooth");
 			seen.UnionWith(UnityEngine.Object.FindObjectsOfType<Menu3DItem>().Select(m => m.name));
 		}
-		Assert.Equal(22, seen.Count);
+		Assert.Equal(23, seen.Count);
 
 		// Back by one item at a time to the second trial game.
 		play = InMain(PlaySceneType.MainTrial).Do("drag MenuCogWheel GearTooth", "touch GreenArea", "wait 3");
@@ -72,8 +72,8 @@ public class MainTests
 	[Fact]
 	public void LockedItemSaysSoAndTheBuyButtonLeadsToTheStore()
 	{
-		// The three trial games come first; the fourth item is the first full-game one.
-		Play play = InMain(PlaySceneType.MainTrial).Do("wait 8", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "touch GreenArea", "wait 1");
+		// The three trial games and the parade come first; the fifth item is the first full-game one.
+		Play play = InMain(PlaySceneType.MainTrial).Do("wait 8", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "drag MenuCogWheel GearTooth", "touch GreenArea", "wait 1");
 		Assert.Contains("clip: MainScene_LockedGame", play.Text);
 		Assert.Equal("scene: main", Lines(play, "scene: ").Last());
 
