@@ -191,9 +191,6 @@ public class ExtensionsTests : IDisposable
 	public void GalleryPutsThePhotosInOrder(bool pRight, string pFeedback, int pSkill)
 	{
 		Play play = Start("gallery_order");
-		// The option the Options menu sets: without the solution's animation, the wrong order ends
-		// at once.
-		Preferences.INSTANCE.showSolution = pRight;
 		for (int i = 0; i < 3; i++)
 		{
 			int photo = int.Parse(GameObject.Find("Slot" + i).tag.Substring("Photo".Length));
