@@ -32,7 +32,6 @@ public static partial class Scenes
 	static T GameScene<T>(PlaySceneType pType, TaskType pTask) where T : Game<T>
 	{
 		Begin();
-		EnsureReferenceObject();
 		T game = Add<T>(Make(typeof(T).Name));
 		game.Type = pType;
 		game.taskType = pTask.ToString();
@@ -42,17 +41,6 @@ public static partial class Scenes
 		return game;
 	}
 
-	/// <summary>App's reference object (an inspector field in the gate): the unit object that
-	/// layouts' proxies are scaled against.</summary>
-	static void EnsureReferenceObject()
-	{
-		App app = (App)Object.FindObjectOfType(typeof(App));
-		if (app != null && app.referenceObject == null)
-		{
-			app.referenceObject = new GameObject("ReferenceObject");
-			app.referenceObject.transform.parent = app.transform;
-		}
-	}
 
 	/// <summary>A touchable piece: a unit box collider and a renderer.</summary>
 	static GameObject Piece(string pName, Transform pParent, Vector3 pPosition, string pTag = null)

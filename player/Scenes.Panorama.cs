@@ -30,7 +30,6 @@ public static partial class Scenes
 	static void Panorama(string pTaskType, PlaySceneType pType)
 	{
 		Begin();
-		ReferenceObject();
 		PanoramaGame game = Add<PanoramaGame>(Make("PanoramaGame"));
 		game.taskType = pTaskType;
 		game.Type = pType;
@@ -79,17 +78,6 @@ public static partial class Scenes
 	{
 		GameObject mouse = Make("MouseMouth");
 		Add<MouseMouth>(mouse).mMouthAnim = mouse.AddComponent<Animator>();
-	}
-
-	/// <summary>App's reference object for scale and rotation of placed models (unit scale, no rotation).</summary>
-	static void ReferenceObject()
-	{
-		App app = PersistentSingleton<App>.INSTANCE;
-		if (app.referenceObject == null)
-		{
-			app.referenceObject = new GameObject("referenceObject");
-			Object.DontDestroyOnLoad(app.referenceObject);
-		}
 	}
 
 	/// <summary>A layout of proxies in a row, 2 apart, with or without the platforms they stand on.</summary>
@@ -144,7 +132,6 @@ public static partial class Scenes
 	static void Hoover()
 	{
 		Begin();
-		ReferenceObject();
 		HooverGame game = Add<HooverGame>(Make("HooverGame"));
 		game.Type = PlaySceneType.Hoover;
 		game.RefHooverableObject = Make("RefHooverableObject");

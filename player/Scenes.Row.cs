@@ -35,12 +35,6 @@ public static partial class Scenes
 		Begin();
 		// Far back, so a part held nearer the camera still lies in front of where it is dropped.
 		sRoot.transform.FindChild("Main Camera").position = new Vector3(0f, 0f, -100f);
-		App app = PersistentSingleton<App>.INSTANCE;
-		if (app.referenceObject == null)
-		{
-			app.referenceObject = new GameObject("ReferenceObject");
-			app.referenceObject.transform.parent = app.transform;
-		}
 
 		GameObject arrow = Make("SolutionArrow");
 		arrow.SetActive(false);

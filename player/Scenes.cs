@@ -107,7 +107,10 @@ public static partial class Scenes
 	static void Gate()
 	{
 		GameObject app = new GameObject("App");
-		Add<App>(app);
+		// App's inspector reference object: the unit object that placed models are scaled against.
+		GameObject reference = new GameObject("ReferenceObject");
+		reference.transform.parent = app.transform;
+		Add<App>(app).referenceObject = reference;
 		Add<TouchManager>(app);
 		Add<GeneralGUI>(app).mScrollSwipe = Add<VerticalSwipe>(app);
 		Add<FingerPrint>(app);
