@@ -75,12 +75,6 @@ namespace UnityEngine
 		{
 			Host.Log(pMessage == null ? "Null" : pMessage.ToString(), Environment.StackTrace, LogType.Warning);
 		}
-
-		/// <summary>Not called by the game; the player's way to report an error in the game's log.</summary>
-		internal static void LogError(object pMessage)
-		{
-			Host.Log(pMessage == null ? "Null" : pMessage.ToString(), Environment.StackTrace, LogType.Error);
-		}
 	}
 	#endregion
 

@@ -544,8 +544,6 @@ namespace UnityEngine
 			LoadPendingLevel();
 		}
 
-		public static string LoadedLevelName { get { return sLoadedLevelName; } }
-
 		static void LoadPendingLevel()
 		{
 			string name = sLevelToLoad;

@@ -817,7 +817,6 @@ namespace UnityEngine
 		static System.Random s_Rng = new System.Random();
 
 		// Lets the host make runs repeatable.
-		internal static void InitState(int seed) { s_Rng = new System.Random(seed); }
 
 		public static float value { get { return (float)s_Rng.NextDouble(); } }
 

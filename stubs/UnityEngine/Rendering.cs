@@ -257,9 +257,6 @@ namespace UnityEngine
 			mTransitions[pTrigger] = pState;
 		}
 
-		public string State { get { return mState; } }
-		public IList<string> Triggers { get { return mTriggers.AsReadOnly(); } }
-
 		void Enter(string pState)
 		{
 			mState = pState;

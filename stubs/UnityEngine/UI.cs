@@ -27,14 +27,6 @@ namespace UnityEngine.Events
 		{
 			mListeners.Add(pCall);
 		}
-
-		internal void Invoke()
-		{
-			foreach (UnityAction a in mListeners.ToArray())
-			{
-				a();
-			}
-		}
 	}
 }
 
