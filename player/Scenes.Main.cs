@@ -40,7 +40,8 @@ public static partial class Scenes
 	{
 		Begin();
 		TheMainScene main = Add<TheMainScene>(Make("TheMainScene"));
-		GuideMouse();
+		// Touching the guide mouse goes on.
+		GuideMouse(new Vector3(-4f, 0f, 0f)).gameObject.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
 		main.Menu3D = Disc();
 
 		GameObject helen = Make("Helen");
@@ -78,19 +79,6 @@ public static partial class Scenes
 		return s;
 	}
 
-	/// <summary>Mouse3D with its mouth, animators and turning; touching it goes on.</summary>
-	static void GuideMouse()
-	{
-		GameObject go = Make("Mouse3D");
-		go.transform.position = new Vector3(-4f, 0f, 0f);
-		go.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
-		Mouse3D mouse = Add<Mouse3D>(go);
-		mouse.Animator = go.AddComponent<Animator>();
-		mouse.MyTurning = Add<Turning>(go);
-		GameObject mouth = Make("MouseMouth", go.transform);
-		mouse.Mouth = Add<MouseMouth>(mouth);
-		mouse.Mouth.mMouthAnim = mouth.AddComponent<Animator>();
-	}
 
 	/// <summary>The disc: eight places on a circle, place k at -90 - 45k degrees so that turning the
 	/// disc by +45 degrees brings the next place to the green area below the centre. The cog wheel

@@ -69,17 +69,10 @@ public static partial class Scenes
 		return Add<T>(go);
 	}
 
-	/// <summary>The narrator mouse: its animator, mouth and turning.</summary>
+	/// <summary>The narrator is the guide mouse, up in the corner.</summary>
 	static Mouse3D StoryMouse()
 	{
-		GameObject go = StoryAt("Mouse", new Vector3(-5f, 3f, 2f));
-		Mouse3D mouse = Add<Mouse3D>(go);
-		mouse.Animator = go.AddComponent<Animator>();
-		mouse.MyTurning = Add<Turning>(go);
-		GameObject mouth = Make("Mouth", go.transform);
-		mouse.Mouth = Add<MouseMouth>(mouth);
-		mouse.Mouth.mMouthAnim = mouth.AddComponent<Animator>();
-		return mouse;
+		return GuideMouse(new Vector3(-5f, 3f, 2f));
 	}
 
 	static Puppy StoryPuppy(string pName, Vector3 pPosition, Transform pParent = null)

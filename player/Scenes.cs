@@ -129,14 +129,25 @@ public static partial class Scenes
 		return Add<T>(Make(typeof(T).Name));
 	}
 
-	/// <summary>SwitchUser speaks its prompts through the guide mouse (Mouse3D and its mouth).</summary>
+	/// <summary>SwitchUser speaks its prompts through the guide mouse.</summary>
 	static void SwitchUserScene()
 	{
 		Menu<SwitchUser>();
-		Mouse3D mouse = Add<Mouse3D>(Make("Mouse3D"));
-		mouse.Animator = mouse.gameObject.AddComponent<Animator>();
-		mouse.Mouth = Add<MouseMouth>(Make("MouseMouth", mouse.transform));
-		mouse.Mouth.mMouthAnim = mouse.Mouth.gameObject.AddComponent<Animator>();
+		GuideMouse(Vector3.zero);
+	}
+
+	/// <summary>The guide mouse (Mouse3D) with its animator, turning and talking mouth.</summary>
+	static Mouse3D GuideMouse(Vector3 pPosition)
+	{
+		GameObject go = Make("Mouse3D");
+		go.transform.position = pPosition;
+		Mouse3D mouse = Add<Mouse3D>(go);
+		mouse.Animator = go.AddComponent<Animator>();
+		mouse.MyTurning = Add<Turning>(go);
+		GameObject mouth = Make("MouseMouth", go.transform);
+		mouse.Mouth = Add<MouseMouth>(mouth);
+		mouse.Mouth.mMouthAnim = mouth.AddComponent<Animator>();
+		return mouse;
 	}
 
 	static void UserMenu<T>() where T : Component
