@@ -98,7 +98,8 @@ public class MenusTests
 	[Fact]
 	public void WrongAnswerGoesBackAndAPlaySceneLocksTheGateAgain()
 	{
-		Play play = ToMenu("Obchod").Do(Answer(10));
+		// Off by 5: never two equal digits, which the grid takes as one press.
+		Play play = ToMenu("Obchod").Do(Answer(5));
 		Assert.EndsWith("scene: createUser", play.Text.Split('\n').Last(l => l.StartsWith("scene: ")).Trim());
 		Assert.True(ParentalGate.IsLocked);
 
