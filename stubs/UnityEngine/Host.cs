@@ -681,15 +681,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		/// <summary>Tells every behaviour that the app goes to the background or comes back.</summary>
-		public static void ApplicationPause(bool pPaused)
-		{
-			foreach (MonoBehaviour mb in LiveBehaviours())
-			{
-				Call(mb, "OnApplicationPause", pPaused);
-			}
-		}
 		#endregion
 
 		#region Player input

@@ -428,16 +428,6 @@ namespace UnityEngine
 		internal float m20, m21, m22, m23;
 		internal float m30, m31, m32, m33;
 
-		internal static Matrix4x4 identity
-		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = m.m11 = m.m22 = m.m33 = 1f;
-				return m;
-			}
-		}
-
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
@@ -452,85 +442,9 @@ namespace UnityEngine
 			return m;
 		}
 
-		internal float this[int row, int column]
-		{
-			get { return ToArray()[row * 4 + column]; }
-		}
-
 		float[] ToArray()
 		{
 			return new float[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 };
-		}
-
-		static Matrix4x4 FromArray(float[] a)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = a[0]; m.m01 = a[1]; m.m02 = a[2]; m.m03 = a[3];
-			m.m10 = a[4]; m.m11 = a[5]; m.m12 = a[6]; m.m13 = a[7];
-			m.m20 = a[8]; m.m21 = a[9]; m.m22 = a[10]; m.m23 = a[11];
-			m.m30 = a[12]; m.m31 = a[13]; m.m32 = a[14]; m.m33 = a[15];
-			return m;
-		}
-
-		internal Vector3 MultiplyPoint3x4(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z + m03,
-				m10 * v.x + m11 * v.y + m12 * v.z + m13,
-				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		internal Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
-		internal static Matrix4x4 Multiply(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			float[] a = lhs.ToArray(), b = rhs.ToArray(), r = new float[16];
-			for (int i = 0; i < 4; i++)
-				for (int j = 0; j < 4; j++)
-					r[i * 4 + j] = a[i * 4] * b[j] + a[i * 4 + 1] * b[4 + j] + a[i * 4 + 2] * b[8 + j] + a[i * 4 + 3] * b[12 + j];
-			return FromArray(r);
-		}
-
-		// General inverse by Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero.
-		internal Matrix4x4 inverse
-		{
-			get
-			{
-				double[,] a = new double[4, 8];
-				float[] src = ToArray();
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++) a[i, j] = src[i * 4 + j];
-					a[i, 4 + i] = 1.0;
-				}
-				for (int col = 0; col < 4; col++)
-				{
-					int pivot = col;
-					for (int r = col + 1; r < 4; r++)
-						if (Math.Abs(a[r, col]) > Math.Abs(a[pivot, col])) pivot = r;
-					if (Math.Abs(a[pivot, col]) < 1e-12) return new Matrix4x4();
-					if (pivot != col)
-						for (int j = 0; j < 8; j++) { double t = a[col, j]; a[col, j] = a[pivot, j]; a[pivot, j] = t; }
-					double inv = 1.0 / a[col, col];
-					for (int j = 0; j < 8; j++) a[col, j] *= inv;
-					for (int r = 0; r < 4; r++)
-					{
-						if (r == col || a[r, col] == 0.0) continue;
-						double f = a[r, col];
-						for (int j = 0; j < 8; j++) a[r, j] -= f * a[col, j];
-					}
-				}
-				float[] res = new float[16];
-				for (int i = 0; i < 4; i++)
-					for (int j = 0; j < 4; j++) res[i * 4 + j] = (float)a[i, 4 + j];
-				return FromArray(res);
-			}
 		}
 
 		// Unity compares the four columns as Vector4s, approximately.

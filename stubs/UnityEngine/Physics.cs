@@ -30,8 +30,6 @@ namespace UnityEngine
 			}
 			return b;
 		}
-
-		internal bool Live { get { return mEnabled && !mDestroyed && gameObject.activeInHierarchy; } }
 	}
 
 	public sealed class BoxCollider : Collider

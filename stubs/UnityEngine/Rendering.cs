@@ -347,7 +347,7 @@ namespace UnityEngine
 	/// <summary>Plays for the clip's length in game time, and tells the player the clip's name.</summary>
 	public sealed class AudioSource : Behaviour
 	{
-		[NonSerialized] float mEndTime, mRemaining;
+		[NonSerialized] float mEndTime;
 		[NonSerialized] bool mPlaying;
 
 		public AudioClip clip { get; set; }
@@ -381,14 +381,12 @@ namespace UnityEngine
 
 		public void Pause()
 		{
-			mRemaining = isPlaying ? mEndTime - Time.time : 0f;
 			mPlaying = false;
 		}
 
 		public void Stop()
 		{
 			mPlaying = false;
-			mRemaining = 0f;
 		}
 	}
 	#endregion
