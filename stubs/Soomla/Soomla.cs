@@ -1,6 +1,7 @@
 // Stand-in for the Soomla store plug-in: there is no billing service behind it, so it answers "unpaid".
-// It holds only what src/Economy.cs and src/Store.cs call. They also say `using Soomla;`, which the
-// enclosing namespace of Soomla.Store satisfies.
+// It holds what src/Economy.cs and src/Store.cs call, plus two hooks for tests to play the market
+// (StoreEvents.RaiseMarketPurchase and RaiseMarketRefund). Those scripts also say `using Soomla;`,
+// which the enclosing namespace of Soomla.Store satisfies.
 using System;
 using System.Collections.Generic;
 

@@ -730,8 +730,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Rng = new System.Random();
 
-		// Lets the host make runs repeatable.
-
 		public static float value { get { return (float)s_Rng.NextDouble(); } }
 
 		// max is exclusive; equal bounds give min; with min > max Unity returns a value in (max, min].

@@ -1,5 +1,6 @@
 // Stand-in for Unity (UnityEngine.UI, UnityEngine.Events and RectTransform): the uGUI types the game's
-// scripts touch. They hold values; a button's listeners run when the button is clicked.
+// scripts touch. They hold values; a button keeps the listeners added to its onClick but never runs
+// them, since nothing clicks a uGUI button here.
 using System.Collections.Generic;
 
 namespace UnityEngine
