@@ -14,8 +14,8 @@ public static partial class Scenes
 		RegisterPlanetsPrefabs();
 		Host.RegisterScene("cards_pair", () => Cards(PlaySceneType.CardsPair, TaskType.PairCardsTask));
 		Host.RegisterScene("cards_opposite", () => Cards(PlaySceneType.CardsOpposite, TaskType.OppositeCardsTask));
-		Prefab("cards/context/3x3", () => CardsContext(3));
-		Prefab("cards/context/1x3", () => CardsContext(1));
+		Host.RegisterPrefab("cards/context/3x3", () => CardsContext(3));
+		Host.RegisterPrefab("cards/context/1x3", () => CardsContext(1));
 		Host.RegisterScene("shelf_same", () => Shelf(PlaySceneType.ShelfSame, TaskType.SameShelfTask));
 		Host.RegisterScene("shelf_diff", () => Shelf(PlaySceneType.ShelfDiff, TaskType.DiffShelfTask));
 		RegisterShelfPrefabs();
@@ -23,7 +23,7 @@ public static partial class Scenes
 		for (int n = 2; n <= 6; n++)
 		{
 			int count = n;
-			Prefab("gallery/order/layout/size" + count, () => GalleryLayout(count));
+			Host.RegisterPrefab("gallery/order/layout/size" + count, () => GalleryLayout(count));
 		}
 	}
 
@@ -36,48 +36,23 @@ public static partial class Scenes
 		game.Type = pType;
 		game.taskType = pTask.ToString();
 		Add<MaterialHolder>(Make("MaterialHolder"));
-		MouseMouth mouth = Add<MouseMouth>(Make("MouseMouth"));
-		mouth.mMouthAnim = mouth.gameObject.AddComponent<Animator>();
+		Mouth();
 		return game;
 	}
 
 
-	/// <summary>A touchable piece: a unit box collider and a renderer.</summary>
-	static GameObject Piece(string pName, Transform pParent, Vector3 pPosition, string pTag = null)
+	/// <summary>Makes a piece touchable: a unit box collider and a renderer.</summary>
+	static GameObject Piece(GameObject pGo)
 	{
-		GameObject go = new GameObject(pName);
-		go.transform.parent = pParent;
-		go.transform.localPosition = pPosition;
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<MeshRenderer>();
-		if (pTag != null)
-		{
-			go.tag = pTag;
-		}
-		return go;
-	}
-
-	static GameObject Child(string pName, Transform pParent, Vector3 pPosition, string pTag = null)
-	{
-		GameObject go = new GameObject(pName);
-		go.transform.parent = pParent;
-		go.transform.localPosition = pPosition;
-		if (pTag != null)
-		{
-			go.tag = pTag;
-		}
-		return go;
-	}
-
-	static void Prefab(string pPath, System.Func<GameObject> pBuild)
-	{
-		Host.RegisterPrefab(pPath, pBuild);
+		pGo.AddComponent<BoxCollider>();
+		pGo.AddComponent<MeshRenderer>();
+		return pGo;
 	}
 
 	static GameObject PiecePrefab(string pPath)
 	{
 		string name = pPath.Substring(pPath.LastIndexOf('/') + 1);
-		return Piece(name, null, Vector3.zero);
+		return Piece(new GameObject(name));
 	}
 	#endregion
 
@@ -89,8 +64,8 @@ public static partial class Scenes
 		PlanetsGame game = GameScene<PlanetsGame>(pType, pTask);
 		game.FirstTouchDetector = Add<FirstTouchDetector>(Make("FirstTouchDetector"));
 		Ellipse ellipse = Add<Ellipse>(Make("Ellipse"));
-		ellipse.E = Child("E", ellipse.transform, new Vector3(-1f, 3f, 0f));
-		ellipse.F = Child("F", ellipse.transform, new Vector3(1f, 3f, 0f));
+		ellipse.E = Make("E", ellipse.transform, new Vector3(-1f, 3f, 0f));
+		ellipse.F = Make("F", ellipse.transform, new Vector3(1f, 3f, 0f));
 		game.Ellipse = ellipse;
 		GameObject cam = sRoot.transform.FindChild("Main Camera").gameObject;
 		Animator animator = cam.AddComponent<Animator>();
@@ -111,21 +86,21 @@ public static partial class Scenes
 		{
 			string name = layout.Substring(layout.IndexOf('/') + 1);
 			int count = name[0] - '0';
-			Prefab("planets/order/layout/" + layout, () => OrderLayout(count));
+			Host.RegisterPrefab("planets/order/layout/" + layout, () => OrderLayout(count));
 		}
 		foreach (string layout in sConceptLayouts)
 		{
 			int asteroids = layout[0] - '0';
 			string obj = layout.Substring(layout.IndexOf('/') + 1);
 			int count = int.Parse(obj.Substring(0, obj.IndexOf('_')));
-			Prefab("planets/concept/layout/" + layout, () => ConceptLayout(asteroids, count));
+			Host.RegisterPrefab("planets/concept/layout/" + layout, () => ConceptLayout(asteroids, count));
 		}
-		Prefab("planets/objects/ball", () => PiecePrefab("ball"));
+		Host.RegisterPrefab("planets/objects/ball", () => PiecePrefab("ball"));
 		for (int i = 1; i <= OrderPlanetsSubtask.MAXIMUM_NUMBER_OF_ASTEROIDS; i++)
 		{
 			int n = i;
-			Prefab("planets/objects/stars" + n, () => PiecePrefab("stars" + n));
-			Prefab("planets/numbers/" + n, () => PiecePrefab("number" + n));
+			Host.RegisterPrefab("planets/objects/stars" + n, () => PiecePrefab("stars" + n));
+			Host.RegisterPrefab("planets/numbers/" + n, () => PiecePrefab("number" + n));
 		}
 	}
 
@@ -137,10 +112,10 @@ public static partial class Scenes
 		for (int i = 1; i <= pCount; i++)
 		{
 			float x = (i - (pCount + 1) / 2f) * 2f;
-			Piece("Asteroid" + i, layout.transform, new Vector3(x, -3f, 0f), "Asteroid" + i).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-			Transform orbit = Child("Orbit" + i, layout.transform, Vector3.zero).transform;
-			Transform marker = Child("ObjToAsteroid", orbit, Vector3.zero, "Asteroid" + i).transform;
-			Child("Ref", marker, new Vector3((i - (pCount + 1) / 2f) * 0.9f, 4.54f, 0f), "RefPlanetsObject");
+			Piece(Make("Asteroid" + i, layout.transform, new Vector3(x, -3f, 0f), "Asteroid" + i)).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			Transform orbit = Make("Orbit" + i, layout.transform, Vector3.zero).transform;
+			Transform marker = Make("ObjToAsteroid", orbit, Vector3.zero, "Asteroid" + i).transform;
+			Make("Ref", marker, new Vector3((i - (pCount + 1) / 2f) * 0.9f, 4.54f, 0f), "RefPlanetsObject");
 		}
 		return layout;
 	}
@@ -150,16 +125,16 @@ public static partial class Scenes
 	static GameObject ConceptLayout(int pAsteroids, int pCount)
 	{
 		GameObject layout = new GameObject("ConceptLayout");
-		Transform group = Child("Asteroid1", Child("asteroids", layout.transform, Vector3.zero).transform, Vector3.zero, ConceptPlanetsObject.ASTEROIDS_TAG).transform;
+		Transform group = Make("Asteroid1", Make("asteroids", layout.transform, Vector3.zero).transform, Vector3.zero, ConceptPlanetsObject.ASTEROIDS_TAG).transform;
 		string[] colors = { "Green", "Orange", "Blue" };
 		for (int i = 0; i < pAsteroids; i++)
 		{
-			Piece(colors[i], group, new Vector3((i - (pAsteroids - 1) / 2f) * 3f, -3f, 0f), colors[i]).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			Piece(Make(colors[i], group, new Vector3((i - (pAsteroids - 1) / 2f) * 3f, -3f, 0f), colors[i])).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 		}
 		for (int i = 1; i <= pCount; i++)
 		{
-			Transform holder = Child("Obj" + i, layout.transform, Vector3.zero).transform;
-			Child("Ref", holder, new Vector3((i - (pCount + 1) / 2f) * 1.2f, 3f, 0f), "RefPlanetsObject");
+			Transform holder = Make("Obj" + i, layout.transform, Vector3.zero).transform;
+			Make("Ref", holder, new Vector3((i - (pCount + 1) / 2f) * 1.2f, 3f, 0f), "RefPlanetsObject");
 		}
 		return layout;
 	}
@@ -199,9 +174,9 @@ public static partial class Scenes
 
 	static GameObject CardSlot(Transform pParent, string pName, Vector3 pPosition)
 	{
-		GameObject slot = Child(pName, pParent, pPosition);
-		Child("Frame", slot.transform, Vector3.zero, "Frame").AddComponent<MeshRenderer>();
-		Piece("Card", Child("Canvas", slot.transform, Vector3.zero).transform, Vector3.zero, "ResGalleryObject");
+		GameObject slot = Make(pName, pParent, pPosition);
+		Make("Frame", slot.transform, Vector3.zero, "Frame").AddComponent<MeshRenderer>();
+		Piece(Make("Card", Make("Canvas", slot.transform, Vector3.zero).transform, Vector3.zero, "ResGalleryObject"));
 		return slot;
 	}
 	#endregion
@@ -229,15 +204,15 @@ public static partial class Scenes
 
 	static void RegisterShelfPrefabs()
 	{
-		Prefab("shelf/layout/shelfBox", () => ShelfBox(false));
-		Prefab("shelf/layout/shelfBoxHowTo", () => ShelfBox(true));
+		Host.RegisterPrefab("shelf/layout/shelfBox", () => ShelfBox(false));
+		Host.RegisterPrefab("shelf/layout/shelfBoxHowTo", () => ShelfBox(true));
 		foreach (string layout in new[] { "4", "5", "6", "4a" })
 		{
 			int count = layout[0] - '0';
-			Prefab("shelf/layout/" + layout, () => ShelfRow(count));
+			Host.RegisterPrefab("shelf/layout/" + layout, () => ShelfRow(count));
 		}
-		Prefab("shelf/objects/teddyBlue", () => PiecePrefab("teddyBlue"));
-		Prefab("shelf/objects/teddy", () =>
+		Host.RegisterPrefab("shelf/objects/teddyBlue", () => PiecePrefab("teddyBlue"));
+		Host.RegisterPrefab("shelf/objects/teddy", () =>
 		{
 			GameObject teddy = PiecePrefab("teddy");
 			RelatedGameObj related = teddy.AddComponent<RelatedGameObj>();
@@ -261,18 +236,18 @@ public static partial class Scenes
 		GameObject box = new GameObject("ShelfBox");
 		for (int i = 1; i <= SameShelfTask.NUMBER_OF_SUBTASKS; i++)
 		{
-			GameObject shelf = Child("Shelf" + i, box.transform, new Vector3(((i - 1) % 3 - 1) * 4f, i <= 3 ? 2f : -2f, 0f), "LayoutShelf" + i);
+			GameObject shelf = Make("Shelf" + i, box.transform, new Vector3(((i - 1) % 3 - 1) * 4f, i <= 3 ? 2f : -2f, 0f), "LayoutShelf" + i);
 			shelf.AddComponent<Layout>();
-			Child("Left", shelf.transform, new Vector3(-0.8f, 0f, 0f), "ShelfObject");
-			Child("Right", shelf.transform, new Vector3(0.8f, 0f, 0f), "ShelfObject");
+			Make("Left", shelf.transform, new Vector3(-0.8f, 0f, 0f), "ShelfObject");
+			Make("Right", shelf.transform, new Vector3(0.8f, 0f, 0f), "ShelfObject");
 		}
 		if (pHowTo)
 		{
 			string[] toys = { "Duck", "Snail", "Loccomotive" };
 			for (int i = 0; i < toys.Length; i++)
 			{
-				Piece("left" + toys[i], box.transform, new Vector3(-1f, 6f + 2f * i, 0f)).AddComponent<Rigidbody>();
-				Piece("right" + toys[i], box.transform, new Vector3(1f, 6f + 2f * i, 0f)).AddComponent<Rigidbody>();
+				Piece(Make("left" + toys[i], box.transform, new Vector3(-1f, 6f + 2f * i, 0f))).AddComponent<Rigidbody>();
+				Piece(Make("right" + toys[i], box.transform, new Vector3(1f, 6f + 2f * i, 0f))).AddComponent<Rigidbody>();
 			}
 		}
 		return box;
@@ -284,7 +259,7 @@ public static partial class Scenes
 		GameObject row = new GameObject("ShelfRow");
 		for (int i = 0; i < pCount; i++)
 		{
-			Child("Place" + i, row.transform, new Vector3((i - (pCount - 1) / 2f) * 1.6f, 0f, 0f), "ShelfObject");
+			Make("Place" + i, row.transform, new Vector3((i - (pCount - 1) / 2f) * 1.6f, 0f, 0f), "ShelfObject");
 		}
 		return row;
 	}
@@ -316,8 +291,8 @@ public static partial class Scenes
 		for (int i = 0; i < pCount; i++)
 		{
 			float x = (i - (pCount - 1) / 2f) * 2f;
-			Piece("Frame", Child("Place" + i, layout.transform, new Vector3(x, 2f, 1f), "Photo" + i).transform, Vector3.zero, "Frame");
-			Piece("Canvas", Child("Slot" + i, layout.transform, new Vector3(x, -2f, 0f), "Photo" + i).transform, Vector3.zero, "ResGalleryObject");
+			Piece(Make("Frame", Make("Place" + i, layout.transform, new Vector3(x, 2f, 1f), "Photo" + i).transform, Vector3.zero, "Frame"));
+			Piece(Make("Canvas", Make("Slot" + i, layout.transform, new Vector3(x, -2f, 0f), "Photo" + i).transform, Vector3.zero, "ResGalleryObject"));
 		}
 		return layout;
 	}

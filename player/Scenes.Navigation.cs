@@ -56,8 +56,7 @@ public static partial class Scenes
 		puppy.Barking = new AudioClip[0];
 		avatar.Puppy = puppy;
 
-		GameObject mouth = Make("MouseMouth");
-		Add<MouseMouth>(mouth).mMouthAnim = mouth.AddComponent<Animator>();
+		Mouth();
 		Add<MaterialHolder>(Make("MaterialHolder"));
 
 		GameObject minimap = Make("NavigationMinimap");

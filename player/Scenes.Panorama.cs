@@ -11,8 +11,8 @@ public static partial class Scenes
 		Host.RegisterScene("panorama_missingTops", () => Panorama("MissingTopsTask", PlaySceneType.PanoramaMissingTops));
 		Host.RegisterScene("panorama_shadow", () => Panorama("ShadowTask", PlaySceneType.PanoramaShadow));
 		Host.RegisterScene("panorama_memory", () => Panorama("MemoryPanoramaTask", PlaySceneType.PanoramaMemory));
-		Host.RegisterPrefab("panorama/layout/objectsInRow_4", () => RowLayout(4, false));
-		Host.RegisterPrefab("panorama/layout/platformsInRow_4", () => RowLayout(4, true));
+		Host.RegisterPrefab("panorama/layout/objectsInRow_4", () => RowLayout(4, 2f, false, false));
+		Host.RegisterPrefab("panorama/layout/platformsInRow_4", () => RowLayout(4, 2f, true, true));
 		Host.RegisterScene("hoover", Hoover);
 		Host.RegisterPrefab("hoover/context/room_0/context_0", () => new GameObject("context_0"));
 		Host.RegisterPrefab("hoover/context/room_0/Under/spotLayout_0", () => SpotLayout("HooverGame_Under_Table", "HooverGame_On_Table", -1.5f));
@@ -34,14 +34,10 @@ public static partial class Scenes
 		game.taskType = pTaskType;
 		game.Type = pType;
 		game.replacementShader = null;
-		game.topRowSpot = Make("topRowSpot").transform;
-		game.topRowSpot.position = new Vector3(0f, 1.5f, 1f);
-		game.bottomRowSpot = Make("bottomRowSpot").transform;
-		game.bottomRowSpot.position = new Vector3(0f, -1.5f, 0f);
+		RowSpots(new Vector3(0f, 1.5f, 1f), new Vector3(0f, -1.5f, 0f), new Vector3(0f, -3.5f, 0f),
+			out game.topRowSpot, out game.bottomRowSpot, out game.optionArea);
 		// The option area lies behind the options and is not hit by their rays (layer Ignore Raycast).
-		game.optionArea = Make("optionArea");
 		game.optionArea.layer = 2;
-		game.optionArea.transform.position = new Vector3(0f, -3.5f, 0f);
 		game.optionArea.transform.localScale = new Vector3(12f, 3f, 0.1f);
 		game.optionArea.AddComponent<MeshRenderer>();
 		game.optionArea.AddComponent<BoxCollider>();
@@ -71,42 +67,6 @@ public static partial class Scenes
 		solution.LayoutSpot.localPosition = Vector3.zero;
 		solution.Animator = chariot.AddComponent<Animator>();
 		Add<GOPool>(Make("GOPool"));
-	}
-
-	/// <summary>The mouse that speaks the instructions; its mouth's animator plays Talking and Smile.</summary>
-	static void Mouth()
-	{
-		GameObject mouse = Make("MouseMouth");
-		Add<MouseMouth>(mouse).mMouthAnim = mouse.AddComponent<Animator>();
-	}
-
-	/// <summary>A layout of proxies in a row, 2 apart, with or without the platforms they stand on.</summary>
-	static GameObject RowLayout(int pCount, bool pPlatforms)
-	{
-		GameObject go = new GameObject("layout");
-		Layout layout = go.AddComponent<Layout>();
-		layout.proxies = new GameObject[pCount];
-		layout.instanceContext = new GameObject[pPlatforms ? pCount : 0];
-		for (int i = 0; i < pCount; i++)
-		{
-			GameObject proxy = new GameObject("proxy_" + i);
-			proxy.transform.parent = go.transform;
-			proxy.transform.localPosition = new Vector3((i - (pCount - 1) / 2f) * 2f, 0f, 0f);
-			layout.proxies[i] = proxy;
-			if (!pPlatforms)
-			{
-				continue;
-			}
-			// The platform a model stands on (the memory game's drop spots), wider than the model.
-			GameObject platform = new GameObject("platform_" + i);
-			platform.transform.parent = go.transform;
-			platform.transform.localPosition = proxy.transform.localPosition;
-			platform.transform.localScale = new Vector3(1.8f, 1f, 1f);
-			platform.AddComponent<MeshRenderer>();
-			platform.AddComponent<BoxCollider>();
-			layout.instanceContext[i] = platform;
-		}
-		return go;
 	}
 
 	/// <summary>A building: a GameModel with a box collider and renderer, and its top as the last level.</summary>

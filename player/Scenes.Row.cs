@@ -19,7 +19,7 @@ public static partial class Scenes
 		foreach (int n in sRowLengths)
 		{
 			int length = n;
-			Host.RegisterPrefab("row/layout/objectsInRow_" + n, () => RowLayout(length));
+			Host.RegisterPrefab("row/layout/objectsInRow_" + n, () => RowLayout(length, RowSpacing, true, false));
 		}
 		for (int k = 0; k < BuildingTypes; k++)
 		{
@@ -40,8 +40,7 @@ public static partial class Scenes
 		arrow.SetActive(false);
 		Make("ArrowsOption").AddComponent<Animator>();
 		Make("QuestionMarkPositioner");
-		MouseMouth mouth = Add<MouseMouth>(Make("MouseMouth"));
-		mouth.mMouthAnim = mouth.gameObject.AddComponent<Animator>();
+		Mouth();
 		Add<Bell>(Make("Bell"));
 		if (pType == PlaySceneType.RowRotate)
 		{
@@ -51,13 +50,18 @@ public static partial class Scenes
 		RowGame game = Add<RowGame>(Make("RowGame"));
 		game.Type = pType;
 		game.taskType = pTaskType;
-		game.topRowSpot = Make("topRowSpot").transform;
-		game.topRowSpot.position = new Vector3(0f, 1.5f, 0f);
-		game.bottomRowSpot = Make("bottomRowSpot").transform;
-		game.bottomRowSpot.position = new Vector3(0f, -2.5f, 0f);
-		game.optionArea = Make("optionArea");
-		game.optionArea.transform.position = new Vector3(5f, -2.5f, -1f);
+		RowSpots(new Vector3(0f, 1.5f, 0f), new Vector3(0f, -2.5f, 0f), new Vector3(5f, -2.5f, -1f),
+			out game.topRowSpot, out game.bottomRowSpot, out game.optionArea);
 		game.SolutionArrow = arrow;
+	}
+
+	/// <summary>The spots of a row or panorama game, at these places: the top row's, the bottom row's
+	/// and the option area.</summary>
+	static void RowSpots(Vector3 pTop, Vector3 pBottom, Vector3 pOptions, out Transform pTopSpot, out Transform pBottomSpot, out GameObject pOptionArea)
+	{
+		pTopSpot = Make("topRowSpot", null, pTop).transform;
+		pBottomSpot = Make("bottomRowSpot", null, pBottom).transform;
+		pOptionArea = Make("optionArea", null, pOptions);
 	}
 
 	/// <summary>The crane above the row: its holder, the touchable cage with the load spot, and the
@@ -89,21 +93,34 @@ public static partial class Scenes
 		c.TopRightCorner.position = new Vector3(7f, 4f, 0f);
 	}
 
-	/// <summary>A row of pLength proxies, centred on the layout's origin.</summary>
-	static GameObject RowLayout(int pLength)
+	/// <summary>A layout of pCount proxies in a row, pSpacing apart and centred on its origin (Resources.Load
+	/// names it after its path). With pContexts it has an instance context per proxy: empty, or with
+	/// pPlatforms the platform its model stands on (the memory game's drop spots), wider than the model.</summary>
+	static GameObject RowLayout(int pCount, float pSpacing, bool pContexts, bool pPlatforms)
 	{
-		GameObject root = new GameObject("objectsInRow_" + pLength);
-		Layout layout = root.AddComponent<Layout>();
-		layout.proxies = new GameObject[pLength];
-		layout.instanceContext = new GameObject[pLength];
-		for (int i = 0; i < pLength; i++)
+		GameObject go = new GameObject("layout");
+		Layout layout = go.AddComponent<Layout>();
+		layout.proxies = new GameObject[pCount];
+		layout.instanceContext = new GameObject[pContexts ? pCount : 0];
+		for (int i = 0; i < pCount; i++)
 		{
 			GameObject proxy = new GameObject("proxy_" + i);
-			proxy.transform.parent = root.transform;
-			proxy.transform.localPosition = new Vector3((i - (pLength - 1) / 2f) * RowSpacing, 0f, 0f);
+			proxy.transform.parent = go.transform;
+			proxy.transform.localPosition = new Vector3((i - (pCount - 1) / 2f) * pSpacing, 0f, 0f);
 			layout.proxies[i] = proxy;
+			if (!pPlatforms)
+			{
+				continue;
+			}
+			GameObject platform = new GameObject("platform_" + i);
+			platform.transform.parent = go.transform;
+			platform.transform.localPosition = proxy.transform.localPosition;
+			platform.transform.localScale = new Vector3(1.8f, 1f, 1f);
+			platform.AddComponent<MeshRenderer>();
+			platform.AddComponent<BoxCollider>();
+			layout.instanceContext[i] = platform;
 		}
-		return root;
+		return go;
 	}
 
 	/// <summary>A building of two levels (ground_K, roof_K), each with its collider, under a collider

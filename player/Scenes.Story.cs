@@ -28,8 +28,8 @@ public static partial class Scenes
 			LightTurnedOnScene s = StoryScene<LightTurnedOnScene>(PlaySceneType.LightTurnedOn);
 			StoryMouse();
 			s.FogMachine = Add<FogMachine>(Make("FogMachine"));
-			s.Here = StoryAt("Here", new Vector3(-4f, 0f, 3f)).transform;
-			s.There = StoryAt("There", new Vector3(4f, 0f, 3f)).transform;
+			s.Here = Make("Here", null, new Vector3(-4f, 0f, 3f)).transform;
+			s.There = Make("There", null, new Vector3(4f, 0f, 3f)).transform;
 		});
 		Host.RegisterScene(SceneManager.NIVA_CALL, NivaCall);
 		Host.RegisterScene(SceneManager.INTERLUDE_PAINTING, Painting);
@@ -55,16 +55,10 @@ public static partial class Scenes
 		pTarget.GetType().GetField(pField, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pTarget, pValue);
 	}
 
-	static GameObject StoryAt(string pName, Vector3 pPosition, Transform pParent = null)
-	{
-		GameObject go = Make(pName, pParent);
-		go.transform.position = pPosition;
-		return go;
-	}
-
+	/// <summary>A touchable object (a box collider) with its script, at pPosition in its parent's space.</summary>
 	static T StoryTouchable<T>(string pName, Vector3 pPosition, Transform pParent = null) where T : Component
 	{
-		GameObject go = StoryAt(pName, pPosition, pParent);
+		GameObject go = Make(pName, pParent, pPosition);
 		go.AddComponent<BoxCollider>();
 		return Add<T>(go);
 	}
@@ -123,7 +117,7 @@ public static partial class Scenes
 	static void StoryJourney<T>(PlaySceneType pType, string pGoal, float pFromX, float pToX, bool pMentionDirection) where T : PlayScene<T>
 	{
 		T s = StoryScene<T>(pType);
-		GameObject goal = StoryAt(pGoal, new Vector3(pToX, 2f, 0f));
+		GameObject goal = Make(pGoal, null, new Vector3(pToX, 2f, 0f));
 		BoxCollider zone = goal.AddComponent<BoxCollider>();
 		zone.isTrigger = true;
 		zone.size = new Vector3(2f, 2f, 2f);
@@ -141,19 +135,19 @@ public static partial class Scenes
 	{
 		OutsideAtelierScene s = StoryScene<OutsideAtelierScene>(PlaySceneType.OutsideAtelier);
 		StoryMouse();
-		s.Doors = Add<AtelierDoors>(StoryAt("AtelierDoors", new Vector3(0f, 1f, 4.5f)));
+		s.Doors = Add<AtelierDoors>(Make("AtelierDoors", null, new Vector3(0f, 1f, 4.5f)));
 		s.Doors.LeftHinge = Make("LeftHinge", s.Doors.transform).transform;
 		s.Doors.AngleDelta = new Vector3(0f, -3f, 0f);
 		s.Doors.AngleWhenOpened = new Vector3(0f, -90f, 0f);
-		GameObject entrance = StoryAt("Entrance", new Vector3(0f, 1f, 4f));
+		GameObject entrance = Make("Entrance", null, new Vector3(0f, 1f, 4f));
 		entrance.AddComponent<BoxCollider>().size = new Vector3(2f, 3f, 1f);
 		s.Entrance = entrance.transform;
-		s.DistanceOnTouch = StoryAt("DistanceOnTouch", Vector3.zero).transform;
+		s.DistanceOnTouch = Make("DistanceOnTouch", null, Vector3.zero).transform;
 		Transform dogs = Make("Dogs").transform;
 		s.Dogs = new GameObject[StoryDogNames.Length];
 		for (int i = 0; i < s.Dogs.Length; i++)
 		{
-			s.Dogs[i] = StoryAt(StoryDogNames[i], new Vector3(-6f + 3f * i, -3f, 0f), dogs);
+			s.Dogs[i] = Make(StoryDogNames[i], dogs, new Vector3(-6f + 3f * i, -3f, 0f));
 			s.Dogs[i].AddComponent<BoxCollider>();
 		}
 	}
@@ -164,7 +158,7 @@ public static partial class Scenes
 		LocationTransition t = Add<LocationTransition>(Make(pName, pParent));
 		t.Transition = new Transition { SecondsToGo = 1f, Probability = pProbability, Speed = 2f,
 			Conditions = new Transition.Condition[0], Animations = new[] { new PlayAnimation(Puppy.WALKING_ANIM, 0f, 0) } };
-		t.Location = Add<Location>(StoryAt(pName + "Location", pPlace, t.transform));
+		t.Location = Add<Location>(Make(pName + "Location", t.transform, pPlace));
 		t.Location.Animations = new[] { new PlayAnimation(Puppy.SIT_ANIM, 0.5f, 0) };
 		return t;
 	}
@@ -209,8 +203,8 @@ public static partial class Scenes
 		s.LightDependent = Make("LightDependent");
 		s.LightIndependent = Make("LightIndependent");
 		s.DogsEyes = Make("DogsEyes");
-		s.HereThere = new[] { StoryAt("Here", new Vector3(-4f, 0f, 3f)).transform, StoryAt("There", new Vector3(4f, 0f, 3f)).transform };
-		s.LightSwitch = StoryAt("LightSwitch", new Vector3(6f, 1f, 4f)).transform;
+		s.HereThere = new[] { Make("Here", null, new Vector3(-4f, 0f, 3f)).transform, Make("There", null, new Vector3(4f, 0f, 3f)).transform };
+		s.LightSwitch = Make("LightSwitch", null, new Vector3(6f, 1f, 4f)).transform;
 		s.MouseEyesTurning = Add<Turning>(Make("MouseEyes", mouse.transform));
 		s.LightAnimator = Make("Light").AddComponent<Animator>();
 		s.SquibAnimator = Make("Squib").AddComponent<Animator>();
@@ -229,7 +223,7 @@ public static partial class Scenes
 	{
 		NivaCallScene s = StoryScene<NivaCallScene>(PlaySceneType.NivaCall);
 		StoryMouse();
-		GameObject helenMouse = StoryAt("HelenMouse", new Vector3(3f, 0f, 2f));
+		GameObject helenMouse = Make("HelenMouse", null, new Vector3(3f, 0f, 2f));
 		Animator anim = helenMouse.AddComponent<Animator>();
 		anim.AddTransition("vibrate", "ringing");
 		anim.AddStateEvent("ringing", "ItIsNivaCalling");
@@ -241,7 +235,7 @@ public static partial class Scenes
 		anim.AddStateEvent("talking", "PutToMouthSpot");
 		s.Phone = Add<RingingPhone>(helenMouse);
 		s.Phone.Animator = s.HelenMouseAnimator = anim;
-		s.Phone.PhoneTrans = StoryAt("Phone", new Vector3(0f, -1f, 1f)).transform;
+		s.Phone.PhoneTrans = Make("Phone", null, new Vector3(0f, -1f, 1f)).transform;
 		s.Phone.HandSpot = Make("HandSpot", helenMouse.transform).transform;
 		s.Phone.MouthSpot = Make("MouthSpot", helenMouse.transform).transform;
 		s.Phone.Speaker = s.Phone.PhoneTrans.gameObject.AddComponent<AudioSource>();
@@ -269,7 +263,7 @@ public static partial class Scenes
 			s.Bricks[i] = StoryTouchable<Brick>("Brick" + (i + 1), new Vector3(-2.5f + i, 1f, 0f));
 			s.Bricks[i].gameObject.AddComponent<MeshRenderer>().material = StoryMaterial("Plaster");
 		}
-		s.pickedColorMarker = StoryAt("PickedColor", new Vector3(5f, -4f, 0f));
+		s.pickedColorMarker = Make("PickedColor", null, new Vector3(5f, -4f, 0f));
 		s.pickedColorMarker.AddComponent<MeshRenderer>();
 	}
 
@@ -297,7 +291,7 @@ public static partial class Scenes
 		s.Puppies = new Puppy[StoryDogNames.Length];
 		for (int i = 0; i < StoryDogNames.Length; i++)
 		{
-			s.Positions[i] = StoryAt("Seat" + i, i == 0 ? new Vector3(0f, 0f, 1f) : new Vector3(-6f + 2.5f * i, 3f, 2f)).transform;
+			s.Positions[i] = Make("Seat" + i, null, i == 0 ? new Vector3(0f, 0f, 1f) : new Vector3(-6f + 2.5f * i, 3f, 2f)).transform;
 			Puppy p = StoryPuppy(StoryDogNames[i], s.Positions[i].position);
 			p.PossibleAccessories = new AccessoryContainer[types.Length];
 			for (int j = 0; j < types.Length; j++)
@@ -317,15 +311,15 @@ public static partial class Scenes
 		FetchScene s = StoryScene<FetchScene>(PlaySceneType.Fetch);
 		StoryMouse();
 		s.Bell = StoryBell();
-		GameObject dog = StoryAt("Dog", new Vector3(3f, -3f, 2f));
+		GameObject dog = Make("Dog", null, new Vector3(3f, -3f, 2f));
 		DogFetching fetching = Add<DogFetching>(dog);
-		fetching.Puppy = StoryPuppy("Puppy", dog.transform.position, dog.transform);
-		fetching.GoodDogSpot = StoryAt("GoodDogSpot", dog.transform.position);
-		GameObject back = StoryAt("BackPlane", new Vector3(0f, 0f, 20f));
+		fetching.Puppy = StoryPuppy("Puppy", Vector3.zero, dog.transform);
+		fetching.GoodDogSpot = Make("GoodDogSpot", null, dog.transform.position);
+		GameObject back = Make("BackPlane", null, new Vector3(0f, 0f, 20f));
 		back.AddComponent<BoxCollider>().size = new Vector3(40f, 20f, 0.1f);
 		FetchStick stick = Add<FetchStick>(Make("Stick"));
 		stick.gameObject.AddComponent<BoxCollider>();
-		stick.SpotInMouth = StoryAt("SpotInMouth", dog.transform.position + new Vector3(0f, 0.5f, -1f), dog.transform);
+		stick.SpotInMouth = Make("SpotInMouth", dog.transform, new Vector3(0f, 0.5f, -1f));
 		stick.BackPlain = back;
 		stick.Dog = fetching;
 		fetching.Stick = stick;

@@ -56,11 +56,20 @@ public static partial class Scenes
 		return cam.AddComponent<Camera>();
 	}
 
-	/// <summary>A scene object under the root.</summary>
-	static GameObject Make(string pName, Transform pParent = null)
+	/// <summary>A scene object under pParent (the root if none); when given, at pPosition in its
+	/// parent's space and tagged pTag.</summary>
+	static GameObject Make(string pName, Transform pParent = null, Vector3? pPosition = null, string pTag = null)
 	{
 		GameObject go = new GameObject(pName);
 		go.transform.parent = pParent ?? sRoot.transform;
+		if (pPosition.HasValue)
+		{
+			go.transform.localPosition = pPosition.Value;
+		}
+		if (pTag != null)
+		{
+			go.tag = pTag;
+		}
 		return go;
 	}
 
@@ -144,10 +153,16 @@ public static partial class Scenes
 		Mouse3D mouse = Add<Mouse3D>(go);
 		mouse.Animator = go.AddComponent<Animator>();
 		mouse.MyTurning = Add<Turning>(go);
-		GameObject mouth = Make("MouseMouth", go.transform);
-		mouse.Mouth = Add<MouseMouth>(mouth);
-		mouse.Mouth.mMouthAnim = mouth.AddComponent<Animator>();
+		mouse.Mouth = Mouth(go.transform);
 		return mouse;
+	}
+
+	/// <summary>The mouse's mouth that speaks the instructions; its animator plays Talking and Smile.</summary>
+	static MouseMouth Mouth(Transform pParent = null)
+	{
+		MouseMouth mouth = Add<MouseMouth>(Make("MouseMouth", pParent));
+		mouth.mMouthAnim = mouth.gameObject.AddComponent<Animator>();
+		return mouth;
 	}
 
 	static void UserMenu<T>() where T : Component
