@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -8,28 +7,21 @@ using Xunit;
 /// <summary>The extension games on the disc, each played through one subtask, right and wrong.</summary>
 public class ExtensionsTests : IDisposable
 {
-	const string User = "Ema";
-
 	/// <summary>Leaves a fresh process's state (the store unpaid) to the tests after these.</summary>
 	public void Dispose()
 	{
 		new Play();
 	}
 
-	/// <summary>A user of the game, the full content bought by the test's own purchase call, then the
-	/// disc scene started by the game's own code.</summary>
+	/// <summary>A new user, the full content bought, then the disc scene started by the game's own
+	/// code.</summary>
 	static Play Start(string pScene, string pSkillKey = null, int pSkill = 0)
 	{
-		Play play = new Play().Do("wait 20");
-		User user = new User(User, "noImg");
-		UserManager.SUsers.AddFirst(user);
-		UserManager.CurrentUser = user;
-		Soomla.Store.StoreEvents.RaiseMarketPurchase(Economy.WholeContentItem, string.Empty, new Dictionary<string, string>());
+		Play play = Play.WithUser(true);
 		if (pSkillKey != null)
 		{
-			user.SetSkill(pSkillKey, pSkill);
+			UserManager.CurrentUser.SetSkill(pSkillKey, pSkill);
 		}
-		play.Do("wait 2");
 		// As leaving the hub for a disc item does: the play is off the storyline.
 		SceneManager.IsStorylineRun = false;
 		App.LoadScene(pScene);

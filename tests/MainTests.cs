@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -7,15 +6,11 @@ using Xunit;
 
 public class MainTests
 {
-	/// <summary>Starts the game, gives it a trial user as CreateUser does, and goes to "main" for a
-	/// checkpoint as the game's scenes do (RequestedScene, then App.LoadScene).</summary>
+	/// <summary>Starts the game with a trial user and goes to "main" for a checkpoint as the game's
+	/// scenes do (RequestedScene, then App.LoadScene).</summary>
 	static Play InMain(PlaySceneType pCheckpoint)
 	{
-		Play play = new Play().Do("wait 20");
-		User user = new User("Ema", "img", true, DateTime.UtcNow);
-		user.ReachedPlayScene = PlaySceneType.JourneyThereTrial;
-		UserManager.SUsers.AddFirst(user);
-		UserManager.CurrentUser = user;
+		Play play = Play.WithUser();
 		SceneManager.RequestedScene = pCheckpoint;
 		App.LoadScene(SceneManager.MAIN, false);
 		return play.Do("wait 1");
@@ -33,7 +28,7 @@ public class MainTests
 
 		Assert.Equal(new[] { "clip: MainScene_Greetings", "clip: MainScene_FindGamesWithCogWheels", "clip: MainScene_TouchMeAndLetsGo" }, Lines(play, "clip: MainScene"));
 		Assert.Equal(PlaySceneType.MainTrial, UserManager.CurrentUser.ReachedPlayScene);
-		Assert.Contains(Directory.GetFiles(play.DataPath, "*", SearchOption.AllDirectories), f => f.Contains("Ema"));
+		Assert.Contains("<ReachedPlayScene>MainTrial</ReachedPlayScene>", File.ReadAllText(Path.Combine(play.DataPath, "spatialOrientation", "users", "Ema0")));
 		Assert.Equal("scene: panorama_shadow", Lines(play, "scene: ").Last());
 		Assert.True(SceneManager.IsStorylineRun);
 	}
@@ -118,29 +113,19 @@ public class MainTests
 		Assert.True(File.Exists(Path.Combine(play.DataPath, "spatialOrientation", "Config")));
 	}
 
+	/// <summary>A repeated MainTrial steps from its first place; the first scene has no previous one
+	/// and a scene outside the trial neither, both answered with Main.</summary>
 	[Theory]
-	[InlineData(PlaySceneType.OutsideAtelier, PlaySceneType.MainTrial)]
-	[InlineData(PlaySceneType.MainTrial, PlaySceneType.PanoramaShadow)]
-	[InlineData(PlaySceneType.Parade, PlaySceneType.MainTrial)]
-	[InlineData(PlaySceneType.FreedHelen, PlaySceneType.Main)]
-	public void TrialNextSceneLoopsBackToMainTrial(PlaySceneType pFrom, PlaySceneType pNext)
-	{
-		new Play();
-		SceneManager.Init();
-
-		Assert.Equal(pNext, SceneManager.NextSceneType(pFrom));
-	}
-
-	[Theory]
-	[InlineData(PlaySceneType.MainTrial, PlaySceneType.OutsideAtelier)]
-	[InlineData(PlaySceneType.JourneyThereTrial, PlaySceneType.Main)]
-	[InlineData(PlaySceneType.NavigationMaze, PlaySceneType.MainTrial)]
-	public void TrialPrevSceneType(PlaySceneType pFrom, PlaySceneType pPrev)
+	[InlineData(PlaySceneType.MainTrial, PlaySceneType.OutsideAtelier, PlaySceneType.PanoramaShadow)]
+	[InlineData(PlaySceneType.JourneyThereTrial, PlaySceneType.Main, PlaySceneType.OutsideAtelier)]
+	[InlineData(PlaySceneType.FreedHelen, PlaySceneType.Main, PlaySceneType.Main)]
+	public void TrialPrevAndNextSceneType(PlaySceneType pFrom, PlaySceneType pPrev, PlaySceneType pNext)
 	{
 		new Play();
 		SceneManager.Init();
 
 		Assert.Equal(pPrev, SceneManager.PrevSceneType(pFrom));
+		Assert.Equal(pNext, SceneManager.NextSceneType(pFrom));
 	}
 
 	[Theory]

@@ -172,6 +172,8 @@ public class MenusTests
 	[InlineData("Service unavailable", null)]
 	public void ReplyIsReadWithoutItsAdAndGivesNoBonus(string pReply, bool? pOK)
 	{
+		// Unpaid, as the bonus is given only then.
+		new Play();
 		NetMessage message = XmlSerialization.DeserializeFromText<NetMessage>(Connection.RemoveAd(pReply));
 
 		Assert.Equal(pOK, message == null ? (bool?)null : message.mOK);

@@ -1,23 +1,14 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class NavigationTests
 {
-	/// <summary>Starts the player, makes a user, and (with pFull) raises the test's own purchase;
-	/// then loads the scene as the game's flow does and waits for the first instruction to end.</summary>
+	/// <summary>A new user, with pFull the whole content bought; then the scene loaded as the game's
+	/// flow does, and the first instruction waited out.</summary>
 	static Play Open(string pScene, bool pFull = false)
 	{
-		Play play = new Play().Do("wait 20");
-		User user = new User("Ema", "noImg", true, System.DateTime.UtcNow, 1800f);
-		UserManager.SUsers.AddFirst(user);
-		UserManager.CurrentUser = user;
-		if (pFull)
-		{
-			Soomla.Store.StoreEvents.RaiseMarketPurchase(Economy.WholeContentItem, "", new Dictionary<string, string>());
-			play.Do("wait 3");
-		}
+		Play play = Play.WithUser(pFull);
 		App.LoadScene(pScene);
 		play.Do("wait 12");
 		return play;
@@ -84,9 +75,8 @@ public class NavigationTests
 
 	/// <summary>Follows the spoken path tile by tile, after each instruction has been said, until the
 	/// subtask reaches the finish.</summary>
-	static int WalkChains(Play pPlay)
+	static void WalkChains(Play pPlay)
 	{
-		int steps = 0;
 		VoiceNavigationSubtask subtask = Voice;
 		for (int i = 0; i < 300 && !subtask.IsFinished; i++)
 		{
@@ -96,10 +86,8 @@ public class NavigationTests
 				continue;
 			}
 			Step(pPlay, subtask.Pathway.Current.Next.Value.position);
-			steps++;
 		}
 		Assert.True(subtask.IsFinished);
-		return steps;
 	}
 
 	[Theory]
@@ -110,7 +98,7 @@ public class NavigationTests
 		Play play = Open(pScene, true);
 		Assert.Contains("clip: NavigationGame_Command_", play.Text);
 		WrongStep(play);
-		int steps = WalkChains(play);
+		WalkChains(play);
 		play.Do("wait 8");
 
 		Assert.Contains("scene: main", play.Text);

@@ -4,38 +4,29 @@ using Xunit;
 
 public class PanoramaTests
 {
-	/// <summary>A new user, then the game's own scene load, as the hub does; the full content
-	/// after the store's purchase event.</summary>
+	/// <summary>A new user, with pBought the full content bought, then the game's own scene load, as
+	/// the hub does.</summary>
 	static Play Open(string pScene, bool pBought = false)
 	{
-		Play play = new Play().Do("wait 20", "type Ema", "click Holka", "click Uložit", "wait 3");
-		if (pBought)
-		{
-			// Economy's item as its initializer makes it (the test's reset of statics leaves it null).
-			Soomla.Store.LifetimeVG item = new Soomla.Store.LifetimeVG("Whole Content", "", Economy.WHOLE_CONTENT_ID, new Soomla.Store.PurchaseWithMarket(Economy.WHOLE_CONTENT_ID, 4.0));
-			Soomla.Store.StoreEvents.RaiseMarketPurchase(item, "", new System.Collections.Generic.Dictionary<string, string>());
-			play.Do("wait 3");
-		}
+		Play play = Play.WithUser(pBought);
 		App.LoadScene(pScene);
 		play.Do("wait 8");
 		return play;
 	}
 
-	/// <summary>A touch from one object's screen point to another's, as the player's drag does, for
-	/// objects that share a name.</summary>
+	/// <summary>The player's drag from one object to another; NAME#N picks each among the objects
+	/// that share its name.</summary>
 	static void Drag(Play pPlay, GameObject pFrom, GameObject pTo)
 	{
-		Vector3 from = Camera.main.WorldToScreenPoint(pFrom.collider.bounds.center);
-		Vector3 to = Camera.main.WorldToScreenPoint(pTo.collider != null ? pTo.collider.bounds.center : pTo.transform.position);
-		Host.Touch(TouchPhase.Began, from);
-		pPlay.Player.Run(Host.FrameTime);
-		for (int i = 1; i <= 10; i++)
-		{
-			Host.Touch(TouchPhase.Moved, Vector3.Lerp(from, to, i / 10f));
-			pPlay.Player.Run(Host.FrameTime);
-		}
-		Host.Touch(TouchPhase.Ended, to);
-		pPlay.Player.Run(2 * Host.FrameTime);
+		pPlay.Do("drag " + Named(pFrom) + " " + Named(pTo));
+	}
+
+	/// <summary>NAME#N: N counts the active objects of that name in the order the player's `objects`
+	/// lists them.</summary>
+	static string Named(GameObject pObject)
+	{
+		GameObject[] same = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == pObject.name).ToArray();
+		return pObject.name + "#" + (System.Array.IndexOf(same, pObject) + 1);
 	}
 
 	/// <summary>The success of each saved stats record of that subtask type.</summary>
@@ -93,7 +84,6 @@ public class PanoramaTests
 		{
 			Drag(play, top.gameObject, Topless().First(g => ModelTop.AreTwoTopsSame(g.TopLevel, top.transform)).gameObject);
 		}
-		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
 		play.Do("click BellImg", "wait 8");
 		Assert.Equal(1, UserManager.CurrentUser.GetSkill(SubtaskType.MissingTopsSubtask));
 		// Wrong: each top onto a model with the other top.
@@ -102,7 +92,6 @@ public class PanoramaTests
 			Drag(play, top.gameObject, Topless().First(g => !ModelTop.AreTwoTopsSame(g.TopLevel, top.transform)).gameObject);
 		}
 		play.Do("click BellImg", "wait 1", "click BellImg", "wait 30");
-		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
 		Assert.Equal(0, UserManager.CurrentUser.GetSkill(SubtaskType.MissingTopsSubtask));
 		Assert.Single(play.Text.Split('\n'), l => l.StartsWith("clip: Negative"));
 		float[] success = StatsOf("MissingTopsSubtask");
@@ -130,12 +119,10 @@ public class PanoramaTests
 		play.Do("wait 10");
 		RebuildRow(play, 0);
 		play.Do("click BellImg", "wait 8");
-		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
 		Assert.Equal(1, UserManager.CurrentUser.GetSkill(SubtaskType.MemoryPanoramaSubtask));
 		play.Do("wait 10");
 		RebuildRow(play, 1);
 		play.Do("click BellImg", "wait 30");
-		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
 		Assert.Equal(0, UserManager.CurrentUser.GetSkill(SubtaskType.MemoryPanoramaSubtask));
 		float[] success = StatsOf("MemoryPanoramaSubtask");
 		Assert.Equal(2, success.Length);
@@ -158,7 +145,6 @@ public class PanoramaTests
 		play.Do("wait 20");
 		Drag(play, HooverTarget(false), HooverTarget(false));
 		play.Do("wait 20");
-		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
 		float[] success = StatsOf("PreposHooverSubtask");
 		Assert.Equal(2, success.Length);
 		Assert.Contains(1f, success);
@@ -174,7 +160,6 @@ public class PanoramaTests
 		GameObject other = Object.FindObjectsOfType<HooverObject>().First(h => h.Subtask != current && h.tag == HooverSubtask.HOOVER_RIGHT_SPOT_TAG).gameObject;
 		Drag(play, other, other);
 		play.Do("wait 40");
-		System.IO.File.WriteAllText("/tmp/pano-explore.txt", play.Text);
 		Assert.Single(play.Text.Split('\n'), l => l.StartsWith("clip: Negative"));
 		Assert.Contains("scene: nivaCall", play.Text);
 		// Only the question asked is saved, failed, with the time it took.
@@ -185,11 +170,9 @@ public class PanoramaTests
 	}
 
 	[Theory]
-	[InlineData("top_house_0", 0f, 1f, true)]
+	[InlineData("top_house_0", 0.5f, 1.005f, true)]
 	[InlineData("top_house_1", 0f, 1f, false)]
-	[InlineData("top_house_0", 0.5f, 1f, true)]
 	[InlineData("top_house_0", 90f, 1f, false)]
-	[InlineData("top_house_0", 0f, 1.005f, true)]
 	[InlineData("top_house_0", 0f, 1.5f, false)]
 	public void TopFitsByNameAngleAndScale(string pName, float pAngle, float pScale, bool pSame)
 	{

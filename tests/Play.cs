@@ -3,6 +3,9 @@ using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Starts the player on a fresh data folder, as `dotnet run --project player` does.</summary>
 public sealed class Play
@@ -18,6 +21,24 @@ public sealed class Play
 		Host.DataPath = DataPath;
 		Player = new Player(Output);
 		Player.Start();
+	}
+
+	/// <summary>The start, then a new user made and saved as CreateUser makes one in the trial; with
+	/// pBought the whole content bought by the test's own purchase call, as the store reports one.</summary>
+	public static Play WithUser(bool pBought = false)
+	{
+		Play play = new Play().Do("wait 20");
+		User user = new User("Ema", "cat", true, DateTime.UtcNow);
+		user.ReachedPlayScene = PlaySceneType.JourneyThereTrial;
+		user.SaveUser();
+		UserManager.SUsers.AddFirst(user);
+		UserManager.CurrentUser = user;
+		if (pBought)
+		{
+			Soomla.Store.StoreEvents.RaiseMarketPurchase(Economy.WholeContentItem, string.Empty, null);
+			play.Do("wait 3");
+		}
+		return play;
 	}
 
 	/// <summary>A fresh process's static state: every static field back to its initial value.</summary>

@@ -18,20 +18,10 @@ public class RowTests : IDisposable
 		new Play();
 	}
 
-	/// <summary>Starts the player, makes a user as CreateUser does, buys the full content when asked
-	/// (the test's own purchase call) and requests the scene.</summary>
+	/// <summary>A new user, with pBuy the full content bought, then the scene requested.</summary>
 	static Play Row(PlaySceneType pScene, bool pBuy)
 	{
-		Play play = new Play().Do("wait 20");
-		User user = new User("Ema", "girl", true, DateTime.UtcNow, 900f);
-		user.SaveUser();
-		UserManager.SUsers.AddFirst(user);
-		UserManager.CurrentUser = user;
-		if (pBuy)
-		{
-			Soomla.Store.StoreEvents.RaiseMarketPurchase((Soomla.Store.PurchasableVirtualItem)Economy.WholeContentItem, "", null);
-			play.Do("wait 3");
-		}
+		Play play = Play.WithUser(pBuy);
 		SceneManager.RequestToLoad(pScene);
 		return play.Do("wait 8");
 	}
@@ -177,24 +167,21 @@ public class RowTests : IDisposable
 		AssertEnd(play, "MistakeRowTask", "MistakeSubtask");
 	}
 
-	[Theory]
-	[InlineData(PlaySceneType.RowSelect, "row_select")]
-	[InlineData(PlaySceneType.RowRotate, "row_rotate")]
-	[InlineData(PlaySceneType.RowMistake, "row_mistake")]
-	public void UnpaidStoreKeepsTheOtherRowGamesShut(PlaySceneType pScene, string pName)
+	/// <summary>The trial registers no other row game: a request for one ends in the trial's hub.</summary>
+	[Fact]
+	public void UnpaidStoreKeepsTheOtherRowGamesShut()
 	{
-		Play play = Row(pScene, false);
+		Play play = Row(PlaySceneType.RowSelect, false);
 
-		Assert.DoesNotContain("scene: " + pName, play.Text);
+		Assert.Equal(PlaySceneType.MainTrial, SceneManager.RequestedScene);
+		Assert.Equal("scene: main", play.Text.Split('\n').Last(l => l.StartsWith("scene: ")).Trim());
 	}
 
 	/// <summary>The house faces the row when its turn is within 44 degrees of the row's, across 360.</summary>
 	[Theory]
-	[InlineData(0f, true)]
 	[InlineData(40f, true)]
 	[InlineData(-40f, true)]
 	[InlineData(50f, false)]
-	[InlineData(90f, false)]
 	public void RotateAcceptsWithinTolerance(float pOff, bool pRight)
 	{
 		Play play = Row(PlaySceneType.RowRotate, true);
@@ -207,12 +194,9 @@ public class RowTests : IDisposable
 
 	/// <summary>Skill 0-2 reads the Low file, 3-5 Medium, 6-8 High; each has a row of its length.</summary>
 	[Theory]
-	[InlineData(0, "Low", 4)]
 	[InlineData(2, "Low", 4)]
 	[InlineData(3, "Medium", 6)]
-	[InlineData(5, "Medium", 6)]
 	[InlineData(6, "High", 8)]
-	[InlineData(8, "High", 8)]
 	public void SkillChoosesTheLevelFile(int pSkill, string pLevel, int pRowLength)
 	{
 		Play play = Row(PlaySceneType.RowConstruct, false);

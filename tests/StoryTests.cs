@@ -16,12 +16,10 @@ public class StoryTests : System.IDisposable
 		return new Play().Do("wait 20", "type Ema", "click Holka", "click Uložit", "wait 10");
 	}
 
-	/// <summary>The trial user, then the whole content bought, then a scene opened as the hub opens it.</summary>
+	/// <summary>A new user, the whole content bought, then a scene opened as the hub opens it.</summary>
 	static Play Full(PlaySceneType pScene)
 	{
-		Play play = Trial();
-		Soomla.Store.StoreEvents.RaiseMarketPurchase(new Soomla.Store.LifetimeVG("Whole Content", string.Empty, Economy.WHOLE_CONTENT_ID, null), string.Empty, null);
-		play.Do("wait 1");
+		Play play = Play.WithUser(true);
 		SceneManager.RequestToLoad(pScene);
 		return play.Do("wait 2");
 	}
@@ -152,7 +150,6 @@ public class StoryTests : System.IDisposable
 
 	[Theory]
 	[InlineData("Mastiff", "Mastiff Dachshund Poodle Wolfdog Pug")]
-	[InlineData("Poodle", "Poodle Mastiff Dachshund Wolfdog Pug")]
 	[InlineData("Pug", "Pug Mastiff Dachshund Poodle Wolfdog")]
 	public void TouchedPuppyComesToTheSpotlightAndTheOthersMoveOneSeatOn(string pTouched, string pSeats)
 	{

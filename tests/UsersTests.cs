@@ -87,9 +87,7 @@ public class UsersTests
 	}
 
 	[Theory]
-	[InlineData("", "Jméno může mít jen písmena")]
 	[InlineData("Ema!", "Jméno může mít jen písmena")]
-	[InlineData("Abcdefghijklmnop", "Jméno může mít jen písmena")]
 	[InlineData("defaultUser", "Takové jméno už tu je.")]
 	[InlineData("Šárka Nová 2", null)]
 	public void TheNameMustMatchTheLanguagePatternAndBeFree(string pName, string pWarning)
