@@ -105,7 +105,7 @@ public class App : PersistentSingleton<App> {
 		SetInstance(this);
 		
 		Config.Load();
-		Preferences.INSTANCE = Preferences.Load();
+		Preferences.Load();
 		GUIManager.Init();
 		SceneManager.Init();
 		
