@@ -106,6 +106,7 @@ public class App : PersistentSingleton<App> {
 		
 		Config.Load();
 		Preferences.Load();
+		GeneralGUI.ExtraVisible = Preferences.INSTANCE.showExtraBtn;
 		GUIManager.Init();
 		SceneManager.Init();
 		

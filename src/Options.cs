@@ -33,7 +33,7 @@ public class Options : MainMenuPattern<Options>
 		// Seed the toolbars from the stored values so the page opens showing the current settings.
 		mHowToOption	= Preferences.INSTANCE.showHowTo ? 1 : 0;
 		mSolutionOption = Preferences.INSTANCE.showSolution ? 1 : 0;
-		mExtraBtnOption = GeneralGUI.ExtraVisible ? 1 : 0;
+		mExtraBtnOption = Preferences.INSTANCE.showExtraBtn ? 1 : 0;
 		
 	}
 		
@@ -50,7 +50,7 @@ public class Options : MainMenuPattern<Options>
 		
 		GUI.Label(mExtraBtnRect, mExtraBtnStr);
 		mExtraBtnOption = GUI.Toolbar(mExtraBtnOptRect, mExtraBtnOption, mOptions);
-		GeneralGUI.ExtraVisible = mExtraBtnOption == 1;
+		Preferences.INSTANCE.showExtraBtn = GeneralGUI.ExtraVisible = mExtraBtnOption == 1;
 	
 		// GUI.changed is set by any control drawn this pass, so saving happens only on a frame
 		// where a toggle was clicked.

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Preferences
 {
-    public bool showHowTo = true, showExtraBtn, showSolution = true;
+    public bool showHowTo = true, showExtraBtn = true, showSolution = true;
     public int usersCnt;
     public string lastLoginUsername = string.Empty;
 

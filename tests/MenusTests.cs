@@ -58,16 +58,17 @@ public class MenusTests
 	}
 
 	[Fact]
-	public void SolutionTurnedOffStaysOffAfterRestartAndANewUser()
+	public void SolutionAndParentButtonsTurnedOffStayOffAfterRestartAndANewUser()
 	{
-		Play first = ToMenu("Nastavení").Do("click Vypnout#2", "wait 1");
+		Play first = ToMenu("Nastavení").Do("click Vypnout#2", "wait 1", "click Vypnout#3", "wait 1");
 		ToMenu("Nastavení", first.DataPath);
-		Assert.Equal(new[] { "Zapnout", "Vypnout" }, GUI.LastPass.Where(c => c.Kind == "toolbar").Select(c => c.Text).Take(2));
+		Assert.Equal(new[] { "Zapnout", "Vypnout", "Vypnout" }, GUI.LastPass.Where(c => c.Kind == "toolbar").Select(c => c.Text).Take(3));
 
 		Start(first.DataPath).Do("wait 20", "click Napiš jméno...", "type Adam", "click Kluk", "click Uložit", "wait 5");
 		Assert.Single(UserManager.SUsers);
-		Start(first.DataPath);
+		Start(first.DataPath).Do("wait 20");
 		Assert.False(Preferences.INSTANCE.showSolution);
+		Assert.False(GeneralGUI.ExtraVisible);
 	}
 
 	[Fact]
