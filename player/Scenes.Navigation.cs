@@ -59,16 +59,20 @@ public static partial class Scenes
 		Mouth();
 		Add<MaterialHolder>(Make("MaterialHolder"));
 
-		GameObject minimap = Make("NavigationMinimap");
+		// The minimap hangs above the field and keeps its height; its camera looks down on it.
+		GameObject minimap = Make("NavigationMinimap", null, new Vector3(0f, 10f, 0f));
 		NavigationMinimap map = Add<NavigationMinimap>(minimap);
 		map.MainCamera = main;
-		map.MinimapCamera = Make("MinimapCamera", minimap.transform).AddComponent<Camera>();
+		map.MinimapCamera = Make("MinimapCamera", minimap.transform, Vector3.zero).AddComponent<Camera>();
+		map.MinimapCamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		map.SubViewport = new Rect(0.7f, 0.7f, 0.25f, 0.25f);
 		GameObject arrowGo = Make("MinimapArrow", minimap.transform);
 		map.Arrow = Add<MinimapArrow>(arrowGo);
 		map.Arrow.MinimapCamera = map.MinimapCamera;
-		map.Arrow.ArrowBounds = Make("ArrowBounds", minimap.transform).transform;
-		map.Arrow.RayCatcher = Make("RayCatcher", minimap.transform);
+		// Halfway down: the square of the minimap's edge, and through it a flat catcher across the
+		// view, on the layer that touches leave out.
+		map.Arrow.ArrowBounds = MinimapCollider("ArrowBounds", minimap.transform, new Vector3(3f, 1f, 3f)).transform;
+		map.Arrow.RayCatcher = MinimapCollider("RayCatcher", minimap.transform, new Vector3(100f, 0f, 100f));
 		map.Arrow.Arrow3D = Make("Arrow3D", arrowGo.transform);
 
 		if (pFieldInScene)
@@ -86,6 +90,14 @@ public static partial class Scenes
 		game.Loading.SetActive(false);
 		game.Avatar = avatar;
 		game.cameraMover = follow;
+	}
+
+	static GameObject MinimapCollider(string pName, Transform pMinimap, Vector3 pSize)
+	{
+		GameObject go = Make(pName, pMinimap, new Vector3(0f, -5f, 0f));
+		go.layer = TouchManager.LAYER_NOT_TOUCHABLE;
+		go.AddComponent<BoxCollider>().size = pSize;
+		return go;
 	}
 
 	/// <summary>A square grid of Atoms on whole-number coordinates with a collider over the whole

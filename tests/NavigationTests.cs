@@ -39,17 +39,31 @@ public class NavigationTests
 		Play play = Open("navigation_maze");
 		Assert.Equal(new FieldPosition(0, 0), At);
 		Assert.Equal(11, PlayField.INSTANCE.GetAtom(At).DistanceToFinish);
+		ArrowPointsToExit();
 		// Two wrong steps (into the dead end and back), then a drop on the same tile.
 		Step(play, new FieldPosition(1, 0));
 		Step(play, new FieldPosition(0, 0));
 		play.Do("touch Puppy", "wait 1");
 		Assert.Equal(new FieldPosition(0, 0), At);
+		Step(play, new FieldPosition(0, 1));
+		ArrowPointsToExit();
 		WalkToFinish(play);
 		play.Do("wait 10");
 
 		// 13 steps against 11 optimal is under 1.2 times: the skill rises by 2.
 		Assert.Equal(2, UserManager.CurrentUser.GetSkill(SubtaskType.MazeNavigationSubtask));
 		Assert.DoesNotContain("exception:", play.Text);
+	}
+
+	/// <summary>The minimap arrow is shown on the minimap's edge, on the side of the exit.</summary>
+	static void ArrowPointsToExit()
+	{
+		MinimapArrow arrow = Singleton<NavigationMinimap>.INSTANCE.Arrow;
+		Assert.True(arrow.Arrow3D.activeInHierarchy);
+		Vector3 toArrow = arrow.transform.position - NavigationAvatar.INSTANCE.Trans.position;
+		Vector3 toExit = new Vector3(PlayField.INSTANCE.FinishPosition.x - At.x, 0f, PlayField.INSTANCE.FinishPosition.z - At.z);
+		toArrow.y = 0f;
+		Assert.True(Vector3.Distance(toArrow.normalized, toExit.normalized) < 0.1f);
 	}
 
 	static VoiceNavigationSubtask Voice { get { return (VoiceNavigationSubtask)NavigationGame.INSTANCE.Task.CurrentSubtask; } }
