@@ -6,12 +6,12 @@ using UnityEngine;
 
 /// <summary>
 /// The player's commands: wait S, gui, click TEXT, pull TEXT, type TEXT, touch NAME, drag NAME NAME2, key NAME,
-/// objects [FILTER], quit. It prints scene loads, clips played and log lines as they happen. No
-/// command unlocks content or jumps to a scene.
+/// objects [FILTER], background (the app goes to the background and comes back), quit. It prints scene
+/// loads, clips played and log lines as they happen. No command unlocks content or jumps to a scene.
 /// </summary>
 public class Player
 {
-	const string Usage = "usage: wait S | gui | click TEXT | pull TEXT | type TEXT | touch NAME | drag NAME NAME2 | key NAME | objects [FILTER] | quit";
+	const string Usage = "usage: wait S | gui | click TEXT | pull TEXT | type TEXT | touch NAME | drag NAME NAME2 | key NAME | objects [FILTER] | background | quit";
 	const int DragFrames = 10;
 
 	readonly TextWriter mOut;
@@ -117,6 +117,10 @@ public class Player
 				break;
 			case "objects":
 				PrintObjects(arg);
+				return;
+			case "background":
+				Host.ApplicationPause(true);
+				Host.ApplicationPause(false);
 				return;
 			case "quit":
 				HasQuit = true;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -84,6 +85,23 @@ public class UsersTests
 
 		play.Do("pull Změnit denní limit", "wait 2");
 		Assert.Equal("editUser", Scenes(play).Last());
+	}
+
+	[Fact]
+	public void GoingToTheBackgroundSavesThePlayTimeAndTheReturnRestartsTheTimer()
+	{
+		Play play = new Play().Do(CreateEma).Do("wait 60");
+		DateTime before = DateTime.UtcNow;
+		int scenes = Scenes(play).Length;
+
+		play.Do("background");
+		XElement saved = XElement.Load(Users(play, "Ema0"));
+		Assert.True((float)saved.Element("TotalTime") >= 60f);
+		Assert.True((DateTime)saved.Element("LastPlayedUtc") >= before);
+		Assert.Equal(scenes, Scenes(play).Length);
+
+		play.Do("wait 30", "background");
+		Assert.True((float)XElement.Load(Users(play, "Ema0")).Element("TotalTime") >= (float)saved.Element("TotalTime") + 29.9f);
 	}
 
 	[Theory]

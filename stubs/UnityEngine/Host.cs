@@ -681,6 +681,19 @@ namespace UnityEngine
 				}
 			}
 		}
+
+		/// <summary>Tells every live behaviour that the app goes to the background (true) or comes
+		/// back (false), as Unity sends OnApplicationPause. No frame runs in between.</summary>
+		public static void ApplicationPause(bool pPaused)
+		{
+			foreach (MonoBehaviour mb in LiveBehaviours())
+			{
+				if (!mb.mDestroyed)
+				{
+					Call(mb, "OnApplicationPause", pPaused);
+				}
+			}
+		}
 		#endregion
 
 		#region Player input
