@@ -105,8 +105,8 @@ public static class StatsManager
 	}
 
 	public static bool ExportStats(User pUser) {
-		// Looks in the folder named by username alone, without the user count.
-		string _pathToDataFolder = DataManager.GetPathFor(STATS_DIRECTORY_PATH + pUser.Name);
+		// Looks in the user's own stats folder, the one SaveUser makes.
+		string _pathToDataFolder = pUser.UserFolderPath;
 		string _newDirPath = EXPORT_STATS_DIRECTORY_PATH + pUser.Name + "/";
 		string _filePath = string.Empty;
 
@@ -116,9 +116,9 @@ public static class StatsManager
 
 			DirectoryInfo _pathToDataFolderDI = new DirectoryInfo(_pathToDataFolder);
 			foreach (FileInfo _fi in _pathToDataFolderDI.GetFiles("*" + STATS_EXTENSION, SearchOption.AllDirectories)) {
-				// Files from all subfolders land in one folder, so files with the same name
-				// overwrite each other.
-				_filePath = _newDirPath + _fi.Name.Replace(STATS_EXTENSION, EXPORT_STATS_EXTENSION);
+				// Files from all subfolders land in one folder, so each name starts with its
+				// subfolder's, and files with the same name in two games both stay.
+				_filePath = _newDirPath + _fi.Directory.Name + "_" + _fi.Name.Replace(STATS_EXTENSION, EXPORT_STATS_EXTENSION);
 				string fileContent = FileExportContent(_fi);
 				ExportToFile(fileContent, _filePath);
 			}

@@ -54,8 +54,7 @@ public class User
 	//----------------------------------------------
 	public User()
 	{
-        // Cnt stays -1 here, so UserFolderPath omits the number and no user counter in Config is
-        // consumed.
+        // Cnt stays -1 here, so no user counter in Config is consumed.
         this.mCnt = -1;
 
 		mTotalTime = 0;
@@ -462,8 +461,9 @@ public class User
 	{
 		get{
 			string folder = string.Empty;
-			// Cnt of -1 means the profile was not numbered, so the folder is the bare name.
-			if( Cnt >= 0 ) //osetreni nastaveni v editoru (Cnt=-1)
+			// Only the default user's folder is the bare name, as SaveUser, LoadUser and DeleteMe
+			// build it.
+			if( Name != "defaultUser" )
 				folder = Cnt.ToString();
 		
 			return DataManager.GetPathFor( "spatialOrientation/stats/" + Name + folder ) + "/";

@@ -153,4 +153,21 @@ public class UsersTests
 
 		Assert.Equal(2, new User("C", "cat", true, DateTime.UtcNow).Cnt);
 	}
+
+	[Fact]
+	public void StatsAreKeptAndExportedInTheFolderTheProfileIsSavedWith()
+	{
+		Play play = new Play().Do(CreateEma);
+		string game = Path.Combine(play.DataPath, "spatialOrientation", "stats", "Ema0", "RowGame");
+		Directory.CreateDirectory(game);
+		File.WriteAllText(Path.Combine(game, "SelectRowTask.stats"), "<ArrayOfStats />");
+
+		Assert.True(StatsManager.ExportStats(UserManager.CurrentUser));
+		Assert.Single(Directory.GetFiles(Path.Combine(play.DataPath, "spatialOrientation", "export", "Ema")));
+
+		// A profile made without a number, as the default user is.
+		User unnumbered = new User("Jan", "dog");
+		unnumbered.SaveUser();
+		Assert.True(File.Exists(unnumbered.UserFolderPath + User.SKILL_PATH));
+	}
 }
