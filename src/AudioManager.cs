@@ -117,6 +117,10 @@ public class AudioManager : PersistentSingleton<AudioManager>
 		mainSource.Stop();
 		background.Stop();
         mAudiosToPlay.Clear();
+		// The effect sources are released with the list, so none plays on or piles up unreachable.
+		foreach(AudioSource source in mEffects){
+			Destroy(source.gameObject);
+		}
         mEffects.Clear();
 		mIsPlaying = false;
 		mSecondsToFinishSound = 0.0f;
@@ -198,6 +202,7 @@ public class AudioManager : PersistentSingleton<AudioManager>
             if (mCurrentAudioBox.Name == pAudioName || pAudioName == "defaultName")
             {
                 mSecondsToFinishSound = 0.0f;
+                mIsPlaying = false;
                 mainSource.Stop();
                 if (pNotifyObservers)
                 {
@@ -207,6 +212,8 @@ public class AudioManager : PersistentSingleton<AudioManager>
                 {
                     RemoveAudio(mCurrentAudioBox.FollowingAudio, pNotifyObservers);
                 }
+                // Cleared so that Update does not report this box's finish a second time.
+                mCurrentAudioBox = null;
                 return;
             }
         }

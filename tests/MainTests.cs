@@ -166,4 +166,16 @@ public class MainTests
 		// The purchase must not outlive this test.
 		new Play();
 	}
+
+	[Fact]
+	public void TheBellsSoundGoesWithTheSceneItRangIn()
+	{
+		Play play = InMain(PlaySceneType.MainTrial);
+		SceneManager.RequestToLoad(PlaySceneType.Parade);
+		play.Do("wait 2", "click BellImg", "wait 3");
+
+		Assert.Equal("scene: main", Lines(play, "scene: ").Last());
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.name.StartsWith("EffectAudioSource"));
+	}
+
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -33,5 +34,27 @@ public class StartTests
 
 		string[] files = Directory.GetFiles(play.DataPath, "*", SearchOption.AllDirectories);
 		Assert.Contains(files, f => File.ReadAllText(f).Contains("broken script"));
+	}
+
+	class Listener : IAudioObserver
+	{
+		public int Finished;
+		public void NotifyOnAudioPlay(AudioBox pAudioBox) {}
+		public void NotifyOnAudioFinish(AudioBox pAudioBox) { Finished++; }
+	}
+
+	[Theory]
+	[InlineData(true, 1)]
+	[InlineData(false, 0)]
+	public void ALineRemovedWhilePlayingIsReportedFinishedOnlyIfAsked(bool pNotify, int pFinished)
+	{
+		Play play = new Play().Do("wait 20");
+		Listener listener = new Listener();
+		PersistentSingleton<AudioManager>.INSTANCE.AddAudio("MainScene_Greetings", new List<IAudioObserver> { listener });
+		play.Do("wait 1");
+		PersistentSingleton<AudioManager>.INSTANCE.RemoveAudio("MainScene_Greetings", pNotify);
+		play.Do("wait 1");
+
+		Assert.Equal(pFinished, listener.Finished);
 	}
 }
