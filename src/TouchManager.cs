@@ -210,7 +210,8 @@ public class TouchManager : PersistentSingleton<TouchManager>, IAudioObserver
 			// Interpolate with raycaats
 			float distance = 0;
 			float distanceStep = MyMath.CentimetresToPixels(sInterpolationStepCm);
-			for (int i = 0; i < steps; i++) {
+			// The extra raycasts honour the same lock as the current position's raycast.
+			for (int i = 0; i < steps && AllowedToTouch; i++) {
 				// Starts at the last position itself; the current position is cast separately
 				// afterwards.
 				distance = i * distanceStep;

@@ -178,4 +178,19 @@ public class MainTests
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.name.StartsWith("EffectAudioSource"));
 	}
 
+	[Fact]
+	public void APausedPaintingTakesNoStroke()
+	{
+		Play play = Play.WithUser(true);
+		SceneManager.RequestToLoad(PlaySceneType.Painting);
+		play.Do("wait 2", "pull mPauseImg");
+		string[] bricks = { "Brick1", "Brick2", "Brick3", "Brick4", "Brick5", "Brick6" };
+		string[] before = bricks.Select(b => GameObject.Find(b).renderer.material.name).ToArray();
+		play.Do("drag Brick1 Brick6");
+
+		Assert.True(App.Paused);
+		Assert.Equal(before, bricks.Select(b => GameObject.Find(b).renderer.material.name));
+		// The purchase must not outlive this test.
+		new Play();
+	}
 }
