@@ -14,7 +14,7 @@ public class FirstScript : MonoBehaviour
 
 	/// <summary>
 	/// Every MonoBehaviour is checked, and GetComponent returns the first match on its GameObject.
-	/// A GameObject with several behaviours can therefore add the same component more than once.
+	/// A GameObject with several behaviours gives that component once.
 	/// </summary>
 	public static List<I> FindObjectsOfInterface<I>() where I : class
 	{
@@ -25,7 +25,7 @@ public class FirstScript : MonoBehaviour
 		{
 			I component = behaviour.GetComponent(typeof(I)) as I;
 			
-			if(component != null)
+			if(component != null && !list.Contains(component))
 			{
 				list.Add(component);
 			}

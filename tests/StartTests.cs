@@ -57,4 +57,18 @@ public class StartTests
 
 		Assert.Equal(pFinished, listener.Finished);
 	}
+
+	class Plain : MonoBehaviour {}
+
+	[Fact]
+	public void AnObjectWithSeveralBehavioursIsFoundOnceByItsInterface()
+	{
+		new Play().Do("wait 1");
+		GameObject brick = new GameObject("Brick");
+		brick.AddComponent<Plain>();
+		brick.AddComponent<Brick>();
+
+		Assert.Single(FirstScript.FindObjectsOfInterface<ITouchable>(), t => ((Component)t).gameObject == brick);
+	}
+
 }
