@@ -39,8 +39,9 @@ public class Photobooth : FirstScript
             Console.Log("Screen.width " + Screen.width, false);
 		}
 
-        // Saves the picture as soon as a capture finishes, then removes the staged model.
-        if(LastPicTaken != null)
+        // Saves the picture as soon as a capture finishes, then removes the staged model. The
+        // picture stays for TakeLastPic; the removed model keeps it from being saved again.
+        if(LastPicTaken != null && modelInstance != null)
         {
             DataManager.CreateDirectory(PathToSavePics, true);
             string path = PathToSavePics + modelInstance.name + Extention;
@@ -93,7 +94,9 @@ public class Photobooth : FirstScript
 
 	public void PicOfPrefab (GameObject pPrefab)
 	{
-		// The copy keeps the prefab's name because the saved file is named after it.
+		// The copy keeps the prefab's name because the saved file is named after it. A picture
+		// not taken yet is dropped, so it is not saved under this model's name.
+		LastPicTaken = null;
 		modelInstance = Instantiate (pPrefab) as GameObject;
 		modelInstance.name = pPrefab.name;
 		modelInstance.transform.position = FocusSpot.position;

@@ -71,4 +71,26 @@ public class StartTests
 		Assert.Single(FirstScript.FindObjectsOfInterface<ITouchable>(), t => ((Component)t).gameObject == brick);
 	}
 
+	[Fact]
+	public void APhotoOfAPrefabIsSavedOnceAndKeptForTheCaller()
+	{
+		Play play = new Play().Do("wait 1");
+		GameObject booth = new GameObject("Photobooth");
+		booth.SetActive(false);
+		Photobooth photobooth = booth.AddComponent<Photobooth>();
+		photobooth.Camera = booth.AddComponent<Camera>();
+		photobooth.FocusSpot = booth.transform;
+		booth.SetActive(true);
+
+		photobooth.PicOfPrefab(new GameObject("Model"));
+		play.Do("wait 0.2");
+		string png = Path.Combine(play.DataPath, "spatialOrientation", "modelIcons", "Model.png");
+		Assert.True(File.Exists(png));
+		File.Delete(png);
+		play.Do("wait 0.2");
+
+		Assert.False(File.Exists(png));
+		Assert.NotNull(photobooth.TakeLastPic());
+	}
+
 }
