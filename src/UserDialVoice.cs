@@ -44,9 +44,9 @@ public class UserDialVoice : UserDial
             }
             numberDigitsEntered++;
         }
-        // This runs on every press, even when input is off. For "1234", input closes after three
+        // This runs on every press, even when input is off. For "1234", input closes after four
         // digits.
-        if (numberDigitsEntered == expectedNumber.Length - 1)
+        if (numberDigitsEntered == expectedNumber.Length)
         {
             enableInput = false;
             done = true;
@@ -55,6 +55,8 @@ public class UserDialVoice : UserDial
 
     private void giveNextVoiceInstruction()
     {
-        Console.Log("Press " + expectedNumber[numberDigitsEntered],true);
+        // Runs before the position moves on, so the next digit is one further on.
+        if (numberDigitsEntered + 1 < expectedNumber.Length)
+            Console.Log("Press " + expectedNumber[numberDigitsEntered + 1],true);
     }
 }

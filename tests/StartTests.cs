@@ -93,4 +93,17 @@ public class StartTests
 		Assert.NotNull(photobooth.TakeLastPic());
 	}
 
+	[Fact]
+	public void ANumberDialledByVoiceTakesEveryDigit()
+	{
+		new Play();
+		UserDialVoice dial = new GameObject("Dial").AddComponent<UserDialVoice>();
+		dial.SetNumber("123");
+		dial.InputNumber('1');
+		dial.InputNumber('2');
+		Assert.True(dial.EnableInput);
+
+		dial.InputNumber('3');
+		Assert.False(dial.EnableInput);
+	}
 }
