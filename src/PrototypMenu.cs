@@ -20,17 +20,22 @@ public class PrototypMenu : Singleton<PrototypMenu>, IAudioObserver
 
         App.InGame = false;
 
-        // The greeting plays on the first menu visit and then every fifth time it has been played.
+        // The greeting plays on the first menu visit and then on every fifth visit.
         if(sHelloCnt % 5 == 0)
         {
             List<IAudioObserver> observers = new List<IAudioObserver>();
             observers.Add(Singleton<MouseMouth>.INSTANCE);
-            // This menu observes the clip so that sHelloCnt rises only when the greeting actually
-            // plays.
+            // This menu observes the clip so that this visit counts only when the greeting
+            // actually plays.
             observers.Add(this);
             PersistentSingleton<AudioManager>.INSTANCE.AddAudio(
                 App.Language.GetAudioClip("MainScene_Greetings"),
                 observers);
+        }
+        else
+        {
+            // A visit without the greeting counts here.
+            sHelloCnt++;
         }
         // The hint is queued 7 seconds after start whether or not the greeting played.
         Invoke("Hint", 7f);

@@ -180,4 +180,21 @@ public class MenusTests
 		Assert.Equal(pOK, message == null ? (bool?)null : message.mOK);
 		Assert.True(message == null || !Economy.CheckRightForBonus(message));
 	}
+
+	[Fact]
+	public void TheMenusGreetingComesBackOnTheSixthVisit()
+	{
+		Play play = new Play().Do("wait 20");
+		int before = play.Text.Split('\n').Count(l => l.StartsWith("clip: MainScene_Greetings"));
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject menu = new GameObject("PrototypMenu");
+			menu.AddComponent<PrototypMenu>();
+			play.Do("wait 4");
+			UnityEngine.Object.Destroy(menu);
+			play.Do("wait 0.1");
+		}
+
+		Assert.Equal(before + 2, play.Text.Split('\n').Count(l => l.StartsWith("clip: MainScene_Greetings")));
+	}
 }
