@@ -31,8 +31,8 @@ public static class DataManager
 		StreamWriter lWriter = new StreamWriter( stream );
 		foreach( string key in pData.Keys )
 		{
-			// One "key,value" line per entry. A comma inside a key or value breaks reloading,
-			// because only the first two fields are read back.
+			// One "key,value" line per entry. A comma inside a key breaks reloading, because the
+			// line is split at its first comma.
 			lWriter.WriteLine( key + "," + pData[ key ] );
 		}
 
@@ -69,23 +69,26 @@ public static class DataManager
 	    if ( File.Exists (path) ) {
 			FileStream stream = new FileStream( path, FileMode.Open, FileAccess.Read );
 			StreamReader lReader = new StreamReader( stream );
-			string lInput = lReader.ReadLine();
-			string[] iData = null;
-			char[] delimiters = new char[]{ ',' };
+			// The closes run even when a line throws, so the file is never left open.
+			try {
+				string lInput = lReader.ReadLine();
+				string[] iData = null;
+				char[] delimiters = new char[]{ ',' };
 	
-			while ( lInput != null ) {
-				iData = lInput.Split( delimiters );
-				if ( iData.Length >= 2 )
-				{
-					// A key that appears twice in the file throws on Add.
-					Data.Add (iData[0], iData[1]);
+				while ( lInput != null ) {
+					iData = lInput.Split( delimiters, 2 );
+					if ( iData.Length >= 2 )
+					{
+						// A key that appears twice in the file throws on Add.
+						Data.Add (iData[0], iData[1]);
+					}
+	
+					lInput = lReader.ReadLine();
 				}
-	
-				lInput = lReader.ReadLine();
+			} finally {
+				lReader.Close();
+				stream.Close();
 			}
-	
-			lReader.Close();
-			stream.Close();
 			
 			return Data;
 		}
@@ -102,23 +105,26 @@ public static class DataManager
 	    if ( File.Exists (path) ) {
 			FileStream stream = new FileStream( path, FileMode.Open, FileAccess.Read );
 			StreamReader lReader = new StreamReader( stream );
-			string lInput = lReader.ReadLine();
-			string[] iData = null;
-			char[] delimiters = new char[]{ ',' };
+			// The closes run even when a line throws, so the file is never left open.
+			try {
+				string lInput = lReader.ReadLine();
+				string[] iData = null;
+				char[] delimiters = new char[]{ ',' };
 	
-			while ( lInput != null ) {
-				iData = lInput.Split( delimiters );
-				if ( iData.Length >= 2 )
-				{
-					// A value that is not an integer throws FormatException.
-					Data.Add ( iData[0], int.Parse( iData[1] ) );
+				while ( lInput != null ) {
+					iData = lInput.Split( delimiters );
+					if ( iData.Length >= 2 )
+					{
+						// A value that is not an integer throws FormatException.
+						Data.Add ( iData[0], int.Parse( iData[1] ) );
+					}
+	
+					lInput = lReader.ReadLine();
 				}
-	
-				lInput = lReader.ReadLine();
+			} finally {
+				lReader.Close();
+				stream.Close();
 			}
-	
-			lReader.Close();
-			stream.Close();
 			
 			return Data;
 		}

@@ -49,9 +49,10 @@ public class FingerPrint : Singleton<FingerPrint>
 
     private void OnGUI()
     {
-        // OnGUI may run several times per frame, so the timer can advance more than once per
+        // OnGUI may run several times per frame; the timer advances only on the repaint, once per
         // frame.
-        mTimer += Time.deltaTime;
+        if (Event.current.type == EventType.Repaint)
+            mTimer += Time.deltaTime;
         //show fingerprint for current touch.
         if (TouchManager.IsTouched && RightTouchDistance())
         {

@@ -43,7 +43,10 @@ public class Singleton<T> : FirstScript where T : FirstScript
 	}
 	
 	protected virtual void OnDestroy(){
-		instance = null;
+		// A destroyed duplicate leaves the living instance in place.
+		if(instance == this){
+			instance = null;
+		}
 	}
 	
 	public static bool Exists(){
