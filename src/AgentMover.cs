@@ -129,12 +129,14 @@ public class AgentMover : FirstScript
         if(MyMath.Approximately(Agent.position, mTarget, dist))
         {            
             mState = State.Idle;
+            // A new turn starts from the agent's rotation and faces the next target.
+            mTimer = -1;
             LocTrans.TransitionDone();
+            // Remembered so its location animations can be stopped when the next transition
+            // starts.
+            mLastLocTrans = LocTrans;
             if(MoveNext())
             {
-                // Remembered so its location animations can be stopped when the next transition
-                // starts.
-                mLastLocTrans = LocTrans;
                 LocTrans.Activate(this.PrepareForTransition);
             }
             else

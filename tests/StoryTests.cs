@@ -173,4 +173,16 @@ public class StoryTests : System.IDisposable
 		Assert.Contains("scene: main", Since(play, "fetch"));
 		Assert.DoesNotContain("exception:", play.Text);
 	}
+
+	[Fact]
+	public void HelenLeavingTheLandingPlaceStopsItsAnimations()
+	{
+		Play play = Full(PlaySceneType.RestlessPuppies).Do("wait 32");
+		Location landing = GameObject.Find("LandingPlaceLocation").GetComponent<Location>();
+		Assert.True(landing.IsInLocation);
+
+		play.Do("wait 7");
+		Assert.True(GameObject.Find("GateZoneLocation").GetComponent<Location>().IsInLocation);
+		Assert.False(landing.IsInLocation);
+	}
 }
