@@ -9,8 +9,9 @@ public class LightTurnedOnScene : PlayScene<LightTurnedOnScene>
 	public float InitFogDensity = 0.07f;
 	public float DissolveFogTime = 10f;
 	
-	private void Start()
+	protected override void Start()
 	{
+		base.Start();
 		FogMachine.SetDensity(InitFogDensity);
 		FogMachine.ChangeDensityOverTime(0, DissolveFogTime);
 		

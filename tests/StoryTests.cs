@@ -185,4 +185,12 @@ public class StoryTests : System.IDisposable
 		Assert.True(GameObject.Find("GateZoneLocation").GetComponent<Location>().IsInLocation);
 		Assert.False(landing.IsInLocation);
 	}
+
+	[Fact]
+	public void LightTurnedOnShowsTheSceneButtons()
+	{
+		Play play = Full(PlaySceneType.LightTurnedOn).Do("gui");
+		Assert.Contains("button \"mPrevImg\"", Since(play, "lightTurnedOn"));
+		Assert.Contains("button \"mNextImg\"", Since(play, "lightTurnedOn"));
+	}
 }
