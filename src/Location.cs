@@ -61,9 +61,8 @@ public class Location : FirstScript
         if(pAudioSource != null && pAnimContainer != null && pAnimContainer.Audio != null)
         {
             pAudioSource.clip = pAnimContainer.Audio;
-            // AudioDelay is cast to ulong and passed as the Play delay argument; any fraction is
-            // dropped.
-            pAudioSource.Play((ulong)pAnimContainer.AudioDelay);
+            // AudioDelay is in seconds; Play takes its delay in samples at 44.1 kHz.
+            pAudioSource.Play((ulong)(pAnimContainer.AudioDelay * 44100));
         }
     }
 
@@ -166,7 +165,7 @@ public class Transition
         if(pAudioSource != null && pAnimContainer != null && pAnimContainer.Audio != null)
         {
             pAudioSource.clip = pAnimContainer.Audio;
-            pAudioSource.Play((ulong)pAnimContainer.AudioDelay);
+            pAudioSource.Play((ulong)(pAnimContainer.AudioDelay * 44100));
         }
     }
 

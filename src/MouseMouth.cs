@@ -58,8 +58,11 @@ public class MouseMouth : Singleton<MouseMouth>, IAudioObserver
     public void ShutUp()
     {
         StopTalking();
-        // Relies on mAudioBox, which is set only while a clip with audio is playing.
-        PersistentSingleton<AudioManager>.INSTANCE.RemoveAudio(mAudioBox.Name, true);
+        // mAudioBox is set only while a clip with audio is playing.
+        if(mAudioBox != null)
+        {
+            PersistentSingleton<AudioManager>.INSTANCE.RemoveAudio(mAudioBox.Name, true);
+        }
     }
 
     public void NotifyOnAudioPlay(AudioBox pAudioBox)

@@ -47,11 +47,11 @@ public class OrbitCamera : FirstScript {
 			distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel")*zoomSpeed, distanceMin, distanceMax);
 			
 			RaycastHit hit;
-			// If geometry lies between target and camera, the hit distance is subtracted so the
-			// camera is pulled in front of the blocker.
+			// If geometry lies between target and camera, the distance becomes the hit distance so
+			// the camera is pulled in front of the blocker.
 			if (Physics.Linecast (target.position, transform.position, out hit))
             {
-				distance -=  hit.distance;
+				distance =  hit.distance;
 			}
 			
 			Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);

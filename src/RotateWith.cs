@@ -28,9 +28,12 @@ public class RotateWith : FirstScript {
         // offset.
         mQuaternionDelta = mNewRotation * Quaternion.Inverse(mLastRotation);
         if (mNewRotation != mLastRotation) {
-            // eulerAngles are in 0 to 360, so a small backward turn reads as close to 360 before
-            // scaling.
+            // eulerAngles are in 0 to 360, so each is taken as a signed angle: a small backward turn
+            // scales as a small negative one, not as one close to 360.
             mAnglesDelta = mQuaternionDelta.eulerAngles;
+            mAnglesDelta.x = Mathf.DeltaAngle(0f, mAnglesDelta.x);
+            mAnglesDelta.y = Mathf.DeltaAngle(0f, mAnglesDelta.y);
+            mAnglesDelta.z = Mathf.DeltaAngle(0f, mAnglesDelta.z);
             mAnglesDelta.x *= RotationFactor.x;
             mAnglesDelta.y *= RotationFactor.y;
             mAnglesDelta.z *= RotationFactor.z;

@@ -193,4 +193,41 @@ public class StoryTests : System.IDisposable
 		Assert.Contains("button \"mPrevImg\"", Since(play, "lightTurnedOn"));
 		Assert.Contains("button \"mNextImg\"", Since(play, "lightTurnedOn"));
 	}
+
+	/// <summary>Story parts with input no player scene gives: a sound delayed a second,
+	/// a wall before the orbit camera, a slower follower of a backward turn, a quiet mouth told to
+	/// hush.</summary>
+	[Fact]
+	public void StoryPartsKeepTheirDelaysDistancesAndTurns()
+	{
+		Play play = new Play().Do("wait 20");
+		AudioSource[] speakers = { new GameObject("A").AddComponent<AudioSource>(), new GameObject("B").AddComponent<AudioSource>() };
+		PlayAnimation line = new PlayAnimation { Audio = Host.PlaceholderClip("Bark"), AudioDelay = 1f };
+		new GameObject("Place").AddComponent<Location>().PlayAudio(speakers[0], line);
+		new Transition().PlayAudio(speakers[1], line);
+
+		Transform target = new GameObject("Target").transform;
+		new GameObject("Wall").AddComponent<BoxCollider>().transform.position = new Vector3(0f, 0f, -2f);
+		OrbitCamera orbit;
+		RotateWith follower;
+		using (Host.Defer())
+		{
+			orbit = new GameObject("Orbit").AddComponent<OrbitCamera>();
+			orbit.target = target;
+			follower = new GameObject("Follower").AddComponent<RotateWith>();
+			follower.OtherTrans = target;
+			follower.RotationFactor = new Vector3(1f, 0.5f, 1f);
+		}
+		play.Do("wait 0.5");
+		target.Rotate(0f, -10f, 0f);
+		play.Do("wait " + Host.PlaceholderClipLength);
+
+		Assert.All(speakers, s => Assert.True(s.isPlaying));
+		Assert.Equal(1.5f, orbit.distance, 3);
+		Assert.Equal(-5f, Mathf.DeltaAngle(0f, follower.transform.eulerAngles.y), 3);
+		MouseMouth mouth = new GameObject("Mouth").AddComponent<MouseMouth>();
+		mouth.mMouthAnim = mouth.gameObject.AddComponent<Animator>();
+		mouth.ShutUp();
+		Assert.False(mouth.IsTalking);
+	}
 }
