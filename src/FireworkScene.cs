@@ -201,6 +201,8 @@ public class FireworkScene : PlayScene<FireworkScene>
 	
 	public void ItWasAFirework()
 	{
+		// The tail whipping started on the 'oh no' line ends before the last line.
+		CancelInvoke("MouseTailWhip");
 		Singleton<Mouse3D>.INSTANCE.Speak("Storyline_Firework_FireworkNotACandle", new List<IAudioObserver> { this });
 	}
 }

@@ -20,10 +20,10 @@ public class FogMachine : FirstScript
 		if (mChangingDensity)
 		{
 			mTimer += Time.deltaTime;
-			// At the end it stops without setting the exact target. A zero duration ends on the
-			// next frame with density unchanged.
+			// At the end the exact target is set. A zero duration reaches it on the next frame.
 			if (mTimer > mTotalTime)
 			{
+				SetDensity(mTargetDensity);
                 Reset();
 			}
 			else

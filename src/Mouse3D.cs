@@ -30,7 +30,7 @@ public class Mouse3D : Singleton<Mouse3D>, IAudioObserver, ITouchable
 
     /// <summary>
     /// Keyed by line key; an entry is played when the audio with that name begins and is
-    /// overwritten when the line is spoken again.
+    /// overwritten, or dropped if it has no animation, when the line is spoken again.
     /// </summary>
     private Dictionary<string, PlayAnimation> mWaitingAnimations;
 
@@ -143,6 +143,11 @@ public class Mouse3D : Singleton<Mouse3D>, IAudioObserver, ITouchable
             {
                 PlayAnimation playAnim = new PlayAnimation(pAnimationName, pAnimationDelay, -1);
                 mWaitingAnimations[pMouseLineKey] = playAnim;
+            }
+            else
+            {
+                // Spoken without an animation, the line drops the one it had before.
+                mWaitingAnimations.Remove(pMouseLineKey);
             }
             PersistentSingleton<AudioManager>.INSTANCE.AddAudio(pMouseLineKey, pObservers);
             break;

@@ -163,7 +163,8 @@ public class ParadeScene : Interlude<ParadeScene> {
     }
   }
   
-  void Destroy() {
+  new void OnDestroy() {
+    base.OnDestroy();
     for(int i = 0; i < AccessoriesOnDisplay.Length; i++) {
       AccessoriesOnDisplay[i].OnTouchBeganAction -= OnAccessoryChosen;
     }

@@ -28,10 +28,11 @@ public class Turning : FirstScript {
     }
     
     /// <summary>
-    /// Starting a new turn while one runs adds a second coroutine that shares the same timer and
-    /// targets.
+    /// Starting a new turn while one runs stops the running one, so only one coroutine advances
+    /// the timer.
     /// </summary>
     public void TurnToward(Vector3 pPosition) {
+        StopAllCoroutines();
         mRotationTimer = 0;
         mRotatedFrom = Trans.rotation;
         Vector3 towardPlayer = pPosition - Trans.position;
