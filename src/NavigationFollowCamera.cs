@@ -93,12 +93,12 @@ public class NavigationFollowCamera : FirstScript
 
     public void FocusCameraMap()
     {
-		// The first map focus centres on the avatar's block: x 12 gives floor(12/5)+2 = 4.
+		// The first map focus centres on the avatar's block: x 12 gives floor(12/5)*5+2 = 12.
 		if (firstSetup) {
 			firstSetup = false;			
 			// Integer division happens before Floor, so negative cells round toward zero rather
 			// than down.
-			Vector3 new_camera_position = new Vector3 (Mathf.Floor (mAvatar.Position.x/5)+2, 0, Mathf.Floor (mAvatar.Position.z/5)+2);
+			Vector3 new_camera_position = new Vector3 (Mathf.Floor (mAvatar.Position.x/5)*5+2, 0, Mathf.Floor (mAvatar.Position.z/5)*5+2);
 			lastCameraPosition = new_camera_position;
 			mToPosition = new_camera_position;
       mToPosition += new Vector3(0, cameraHeight, 0);
@@ -124,9 +124,8 @@ public class NavigationFollowCamera : FirstScript
 				mToPosition = lastCameraPosition - new Vector3 (4, 0, 0);
 				mToPosition += new Vector3 (0, cameraHeight, 0);
 			}
-			// The remembered position already includes the height, so each shift is measured from
-			// the raised spot.
-			lastCameraPosition = mToPosition;
+			// The remembered position is kept on the ground, so the height is added once per shift.
+			lastCameraPosition = mToPosition - new Vector3 (0, cameraHeight, 0);
         }
         if ((mAvatar.Position.z + 1) % 5 == 0)
         {
@@ -141,7 +140,7 @@ public class NavigationFollowCamera : FirstScript
 				mToPosition = lastCameraPosition - new Vector3 (0, 0, 4);
 				mToPosition += new Vector3(0, cameraHeight, 0);
 			}
-			lastCameraPosition = mToPosition;
+			lastCameraPosition = mToPosition - new Vector3(0, cameraHeight, 0);
         }
         
     }

@@ -119,6 +119,24 @@ public class NavigationTests
 		Assert.DoesNotContain("exception:", play.Text);
 	}
 
+	/// <summary>In map mode the first focus is over the avatar's 5-tile block, and each block edge
+	/// shifts the camera along the ground at the same height.</summary>
+	[Theory]
+	[InlineData(new[] { 6, 2 }, 7f, 2f)]
+	[InlineData(new[] { 2, 0, 4, 0, 5, 4 }, 6f, 6f)]
+	public void MapCameraFollowsTheAvatarsBlock(int[] pMoves, float pX, float pZ)
+	{
+		Play play = Open("navigation_maze");
+		NavigationFollowCamera camera = NavigationGame.INSTANCE.cameraMover;
+		for (int i = 0; i < pMoves.Length; i += 2)
+		{
+			NavigationAvatar.INSTANCE.Position = new FieldPosition(pMoves[i], pMoves[i + 1]);
+			camera.FocusCameraMap();
+		}
+		play.Do("wait 16");
+		Assert.True(Vector3.Distance(new Vector3(pX, camera.cameraHeight, pZ), camera.transform.position) < 0.01f, camera.transform.position.ToString());
+	}
+
 	/// <summary>The town playfield on its own, as a subtask makes it from its prefab.</summary>
 	static PlayField Town()
 	{
