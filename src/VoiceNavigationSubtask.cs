@@ -344,9 +344,9 @@ public class VoiceNavigationSubtask : NavigationSubtask
 			{
 				Played++;
 				
-				// This assumes Current has a Next; when the path is fully walked, a move goes on
-				// to Next.Value while it is null.
-				if(actual == Pathway.Current.Next.Value) //teacher way
+				// When the path is fully walked and the next chain is not chosen yet, Current has
+				// no Next and any move is a wrong step.
+				if(Pathway.Current.Next != null && actual == Pathway.Current.Next.Value) //teacher way
 				{
 					Successful++;
 					Singleton<NavigationGame>.INSTANCE.cameraMover.FocusCamera();

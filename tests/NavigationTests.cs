@@ -119,6 +119,33 @@ public class NavigationTests
 		Assert.DoesNotContain("exception:", play.Text);
 	}
 
+	/// <summary>The spoken chain walked to its end, then at once, before the next chain is chosen, a
+	/// move to another tile: a wrong step, and the puppy goes back.</summary>
+	[Fact]
+	public void StepBeforeTheNextChainIsAWrongStep()
+	{
+		Play play = Open("navigation_voice", true);
+		VoiceNavigationSubtask subtask = Voice;
+		for (int i = 0; i < 100 && subtask.Pathway.Current.Next != null; i++)
+		{
+			play.Do("wait 1");
+			if (PersistentSingleton<AudioManager>.INSTANCE.SecondsToFinishAllAudio <= 0)
+			{
+				FieldPosition next = subtask.Pathway.Current.Next.Value.position;
+				play.Do("drag Puppy Cell_" + next.x + "_" + next.z);
+			}
+		}
+		Assert.False(subtask.IsFinished);
+		FieldPosition end = new FieldPosition(At);
+		Atom here = PlayField.INSTANCE.GetAtom(At);
+		Atom other = Directions.Absolute.Select(d => here.Neighbour(d)).First(a => a != null && a.tile.tag == "green");
+		int negative = Count(play, "clip: Negative");
+		NavigationAvatar.INSTANCE.UserMoveAvatar(other.position);
+		play.Do("wait 8");
+		Assert.Equal(negative + 1, Count(play, "clip: Negative"));
+		Assert.Equal(end, At);
+	}
+
 	/// <summary>In map mode the first focus is over the avatar's 5-tile block, and each block edge
 	/// shifts the camera along the ground at the same height.</summary>
 	[Theory]
