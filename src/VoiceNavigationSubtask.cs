@@ -134,9 +134,9 @@ public class VoiceNavigationSubtask : NavigationSubtask
 				// Each next command is chosen from where the previous one ends, never from the
 				// avatar's real position.
 				tmpAvatar = Pathway.GetFutureAvatarAtTheEnd(tmpAvatar);												//crucial cycle - get uptodate avatar
-				// The first command's type is passed as the previous type, so a continue command
-				// is checked against the chain's start.
-				tmpCmd = ChooseCmd(mContinueCmdSet, Singleton<PlayField>.INSTANCE, tmpAvatar, mCmdChain[0].CmdType);		//get new uptodate command from avatar on the end
+				// The last command's type is passed as the previous type, so a continue command
+				// is checked against the command just before it.
+				tmpCmd = ChooseCmd(mContinueCmdSet, Singleton<PlayField>.INSTANCE, tmpAvatar, mCmdChain[mCmdChain.Count - 1].CmdType);		//get new uptodate command from avatar on the end
 			}
 			else
 			{
