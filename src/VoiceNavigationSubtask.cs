@@ -134,9 +134,9 @@ public class VoiceNavigationSubtask : NavigationSubtask
 				// Each next command is chosen from where the previous one ends, never from the
 				// avatar's real position.
 				tmpAvatar = Pathway.GetFutureAvatarAtTheEnd(tmpAvatar);												//crucial cycle - get uptodate avatar
-				// The first command's type is passed as the previous type, so a continue command
-				// is checked against the chain's start.
-				tmpCmd = ChooseCmd(mContinueCmdSet, Singleton<PlayField>.INSTANCE, tmpAvatar, mCmdChain[0].CmdType);		//get new uptodate command from avatar on the end
+				// The last command's type is passed as the previous type, so a continue command
+				// is checked against the command just before it.
+				tmpCmd = ChooseCmd(mContinueCmdSet, Singleton<PlayField>.INSTANCE, tmpAvatar, mCmdChain[mCmdChain.Count - 1].CmdType);		//get new uptodate command from avatar on the end
 			}
 			else
 			{
@@ -344,9 +344,9 @@ public class VoiceNavigationSubtask : NavigationSubtask
 			{
 				Played++;
 				
-				// This assumes Current has a Next; when the path is fully walked, a move goes on
-				// to Next.Value while it is null.
-				if(actual == Pathway.Current.Next.Value) //teacher way
+				// When the path is fully walked and the next chain is not chosen yet, Current has
+				// no Next and any move is a wrong step.
+				if(Pathway.Current.Next != null && actual == Pathway.Current.Next.Value) //teacher way
 				{
 					Successful++;
 					Singleton<NavigationGame>.INSTANCE.cameraMover.FocusCamera();

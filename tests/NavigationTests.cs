@@ -119,6 +119,51 @@ public class NavigationTests
 		Assert.DoesNotContain("exception:", play.Text);
 	}
 
+	/// <summary>The spoken chain walked to its end, then at once, before the next chain is chosen, a
+	/// move to another tile: a wrong step, and the puppy goes back.</summary>
+	[Fact]
+	public void StepBeforeTheNextChainIsAWrongStep()
+	{
+		Play play = Open("navigation_voice", true);
+		VoiceNavigationSubtask subtask = Voice;
+		for (int i = 0; i < 100 && subtask.Pathway.Current.Next != null; i++)
+		{
+			play.Do("wait 1");
+			if (PersistentSingleton<AudioManager>.INSTANCE.SecondsToFinishAllAudio <= 0)
+			{
+				FieldPosition next = subtask.Pathway.Current.Next.Value.position;
+				play.Do("drag Puppy Cell_" + next.x + "_" + next.z);
+			}
+		}
+		Assert.False(subtask.IsFinished);
+		FieldPosition end = new FieldPosition(At);
+		Atom here = PlayField.INSTANCE.GetAtom(At);
+		Atom other = Directions.Absolute.Select(d => here.Neighbour(d)).First(a => a != null && a.tile.tag == "green");
+		int negative = Count(play, "clip: Negative");
+		NavigationAvatar.INSTANCE.UserMoveAvatar(other.position);
+		play.Do("wait 8");
+		Assert.Equal(negative + 1, Count(play, "clip: Negative"));
+		Assert.Equal(end, At);
+	}
+
+	/// <summary>In map mode the first focus is over the avatar's 5-tile block, and each block edge
+	/// shifts the camera along the ground at the same height.</summary>
+	[Theory]
+	[InlineData(new[] { 6, 2 }, 7f, 2f)]
+	[InlineData(new[] { 2, 0, 4, 0, 5, 4 }, 6f, 6f)]
+	public void MapCameraFollowsTheAvatarsBlock(int[] pMoves, float pX, float pZ)
+	{
+		Play play = Open("navigation_maze");
+		NavigationFollowCamera camera = NavigationGame.INSTANCE.cameraMover;
+		for (int i = 0; i < pMoves.Length; i += 2)
+		{
+			NavigationAvatar.INSTANCE.Position = new FieldPosition(pMoves[i], pMoves[i + 1]);
+			camera.FocusCameraMap();
+		}
+		play.Do("wait 16");
+		Assert.True(Vector3.Distance(new Vector3(pX, camera.cameraHeight, pZ), camera.transform.position) < 0.01f, camera.transform.position.ToString());
+	}
+
 	/// <summary>The town playfield on its own, as a subtask makes it from its prefab.</summary>
 	static PlayField Town()
 	{
