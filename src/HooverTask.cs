@@ -105,23 +105,22 @@ public class HooverTask : MultiTask {
     }
 
     /// <summary>
-    /// Empties pArray, replacing picked items with default, and returns a new array. Null items are
-    /// skipped but keep the array's length, leaving default slots at the end. The probing wrap uses
-    /// the reduced length, so an array with nulls not at the end may skip live items.
+    /// Empties pArray, replacing picked items with default, and returns a new array of its non-null
+    /// items; the probe from a random index wraps over the whole of pArray.
     /// </summary>
     public T[] ShuffleArray<T>(T[] pArray)
     {
         System.Random rand = new System.Random();
         int arrLength = pArray.Length;
-        T[] rArray = new T[arrLength];
 
-        for (int i = 0; i < arrLength; i++)
+        for (int i = 0; i < pArray.Length; i++)
         {
             if (pArray[i] == null)
             {
                 arrLength--;
             }
         }
+        T[] rArray = new T[arrLength];
 
         for (int i = 0; i < arrLength; i++)
         {
@@ -130,7 +129,7 @@ public class HooverTask : MultiTask {
             while (pArray[randomNum] == null)
             {
                 randomNum++;
-                randomNum %= arrLength;
+                randomNum %= pArray.Length;
             }
 
             rArray[i] = pArray[randomNum];

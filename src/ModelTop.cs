@@ -129,8 +129,9 @@ public class ModelTop : DragAndDrop
     /// <param name="pOther">sa kojim je u dodiru.</param>
     protected void InTrigger(Collider pOther)
     {
-        // Only tagged colliders are looked at, so untagged scenery never becomes a drop target.
-        if(pOther.tag != "Untagged")
+        // Only a dragged top looks, and only at tagged colliders, so untagged scenery never
+        // becomes a drop target and a placed top keeps its model.
+        if(mFollow && pOther.tag != "Untagged")
         {
             mGameModel = pOther.gameObject.GetComponent<GameModel>();
             // A model whose own TopLevel is already active is treated as occupied and rejected as

@@ -169,6 +169,34 @@ public class PanoramaTests
 		Assert.True(stats[0].TimeOfPlay > 0f);
 	}
 
+	/// <summary>A top placed on its model keeps it while another top is dragged over it.</summary>
+	[Fact]
+	public void MissingTopsPlacedTopKeepsItsModelWhenAnotherPassesOver()
+	{
+		Play play = Open("panorama_missingTops", true);
+		ModelTop[] tops = Object.FindObjectsOfType<ModelTop>();
+		GameModel model = Topless().First(g => ModelTop.AreTwoTopsSame(g.TopLevel, tops[0].transform));
+		Drag(play, tops[0].gameObject, model.gameObject);
+		// A top whose collider is a trigger, as a model's is, dragged over the placed one.
+		tops[1].collider.isTrigger = true;
+		Drag(play, tops[1].gameObject, tops[0].gameObject);
+		Assert.Equal(model, tops[0].GameModel);
+	}
+
+	/// <summary>The task's shuffle keeps every subtask and drops null ones ("-"), wherever they lie.</summary>
+	[Theory]
+	[InlineData("-s")]
+	[InlineData("s--")]
+	public void HooverShuffleDropsNullSubtasks(string pSlots)
+	{
+		new Play();
+		Subtask live = new PreposHooverSubtask();
+		Subtask[] slots = pSlots.Select(c => c == '-' ? null : live).ToArray();
+		System.Threading.Tasks.Task<Subtask[]> shuffle = System.Threading.Tasks.Task.Run(() => new HooverTask().ShuffleArray(slots));
+		Assert.True(shuffle.Wait(5000));
+		Assert.Equal(new[] { live }, shuffle.Result);
+	}
+
 	[Theory]
 	[InlineData("top_house_0", 0.5f, 1.005f, true)]
 	[InlineData("top_house_1", 0f, 1f, false)]
