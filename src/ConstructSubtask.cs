@@ -292,19 +292,17 @@ public class ConstructSubtask : RowSubtask {
 
             List<string> usedComponents = new List<string>();
 
-            if (chosenCcs.Length == length) {
-                for (int i = 0; i < length; ++i) {
-                    if (chosenCcs[length - 1 - i].name != mChosenModel.levels[i].name) {
-                        match = false;
-                        break;
-                    }
-                    // Counts the matching prefix from the bottom; it is also reused as the
-                    // successful-part count.
-                    ++mPlacedCorrectlyCnt;
-                }
-            }
-            else {
+            if (chosenCcs.Length != length) {
                 match = false;
+            }
+            for (int i = 0; i < length && i < chosenCcs.Length; ++i) {
+                if (chosenCcs[chosenCcs.Length - 1 - i].name != mChosenModel.levels[i].name) {
+                    match = false;
+                    break;
+                }
+                // Counts the matching prefix from the bottom, as ShowSolution does; it is also
+                // reused as the successful-part count.
+                ++mPlacedCorrectlyCnt;
             }
 
             for (int i = chosenCcs.Length - 1; i >= 0; --i) {

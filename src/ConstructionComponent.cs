@@ -128,8 +128,8 @@ public class ConstructionComponent : DragAndDrop {
             return true;
         }
         else
-        { //try to put it again
-            ConstructedModel.AddComponent(last);
+        { //put it back as it was
+            ConstructedModel.Components.Push(last);
             return false;
         }
     }

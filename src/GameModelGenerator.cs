@@ -292,8 +292,11 @@ public class GameModelGenerator : FirstScript
 				// then I have to stand on the ground of my previous instance
 				Vector3 newPosition = child.position;
 				// Each level sits on the top of the last collider seen; if no earlier level had a
-				// collider, lastCollider is null and this throws.
-				newPosition.y = lastCollider.bounds.max.y;
+				// collider, it stays where it stands.
+				if (lastCollider != null)
+				{
+					newPosition.y = lastCollider.bounds.max.y;
+				}
 				child.position = newPosition;
 			}
 			else if(childGo.collider != null)
@@ -309,8 +312,9 @@ public class GameModelGenerator : FirstScript
 		}
 
         BoxCollider selectCollider = root.gameObject.AddComponent<BoxCollider>();
-        // Spans from the base of the first level to the top of the highest collided level.
-        Vector3 size = lastCollider.bounds.max - minBounds;
+        // Spans from the base of the first level to the top of the highest collided level; empty
+        // when no level has a collider.
+        Vector3 size = lastCollider != null ? lastCollider.bounds.max - minBounds : Vector3.zero;
         // Centred at half height so the box rests on the root origin.
         Vector3 center = new Vector3(0, size.y * 0.5f, 0);
         selectCollider.size = size;

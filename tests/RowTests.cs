@@ -42,13 +42,13 @@ public class RowTests : IDisposable
 	}
 
 	/// <summary>The end: the task's and both subtasks' stats in the to-send file (one right, one
-	/// wrong), then the user's checkpoint (main) is loaded.</summary>
-	static void AssertEnd(Play pPlay, string pTask, string pSubtask)
+	/// wrong with pWrong success), then the user's checkpoint (main) is loaded.</summary>
+	static void AssertEnd(Play pPlay, string pTask, string pSubtask, float pWrong = 0f)
 	{
 		pPlay.Do("wait 20");
 		Assert.Contains("scene: main", pPlay.Text);
 		List<Stats> stats = DataManager.LoadListFromBinFile<Stats>(Path.Combine(pPlay.DataPath, "spatialOrientation/stats/sts.bst"));
-		Assert.Equal(new[] { 0.5f, 1f, 0f }, stats.Where(s => s.TaskType == pTask).Select(s => s.Success));
+		Assert.Equal(new[] { 0.5f, 1f, pWrong }, stats.Where(s => s.TaskType == pTask).Select(s => s.Success));
 		Assert.Equal(new[] { pSubtask, pSubtask }, stats.Where(s => s.TaskType == pTask && s.SubtaskType != null).Select(s => s.SubtaskType));
 		Assert.DoesNotContain("exception:", pPlay.Text);
 	}
@@ -138,7 +138,55 @@ public class RowTests : IDisposable
 		Assert.Contains("clip: Negative", play.Text);
 		Assert.Contains("clip: Game_Solution_LookThisIsCorrect", play.Text);
 		Assert.Equal(0, Skill("ConstructSubtask"));
-		AssertEnd(play, "ConstructTask", "ConstructSubtask");
+		// The bottom part was right: one of the levels counts as successful.
+		AssertEnd(play, "ConstructTask", "ConstructSubtask", 1f / chosen.levels.Length);
+	}
+
+	/// <summary>Touching a lower part while the top part cannot go back onto the part under it
+	/// leaves the stack as it was.</summary>
+	[Fact]
+	public void ConstructTouchingALowerPartKeepsTheStack()
+	{
+		Play play = Row(PlaySceneType.RowConstruct, false);
+		string[] parts = Field<GameModel>(Current<ConstructSubtask>(), "mChosenModel").levels.Select(l => l.name).ToArray();
+		// A right half stays on top of the part placed after it; the roof takes nothing above it.
+		GameObject.Find("ComponentParent/" + parts[0]).GetComponent<ConstructionComponent>().Type = ConstructionComponent.CompositionType.RightCentralHalves;
+		Build(play, parts);
+		// The roof, touched above the ground part that it overlaps.
+		Vector3 roof = Camera.main.WorldToScreenPoint(GameObject.Find("ComponentParent/" + parts[1]).transform.position + new Vector3(0f, 0.3f, 0f));
+		Host.Touch(TouchPhase.Began, roof);
+		play.Player.Run(0.04f);
+		Host.Touch(TouchPhase.Ended, roof);
+		play.Do("wait 1");
+		Assert.Equal(2, GameObject.Find("ConstructedModel").GetComponent<ConstructedModel>().Components.Count);
+	}
+
+	static GameObject Level(string pName, bool pCollider)
+	{
+		GameObject level = new GameObject(pName);
+		if (pCollider)
+		{
+			level.AddComponent<BoxCollider>();
+		}
+		return level;
+	}
+
+	/// <summary>The model generator stacks its level templates, also those without a collider: a
+	/// ground without one under a roof with or without one.</summary>
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void GeneratorComposesLevelsWithoutColliders(bool pRoof)
+	{
+		new Play();
+		Host.RegisterPrefab("generator/ground/g", () => Level("g", false));
+		Host.RegisterPrefab("generator/roof/r", () => Level("r", pRoof));
+		GameModelGenerator generator = new GameObject("generator").AddComponent<GameModelGenerator>();
+		generator.NameTemplate = "generated";
+		generator.PathToRoot = "generator";
+		generator.FutureLevels = new[] { new ModelLevelSeed { PathToLevelType = "ground" }, new ModelLevelSeed { PathToLevelType = "roof" } };
+		generator.Generate();
+		Assert.Equal(new[] { "g", "r" }, GameObject.Find("generated0").GetComponent<GameModel>().levels.Select(l => l.name));
 	}
 
 	static GameModel OddBuilding()
