@@ -157,7 +157,7 @@ public class CardsObject : FirstScript, ITouchable
 			{
 				Reset();
 			}
-			if(sFrameColors.Count > 1)
+			if(sFrameColors.Count > 0)
 			{
 				sCurrentColor = sFrameColors[0];
 			}

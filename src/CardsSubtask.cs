@@ -66,8 +66,13 @@ public class CardsSubtask : ReplacingSubtask
 		foreach(GameObject card in mCards)
 		{
 			CardsObject cardsObject = card.GetComponent<CardsObject>();
-			// Frame tags are restored to "Frame" so the next board's Start finds them again.
-			cardsObject.MFrame.tag = cardsObject.MSecondOfThePair.MFrame.tag = "Frame";
+			// Frame tags are restored to "Frame" so the next board's Start finds them again; an
+			// unpaired card has no partner frame to restore.
+			cardsObject.MFrame.tag = "Frame";
+			if(cardsObject.MSecondOfThePair != null)
+			{
+				cardsObject.MSecondOfThePair.MFrame.tag = "Frame";
+			}
 		}
 		DestroyImmediate(Proxy.gameObject);
 	}

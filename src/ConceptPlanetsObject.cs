@@ -76,6 +76,11 @@ public class ConceptPlanetsObject : PlanetsObject {
 				this.transform.position += new Vector3(xDiff * this.gameObject.collider.bounds.extents.x * 0.01f, yDiff * this.gameObject.collider.bounds.extents.y * 0.01f, 0);
 			}
 			else if (pOther.transform.parent.tag == ASTEROIDS_TAG) {
+				// Still on an asteroid after leaving another of its colliders: counted again.
+				if (!this.mCounted) {
+					this.mCounted = true;
+					((ConceptPlanetsSubtask)Singleton<PlanetsGame>.INSTANCE.CurrentTask.CurrentSubtask).IncreaseObjOnPlanetsCnt();
+				}
 				this.NearAsteroid = true;
 				this.transform.parent.tag = pOther.tag;
 			}
@@ -83,8 +88,8 @@ public class ConceptPlanetsObject : PlanetsObject {
 	}
 
 	/// <summary>
-	/// Leaving any asteroid clears the colour tag and the count, even when the object still touches
-	/// another asteroid.
+	/// Leaving any asteroid clears the colour tag and the count; while the object still touches
+	/// another asteroid, OnTriggerStay sets both again.
 	/// </summary>
 	public void OnTriggerExit(Collider pOther) {
 		if (pOther.transform.tag != PLANETS_OBJECT_TAG) {

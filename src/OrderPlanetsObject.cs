@@ -43,6 +43,11 @@ public class OrderPlanetsObject : PlanetsObject {
 				mPlacedCorrectly = false;
 			}
 		} else {
+			// Still on an asteroid after leaving another collider: counted again.
+			if (pOther.transform.tag != "PlanetsObject" && !mCounted) {
+				mCounted = true;
+				((OrderPlanetsSubtask)PlanetsGame.INSTANCE.CurrentTask.CurrentSubtask).IncreaseObjOnPlanetsCnt();
+			}
 			// While not being dragged, overlapping objects are pushed apart.
 			if (pOther.transform.tag == "PlanetsObject") {
 				mBackToOrbitTimer = 2;

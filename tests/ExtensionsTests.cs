@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +112,68 @@ public class ExtensionsTests : IDisposable
 		play.Do("wait 5");
 		Assert.Contains("clip: " + pFeedback, play.Text.Substring(play.Text.LastIndexOf("clip: BellRing")));
 		Assert.Equal(pSkill, UserManager.CurrentUser.GetSkill("NothingConceptPlanetsSubtask"));
+	}
+
+	/// <summary>An object dropped on two colliders of an asteroid that leaves one of them still
+	/// counts as on the asteroid.</summary>
+	[Theory]
+	[InlineData("planets_order", "Orbit1/ObjToAsteroid/ball(Clone)", "Asteroid1")]
+	[InlineData("planets_concept", "Obj1/ball(Clone)", "Green")]
+	public void PlanetsObjectLeavingOneOfTwoAsteroidCollidersStaysCounted(string pScene, string pObject, string pAsteroid)
+	{
+		Play play = Start(pScene);
+		GameObject.Find(pAsteroid).AddComponent<BoxCollider>().size = new Vector3(3f, 1f, 1f);
+		play.Do("drag " + pObject + " " + pAsteroid, "wait 1");
+		GameObject.Find(pObject).transform.position -= new Vector3(1.7f, 0f, 0f);
+		play.Do("wait 1");
+		Assert.Equal(1, typeof(PlanetsSubtask).GetField("mObjOnPlanetsCnt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(App.CurrentGame.Task.CurrentSubtask));
+	}
+
+	static CardsObject Card(string pSlot)
+	{
+		return GameObject.Find(pSlot + "/Canvas/Card").GetComponent<CardsObject>();
+	}
+
+	/// <summary>With three pairs linked, a fourth pair takes the one colour left.</summary>
+	[Fact]
+	public void CardsFourthPairTakesTheLastFreeColour()
+	{
+		Play play = Start("cards_pair");
+		List<CardsObject> cards = new List<CardsObject>();
+		foreach (string name in new[] { "ExtraLeft2", "ExtraRight2" })
+		{
+			GameObject slot = new GameObject(name);
+			GameObject frame = new GameObject("Frame");
+			frame.tag = "Frame";
+			frame.AddComponent<MeshRenderer>();
+			frame.transform.parent = slot.transform;
+			GameObject canvas = new GameObject("Canvas");
+			canvas.transform.parent = slot.transform;
+			GameObject card = new GameObject("Card");
+			card.transform.parent = canvas.transform;
+			cards.Add(card.AddComponent<CardsObject>());
+		}
+		cards[1].mOnRightSide = true;
+		play.Do("wait 0.1");
+		for (int i = 0; i < 3; i++)
+		{
+			Card("Right" + i).RegisterPair(Card("Right" + i), Card("Left" + i));
+		}
+		cards[1].RegisterPair(cards[1], cards[0]);
+		Assert.Equal(4, new[] { "Right0", "Right1", "Right2" }.Select(s => Card(s)).Append(cards[1]).Select(c => c.MFrame.tag).Distinct().Count());
+	}
+
+	/// <summary>A board destroyed while some cards are unpaired gives every frame its "Frame" tag
+	/// back and goes.</summary>
+	[Fact]
+	public void CardsBoardDestroyedWithUnpairedCards()
+	{
+		Play play = Start("cards_pair");
+		play.Do("drag Left0/Canvas Right0/Canvas");
+		Subtask board = App.CurrentGame.Task.CurrentSubtask;
+		board.Destroy();
+		Assert.True(board.Proxy == null);
+		Assert.All(GameObject.FindGameObjectsWithTag("ResGalleryObject"), c => Assert.Equal("Frame", c.GetComponent<CardsObject>().MFrame.tag));
 	}
 
 	[Theory]
