@@ -179,9 +179,9 @@ public class ShadowSubtask : PanoramaSubtask
     /// <param name="pChunks">Parcad.</param>
     protected void ScatterOptions(Chunk[] pChunks)
     {
-        // Needs at least two chunks; the gap between the first two, doubled, becomes the
-        // horizontal spacing between all of them.
-        Bounds prevBounds = pChunks[0].CountBounds(), nextBounds = pChunks[1].CountBounds();
+        // The gap between the first two chunks, doubled, becomes the horizontal spacing between
+        // all of them; a single chunk has no gap and keeps its place.
+        Bounds prevBounds = pChunks[0].CountBounds(), nextBounds = pChunks.Length > 1 ? pChunks[1].CountBounds() : new Bounds(prevBounds.max, Vector3.zero);
 
         float beginningPos = Mathf.Abs(prevBounds.max.x - nextBounds.min.x) * 2;
 
@@ -216,7 +216,7 @@ public class ShadowSubtask : PanoramaSubtask
         for(int i = 0; i < chunksLen; i++)
         {
             // Nadji prazno i.
-            curr = Rand.Int(1, chunksLen);
+            curr = Rand.Int(1, chunksLen) % chunksLen;
             while (seq[curr] != -1) 
             {
                 curr++;

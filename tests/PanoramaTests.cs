@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -5,10 +6,19 @@ using Xunit;
 public class PanoramaTests
 {
 	/// <summary>A new user, with pBought the full content bought, then the game's own scene load, as
-	/// the hub does.</summary>
-	static Play Open(string pScene, bool pBought = false)
+	/// the hub does. With pTask, the data folder holds that task's setting: one pSubtask of four
+	/// houses with pFields, which the game reads before its own.</summary>
+	static Play Open(string pScene, bool pBought = false, string pTask = null, string pSubtask = null, string pFields = null)
 	{
 		Play play = Play.WithUser(pBought);
+		if (pTask != null)
+		{
+			string folder = Path.Combine(play.DataPath, "spatialOrientation", "gameSetting", "PanoramaGame");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, pTask + ".xml"), "<SerializableGame><Tasks><" + pTask + "><Subtasks><" + pSubtask + " IsContentSet=\"true\">"
+				+ "<layoutResPath>panorama/layout/objectsInRow_4</layoutResPath><modelsTypes><string>panorama/models/house_0</string><string>panorama/models/house_1</string>"
+				+ "</modelsTypes><MaxNumberOfDifferent>2</MaxNumberOfDifferent>" + pFields + "</" + pSubtask + "></Subtasks></" + pTask + "></Tasks></SerializableGame>");
+		}
 		App.LoadScene(pScene);
 		play.Do("wait 8");
 		return play;
@@ -68,6 +78,17 @@ public class PanoramaTests
 		Assert.True(success[0] == 1f && success[1] < 1f);
 	}
 
+	[Fact]
+	public void ShadowWithEveryOptionInOneChunkStartsAndIsJudged()
+	{
+		Play play = Open("panorama_shadow", false, "ShadowTask", "ShadowSubtask", "<MinInChunk>4</MinInChunk><MaxInChunk>4</MaxInChunk>");
+		Chunk chunk = Assert.Single(Object.FindObjectsOfType<Chunk>());
+		Drag(play, chunk.models[0].gameObject, chunk.models[0].RightShadow);
+		play.Do("click BellImg", "wait 8");
+		Assert.Equal(1, UserManager.CurrentUser.GetSkill(SubtaskType.ShadowSubtask));
+		Assert.DoesNotContain("exception:", play.Text);
+	}
+
 	/// <summary>The task row's models whose tops are missing.</summary>
 	static GameModel[] Topless()
 	{
@@ -98,6 +119,7 @@ public class PanoramaTests
 		Assert.Equal(2, success.Length);
 		Assert.True(success[0] == 1f && success[1] < 1f);
 	}
+
 
 	/// <summary>Copies taken from the stacks onto the platforms left to right: the remembered row
 	/// shifted by pShift.</summary>
