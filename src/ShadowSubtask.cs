@@ -41,7 +41,7 @@ public class ShadowSubtask : PanoramaSubtask
         base.Start();    
         // Bad chunk limits fall back to the 1..2 default; the upper limit may not exceed the
         // number of proxies.
-        if (MinInChunk < 0 || MinInChunk > MaxInChunk)
+        if (MinInChunk < 1 || MinInChunk > MaxInChunk)
         {
             MinInChunk = 1;
         }  
@@ -202,7 +202,7 @@ public class ShadowSubtask : PanoramaSubtask
         // Vertical room is half the option area's height minus the tallest option.
         potentialScatterVerticalPosUp = Singleton<PanoramaGame>.INSTANCE.optionArea.collider.bounds.extents.y - potentialScatterVerticalPosUp;
 
-        float potentialScatterVerticalPosDown = Singleton<PanoramaGame>.INSTANCE.optionArea.collider.bounds.extents.y - potentialScatterVerticalPosUp;
+        float potentialScatterVerticalPosDown = potentialScatterVerticalPosUp;
         
         int chunksLen = pChunks.Length;
         int[] seq = new int[chunksLen];
