@@ -96,6 +96,9 @@ public class MissingTopsSubtask : PanoramaSubtask
     {
         // how many models in pRow
         int pRowInstancesLength = pRow.instances.Length;
+        // No more tops can be hidden than the row has models.
+        if (pHowMany > pRowInstancesLength)
+            pHowMany = pRowInstancesLength;
 
         // defaults to false
         bool[] hidden = new bool[pRowInstancesLength];

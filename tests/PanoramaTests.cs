@@ -120,6 +120,19 @@ public class PanoramaTests
 		Assert.True(success[0] == 1f && success[1] < 1f);
 	}
 
+	[Fact]
+	public void MissingTopsAskedForMoreTopsThanModelsHidesEveryTop()
+	{
+		Play play = Open("panorama_missingTops", true, "MissingTopsTask", "MissingTopsSubtask", "<HowManyTopsAreMissing>6</HowManyTopsAreMissing><MaxNumberOfConfusionTops>0</MaxNumberOfConfusionTops>");
+		Assert.Equal(4, Topless().Length);
+		foreach (ModelTop top in Object.FindObjectsOfType<ModelTop>())
+		{
+			Drag(play, top.gameObject, Topless().First(g => ModelTop.AreTwoTopsSame(g.TopLevel, top.transform)).gameObject);
+		}
+		play.Do("click BellImg", "wait 8");
+		Assert.Equal(1, UserManager.CurrentUser.GetSkill(SubtaskType.MissingTopsSubtask));
+		Assert.DoesNotContain("exception:", play.Text);
+	}
 
 	/// <summary>Copies taken from the stacks onto the platforms left to right: the remembered row
 	/// shifted by pShift.</summary>
