@@ -115,9 +115,9 @@ public class ShelfSubtask : ReplacingSubtask
 
     /// <summary>
     /// Builds the odd object. Colour uses a related colour variant. Part uses a similar-part
-    /// variant below High difficulty; at High, or with no related script, it uses another path from
-    /// ObjPaths. Rotation mirrors the prefab on one axis. Size scales it by 1.5, 1.45 or 1.4 from
-    /// Low through to the hardest level.
+    /// variant below High difficulty. Without such a variant (at High, or with no related script)
+    /// both use another path from ObjPaths. Rotation mirrors the prefab on one axis. Size scales it
+    /// by 1.5, 1.45 or 1.4 from Low through to the hardest level.
     /// </summary>
     public virtual GameObject InstantiateDifferent()
     {
@@ -140,22 +140,23 @@ public class ShelfSubtask : ReplacingSubtask
             {
                 list = relatedScript.GetRelatedObjects(RelatedGameObj.Type.SimilarPart, diff);
             }
-            else if (ObjPaths.Length > 1)
+
+            if (list == null && ObjPaths.Length > 1)
             {
-                // Skips the path whose text contains the prefab's name, leaving the other paths to
+                // Skips the paths whose file name is the prefab's name, leaving the other paths to
                 // pick from.
-                string[] paths = new string[ObjPaths.Length - 1];
+                string[] paths = new string[ObjPaths.Length];
                 int j = 0;
                 for (int i = 0; i < ObjPaths.Length; i++)
                 {
-                    if (!ObjPaths[i].Contains(mObjPrefab.name))
+                    if (System.IO.Path.GetFileName(ObjPaths[i]) != mObjPrefab.name)
                     { 
                         paths[j] = ObjPaths[i];
                         j++;
                     }
                 }
 
-                string path = paths[Rand.Int(0, paths.Length)];
+                string path = paths[Rand.Int(0, j)];
                 mDiffObj = (GameObject)Resources.Load(path);
             }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -156,6 +157,24 @@ public class ExtensionsTests : IDisposable
 		}
 		string feedback = pRight ? "Positive" : pScene == "shelf_same" ? (differs ? "ShelfGame_SameTask_TheseAreDifferent" : "ShelfGame_SameTask_ThoseWereSame") : "ShelfGame_DiffTask_ThisOneIsDifferent";
 		AssertEnd(play, feedback, pSkillKey, pRight ? 1 : 0, pTask);
+	}
+
+	/// <summary>The odd toy is another toy of the list when the prefab has no colour variants, or at
+	/// High for a part difference, also when the prefab's name is part of another path.</summary>
+	[Theory]
+	[InlineData(ShelfSubtask.DiffType.ColorDiff, "teddyBlue", "teddy(Clone)")]
+	[InlineData(ShelfSubtask.DiffType.PartDiff, "teddy", "teddyBlue(Clone)")]
+	public void ShelfOddToyIsAnotherToyOfTheList(ShelfSubtask.DiffType pType, string pPrefab, string pOdd)
+	{
+		Start("shelf_diff");
+		UserManager.CurrentUser.SetSkill("DiffShelfSubtask" + pType, 6);
+		ShelfSubtask subtask = (ShelfSubtask)App.CurrentGame.Task.CurrentSubtask;
+		subtask.ObjectDiffType = pType;
+		subtask.ObjPaths = new[] { "shelf/objects/teddy", "shelf/objects/teddyBlue" };
+		typeof(ShelfSubtask).GetField("mObjPrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subtask, Resources.Load("shelf/objects/" + pPrefab));
+		typeof(ShelfSubtask).GetField("mDiffObj", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subtask, null);
+
+		Assert.Equal(pOdd, subtask.InstantiateDifferent().name);
 	}
 
 	/// <summary>The whole order reversed is not judged: the child hears to start on the other side
