@@ -32,6 +32,7 @@ public class ShelfSubtask : ReplacingSubtask
         {
             string path = ObjPaths[Rand.Int(0, ObjPaths.Length)];
             mObjPrefab = Resources.Load(path) as GameObject;            
+            AddInfo("rowObject", mObjPrefab.name);
         }
 
         ReplaceProxies();
