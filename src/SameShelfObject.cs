@@ -57,6 +57,9 @@ public class SameShelfObject : FirstScript, ITouchable
 
     private void Touched()
     {
+        // A pair already judged, by the bell or a touch, is not judged again.
+        if (this.MSubtask.Evaluated) return;
+
         // Both toys are knocked off the shelf whatever the answer, and before it is judged.
         this.MSubtask.PushObjectFromShelf();
 

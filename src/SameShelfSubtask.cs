@@ -70,6 +70,7 @@ public class SameShelfSubtask : ShelfSubtask
     /// judging the pair again.
     /// </summary>
     protected bool mEvaluated;
+    public bool Evaluated { get { return this.mEvaluated; } }
     protected SameShelfObject mLeftObj;
     protected SameShelfObject mRightObj;
     #endregion

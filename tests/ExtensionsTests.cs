@@ -159,6 +159,20 @@ public class ExtensionsTests : IDisposable
 		AssertEnd(play, feedback, pSkillKey, pRight ? 1 : 0, pTask);
 	}
 
+	/// <summary>The Bell approved the pair; a touch that still reaches one of its toys (the player's
+	/// touches are locked until the task moves on) judges nothing again.</summary>
+	[Fact]
+	public void ShelfSameToyTouchedAfterTheBellJudgesNothing()
+	{
+		Play play = Start("shelf_same");
+		play.Do("wait 10");
+		bool differs = GameObject.Find("teddyBlue(Clone)") != null;
+		Bell(play);
+		play.Do("wait 1");
+		GameObject.Find("teddy(Clone)").GetComponent<SameShelfObject>().OnTouchBegan();
+		Assert.Equal(differs ? 0 : 1, UserManager.CurrentUser.GetSkill("SameShelfSubtaskColorDiff"));
+	}
+
 	/// <summary>The odd toy is another toy of the list when the prefab has no colour variants, or at
 	/// High for a part difference, also when the prefab's name is part of another path.</summary>
 	[Theory]
