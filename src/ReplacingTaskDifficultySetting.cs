@@ -153,18 +153,21 @@ public class ReplacingTaskDifficultySetting : ProtoDifficultySetting
 		}
 
 		Layout tmpLayout = null;
+		// The identifiers count on across the layouts, so each subtask keeps its own.
+		SubtasksGeneratedCnt = 0;
 		for (int j = 0; j < PossibleLayouts.Length; j++)
 		{
 			tmpLayout = PossibleLayouts[j];
-			SubtasksGeneratedCnt = 0;
+			int pathsIdx = 0;
 
-			while (SubtasksGeneratedCnt < modelShelfTypesPaths.Count)
+			while (pathsIdx < modelShelfTypesPaths.Count)
 			{
-				ReplacingSubtask subtask = GetInitiatedSubtask(modelShelfTypesPaths, SubtasksGeneratedCnt);
+				ReplacingSubtask subtask = GetInitiatedSubtask(modelShelfTypesPaths, pathsIdx);
 
 				subtask.SettingIdentifier = SettingIdentificator + SubtasksGeneratedCnt.ToString();
 				subtasks.Add(subtask);
 				SubtasksGeneratedCnt++;
+				pathsIdx++;
 			}
 		}
 		return subtasks;

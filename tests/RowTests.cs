@@ -207,4 +207,17 @@ public class RowTests : IDisposable
 		Assert.StartsWith("ConstructSubtask_" + pLevel + "_", subtask.SettingIdentifier);
 		Assert.EndsWith("_" + pRowLength, subtask.layoutResPath);
 	}
+
+	/// <summary>The generator numbers its subtasks on across its possible layouts.</summary>
+	[Fact]
+	public void DifficultySettingNumbersSubtasksAcrossLayouts()
+	{
+		new Play();
+		ReplacingTaskDifficultySetting setting = new GameObject("setting").AddComponent<ReplacingTaskDifficultySetting>();
+		setting.MakeCombinationsNotMerge = false;
+		setting.ModelTypesToCombine = new ReplacingTaskDifficultySetting.GameObjContainer[0];
+		setting.PossibleLayouts = new[] { new GameObject("a").AddComponent<Layout>(), new GameObject("b").AddComponent<Layout>() };
+
+		Assert.Equal(new[] { "generated_0", "generated_1" }, setting.GetInitiatedSubtasks().Select(s => s.SettingIdentifier));
+	}
 }
