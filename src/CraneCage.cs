@@ -73,7 +73,7 @@ public class CraneCage : FirstScript, ITouchable
             slerpTime += Time.deltaTime * CodeRotionSpeed;
             yield return null;
         }
-        
+        CageTrans.localRotation = targetRotation;
 
         if(OnCageCodeRotated != null) OnCageCodeRotated();
         // The callback is cleared after one use, so each RotateCage call fires its action at most

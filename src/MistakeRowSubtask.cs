@@ -304,7 +304,7 @@ public class MistakeRowSubtask : RowSubtask {
 
     public override void NotifyOnAudioFinish(AudioBox pAudioBox)
     {
-        base.NotifyOnAudioPlay(pAudioBox);
+        base.NotifyOnAudioFinish(pAudioBox);
     }
 
     /// <summary>
