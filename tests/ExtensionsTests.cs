@@ -222,6 +222,38 @@ public class ExtensionsTests : IDisposable
 		AssertEnd(play, feedback, pSkillKey, pRight ? 1 : 0, pTask);
 	}
 
+	/// <summary>The Bell approved the pair; a touch that still reaches one of its toys (the player's
+	/// touches are locked until the task moves on) judges nothing again.</summary>
+	[Fact]
+	public void ShelfSameToyTouchedAfterTheBellJudgesNothing()
+	{
+		Play play = Start("shelf_same");
+		play.Do("wait 10");
+		bool differs = GameObject.Find("teddyBlue(Clone)") != null;
+		Bell(play);
+		play.Do("wait 1");
+		GameObject.Find("teddy(Clone)").GetComponent<SameShelfObject>().OnTouchBegan();
+		Assert.Equal(differs ? 0 : 1, UserManager.CurrentUser.GetSkill("SameShelfSubtaskColorDiff"));
+	}
+
+	/// <summary>The odd toy is another toy of the list when the prefab has no colour variants, or at
+	/// High for a part difference, also when the prefab's name is part of another path.</summary>
+	[Theory]
+	[InlineData(ShelfSubtask.DiffType.ColorDiff, "teddyBlue", "teddy(Clone)")]
+	[InlineData(ShelfSubtask.DiffType.PartDiff, "teddy", "teddyBlue(Clone)")]
+	public void ShelfOddToyIsAnotherToyOfTheList(ShelfSubtask.DiffType pType, string pPrefab, string pOdd)
+	{
+		Start("shelf_diff");
+		UserManager.CurrentUser.SetSkill("DiffShelfSubtask" + pType, 6);
+		ShelfSubtask subtask = (ShelfSubtask)App.CurrentGame.Task.CurrentSubtask;
+		subtask.ObjectDiffType = pType;
+		subtask.ObjPaths = new[] { "shelf/objects/teddy", "shelf/objects/teddyBlue" };
+		typeof(ShelfSubtask).GetField("mObjPrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subtask, Resources.Load("shelf/objects/" + pPrefab));
+		typeof(ShelfSubtask).GetField("mDiffObj", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subtask, null);
+
+		Assert.Equal(pOdd, subtask.InstantiateDifferent().name);
+	}
+
 	/// <summary>The whole order reversed is not judged: the child hears to start on the other side
 	/// and plays on.</summary>
 	[Fact]
