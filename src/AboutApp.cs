@@ -123,7 +123,7 @@ public class AboutApp : MainMenuPattern<AboutApp> {
         float py = 1f;
         float pX = 0f;
         float pwFull = 72f;
-        mImgRect[i++] = GUIManager.SqrByPercent(51f, py + MAIL_TIMEOUT, 21);
+        mImgRect[i++] = GUIManager.SqrByPercent(51f, py + 10f, 21);
         // Texts are stacked down the page: each block is 25.6% tall, and adding 27.6% leaves a 2%
         // gap, giving tops at 1, 28.6 and 56.2.
         mTextContentRect[j++] = GUIManager.RectByPercent(pX, py, 50, 25.6f);
