@@ -190,9 +190,7 @@ public static class DataManager
 		}
 		
 		// A rooted pFilename makes Path.Combine return it unchanged.
-		string path75 = Path.Combine( sdRoot, pFilename );
-		
-		return path75;
+		return Path.Combine( sdRoot, pFilename );
 	}
 	
 	
@@ -223,7 +221,7 @@ public static class DataManager
 
 	public static Texture2D LoadPNG( string pFilepath )
 	{
-		Texture2D lPath = null;
+		Texture2D lTexture = null;
 
 		string path;
 		path = GetPathFor( pFilepath );
@@ -231,10 +229,10 @@ public static class DataManager
 		{
 			byte[] lPicture = File.ReadAllBytes( path );
 			// The 2x2 size is a placeholder; LoadImage resizes the texture to the PNG's size.
-			lPath = new Texture2D( 2, 2 );
-			lPath.LoadImage( lPicture );
+			lTexture = new Texture2D( 2, 2 );
+			lTexture.LoadImage( lPicture );
 		}
-		return lPath;
+		return lTexture;
 	}
 
 	public static void SaveToBinFile( string pFilename, object pObj )
