@@ -39,9 +39,9 @@ public class HangingButton
 
         // Centres the rope on the button horizontally; all values are in percent units passed to
         // RectByPercent.
-        var length = pLeft + pWidth * 0.5f - ROPE_WIDTH * 0.5f;
-        var height = pTop - 22.5f + 1.35f;
-        mRope = GUIManager.RectByPercent(length, height, ROPE_WIDTH, 30);
+        var ropeLeft = pLeft + pWidth * 0.5f - ROPE_WIDTH * 0.5f;
+        var ropeTop = pTop - 22.5f + 1.35f;
+        mRope = GUIManager.RectByPercent(ropeLeft, ropeTop, ROPE_WIDTH, 30);
         mOrigRopeY = mRope.y;
 
         // Pulling the button below this y activates it; the limit is its rest position plus half
