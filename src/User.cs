@@ -395,19 +395,19 @@ public class User
 		
 		
 		//!!!!! ten kdo to implementoval predtim to mel nejada (zalezi na TASKTYPE ne na velikosti pole)
-		int logSize = this.GetSkill(pTaskType);
+		int skill = this.GetSkill(pTaskType);
 		DifficultyLevel.Type diff;
 
 		// Skill 0-2 gives Low, 3-5 Medium, 6-8 High. Anything else falls back to Low.
-		if (logSize < 3)
+		if (skill < 3)
 		{
 			diff = DifficultyLevel.Type.Low; 
 		}
-		else if (logSize < 6)
+		else if (skill < 6)
 		{
 			diff = DifficultyLevel.Type.Medium;
 		}
-		else if (logSize < User.MAX_SKILL + 1)
+		else if (skill < User.MAX_SKILL + 1)
 		{
 			diff = DifficultyLevel.Type.High;
 		}
