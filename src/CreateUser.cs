@@ -176,11 +176,11 @@ public class CreateUser : ImgSelection<string>
 
 	public override void FillImgFrames()
 	{
-		mPrevImg = mImages.MImages[(string)mPrevNode.Value];
-		mPrevPrevImg = mImages.MImages[(string)mPrevPrevNode.Value];
-		mImg = mImages.MImages[(string)mCurrentNode.Value];
-		mNextImg = mImages.MImages[(string)mNextNode.Value];
-		mNextNextImg = mImages.MImages[(string)mNextNextNode.Value];
+		mPrevImg = mImages.MImages[mPrevNode.Value];
+		mPrevPrevImg = mImages.MImages[mPrevPrevNode.Value];
+		mImg = mImages.MImages[mCurrentNode.Value];
+		mNextImg = mImages.MImages[mNextNode.Value];
+		mNextNextImg = mImages.MImages[mNextNextNode.Value];
 	}
 
 	public override void OnOptionChanged()

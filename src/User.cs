@@ -37,7 +37,7 @@ public class User
 	/// Default daily limit in seconds: 2^4 * 15 * 60 = 16 * 900 = 14400, i.e. four hours. The
 	/// parameterless and two-argument constructors reset to the same value.
 	/// </summary>
-	protected float mTimeLimit = (float)Mathf.Pow( 2 , 4 )*15*60;
+	protected float mTimeLimit = Mathf.Pow( 2 , 4 )*15*60;
 	protected bool mIsGirl = false;
 	protected DateTime mDayOfBirth;
 	protected DateTime mLastPlayedUtc;
@@ -59,7 +59,7 @@ public class User
 
 		mTotalTime = 0;
 		mTodayTime = 0;
-		mTimeLimit =  (float)Mathf.Pow(2, 4) * 15 * 60;
+		mTimeLimit =  Mathf.Pow(2, 4) * 15 * 60;
 		mLastPlayedUtc = System.DateTime.UtcNow;
 		
 		
@@ -83,7 +83,7 @@ public class User
 		mImgName = pImageName;
 		mTotalTime = 0;
 		mTodayTime = 0;
-		mTimeLimit =  (float)Mathf.Pow(2, 4) * 15 * 60;
+		mTimeLimit =  Mathf.Pow(2, 4) * 15 * 60;
 		mLastPlayedUtc = System.DateTime.UtcNow;
 		
 		
