@@ -10,7 +10,7 @@ public class TouchDetector : FirstScript, ITouchable
 	/// <summary>
 	/// Every action receives this detector, so one handler can serve several detectors.
 	/// </summary>
-	public delegate void TouchDetectorAction(TouchDetector pPuppy);
+	public delegate void TouchDetectorAction(TouchDetector pDetector);
 	public TouchDetectorAction OnTouchBeganAction;
 	public TouchDetectorAction OnTouchMovedAction;
 	public TouchDetectorAction OnTouchEndedAction;
