@@ -7,8 +7,8 @@ using UnityEngine;
 public class HorizontalSwipe : Swipe {
 	#region Protected Variables
 	protected float mDiff;
-	protected float mY;
-	protected float mNewY;
+	protected float mX;
+	protected float mNewX;
 	protected bool mIsSwiping;
 	#endregion
 
@@ -36,32 +36,32 @@ public class HorizontalSwipe : Swipe {
 				mIsSwiping = true;
 				// Start and last position both set to the touch x, so the first frame of a swipe
 				// gives a zero diff.
-				mNewY = mY = Input.GetTouch (0).position.x;
+				mNewX = mX = Input.GetTouch (0).position.x;
 				touchBegan = true;
 			}
 		}
 		// A touch that began this frame takes precedence over a mouse press.
 		if (!touchBegan && Input.GetMouseButtonDown (0) && Application.platform != RuntimePlatform.IPhonePlayer) {
 			mIsSwiping = true;
-			mNewY = mY = Input.mousePosition.x;
+			mNewX = mX = Input.mousePosition.x;
 		}
 
 		if (mIsSwiping) {
 			bool touchMoved = false;
 			if (Input.touchCount > 0) {
 				if (Input.GetTouch (0).phase == TouchPhase.Moved) {
-					mNewY = Input.GetTouch (0).position.x;
+					mNewX = Input.GetTouch (0).position.x;
 					touchMoved = true;
 				}
 			}
 			if (!touchMoved && Input.GetMouseButton (0) && Application.platform != RuntimePlatform.IPhonePlayer) {
-				mNewY = Input.mousePosition.x;
+				mNewX = Input.mousePosition.x;
 			}
 
 			// Diff is since the previous frame, not since the swipe began: x 100 then 130 gives
 			// 30, then 0 if the finger stays still.
-			MDiff = mNewY - mY;
-			mY = mNewY;
+			MDiff = mNewX - mX;
+			mX = mNewX;
 		} else {
 			MDiff = 0;
 		}
