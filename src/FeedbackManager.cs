@@ -182,8 +182,6 @@ public class FeedbackStateMachine
             LanguageManager.Instance.GetTextValue("FeedbackNegative_Level3")
         );
 
-        // The wiring order matters: this line sets mP1.mCorrect indirectly, so line 218 must come
-        // after it to override P1 to P2.
         mNeutral.mCorrect = mN1.mCorrect = mN2.mCorrect = mP1;
         mNeutral.mIncorrect = mP1.mIncorrect = mP2.mIncorrect = mN1;
         mP1.mCorrect = mP2;
