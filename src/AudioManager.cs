@@ -170,24 +170,20 @@ public class AudioManager : PersistentSingleton<AudioManager>
 
     public void AddAudio(AudioClip pAudioClip)
 	{
-        AudioBox audio = new AudioBox(pAudioClip);
-        AddAudio(audio);
+        AddAudio(new AudioBox(pAudioClip));
     }
     public void AddAudio(string pAudioName)
     {
-        AudioBox audio = new AudioBox(App.Language.GetAudioClip(pAudioName));
-        AddAudio(audio);
+        AddAudio(new AudioBox(App.Language.GetAudioClip(pAudioName)));
     }
 	
     public void AddAudio(AudioClip pAudioClip, List<IAudioObserver> pObservers)
 	{
-        AudioBox audio = new AudioBox(pAudioClip, pObservers);
-        AddAudio(audio);
+        AddAudio(new AudioBox(pAudioClip, pObservers));
     }
     public void AddAudio(string pAudioName, List<IAudioObserver> pObservers)
     {
-        AudioBox audio = new AudioBox(App.Language.GetAudioClip(pAudioName), pAudioName, pObservers);
-        AddAudio(audio);
+        AddAudio(new AudioBox(App.Language.GetAudioClip(pAudioName), pAudioName, pObservers));
     }
 
     /// <summary>
@@ -260,8 +256,7 @@ public class AudioManager : PersistentSingleton<AudioManager>
 		}
 		
 		if(ok){
-	        AudioBox audio = new AudioBox(App.Language.GetAudioClip(pAudioName), pAudioName, pObservers);
-	        mAudiosToPlay.Enqueue(audio);
+	        mAudiosToPlay.Enqueue(new AudioBox(App.Language.GetAudioClip(pAudioName), pAudioName, pObservers));
 		}		
 	}
 

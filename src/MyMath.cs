@@ -39,8 +39,7 @@ public class MyMath {
         float degreesA = Mathf.Atan2 (rotDirA.x, rotDirA.z) * Mathf.Rad2Deg; 
         float degreesB = Mathf.Atan2 (rotDirB.x, rotDirB.z) * Mathf.Rad2Deg;
         
-        float towardsAngle = Mathf.DeltaAngle(degreesA, degreesB); 
-        return towardsAngle;
+        return Mathf.DeltaAngle(degreesA, degreesB); 
     }
 
 }
