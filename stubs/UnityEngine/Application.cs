@@ -10,8 +10,7 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
-		/// <summary>Set by Host.DataPath (the player's setting; tests use a temporary folder).</summary>
-		/// <summary>Exists, as on a device.</summary>
+		/// <summary>Set by Host.DataPath (the player's setting; tests use a temporary folder); exists, as on a device.</summary>
 		public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.DataPath); return Host.DataPath; } }
 		public static string dataPath { get { return System.IO.Path.Combine(Host.DataPath, "Assets"); } }
 		public static string loadedLevelName { get { return Host.sLoadedLevelName; } }
