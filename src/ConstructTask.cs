@@ -8,11 +8,11 @@ public class ConstructTask : RowTask {
     }
 
     public override void Instruction() {
-        ((AudioManager)PersistentSingleton<AudioManager>.INSTANCE).AddAudio(App.Language.GetAudioClip("RowGame_ConstructTask_Instruction"), new List<IAudioObserver>() { Singleton<MouseMouth>.INSTANCE });
+        PersistentSingleton<AudioManager>.INSTANCE.AddAudio(App.Language.GetAudioClip("RowGame_ConstructTask_Instruction"), new List<IAudioObserver>() { Singleton<MouseMouth>.INSTANCE });
         Singleton<Bell>.INSTANCE.RingBellInstruction();
     }
 
     public override void RepeatInstruction() {
-        ((AudioManager)PersistentSingleton<AudioManager>.INSTANCE).AddAudio(App.Language.GetAudioClip("RowGame_ConstructTask_Instruction"), new List<IAudioObserver>() { Singleton<MouseMouth>.INSTANCE });
+        PersistentSingleton<AudioManager>.INSTANCE.AddAudio(App.Language.GetAudioClip("RowGame_ConstructTask_Instruction"), new List<IAudioObserver>() { Singleton<MouseMouth>.INSTANCE });
     }
 }
