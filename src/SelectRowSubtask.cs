@@ -129,17 +129,16 @@ public class SelectRowSubtask : RowSubtask
         GameObject systemReference = PersistentSingleton<App>.INSTANCE.referenceObject;
         Transform transform = null;
         
-        int i = 0;
         float xOffset = 0f;
         float objectScale = 1f;
         float optionsSpacing = 2f;
         Vector3 origin = Singleton<RowGame>.INSTANCE.bottomRowSpot.transform.position;
 
-        // The name is misleading: true means the count is odd. With an even count the origin
-        // shifts half a spacing left so the options stay centred.
-        bool isNumberOfChilds = modelsTypes.Length % 2 == 1;
+        // True when the count is odd. With an even count the origin shifts half a spacing left so
+        // the options stay centred.
+        bool isOdd = modelsTypes.Length % 2 == 1;
 
-        if (!isNumberOfChilds)
+        if (!isOdd)
             origin.x -= optionsSpacing / 2f;
 
         mOptions = new GameObject[modelsTypes.Length];
@@ -147,10 +146,9 @@ public class SelectRowSubtask : RowSubtask
         {
             // Odd indices go right by the current offset; even indices go left and then widen the
             // offset. With spacing 2 this gives x offsets 0, 0, -2, +2, -4.
-            isNumberOfChilds = j % 2 == 1;
-            i = j;
+            isOdd = j % 2 == 1;
 
-            original = Resources.Load(modelsTypes[i]) as GameObject;
+            original = Resources.Load(modelsTypes[j]) as GameObject;
             GameObject instance = GameObject.Instantiate(original) as GameObject;
             copy = instance.GetComponent<GameObj>();
             
@@ -166,7 +164,7 @@ public class SelectRowSubtask : RowSubtask
 
             transform = copy.transform;
             Vector3 position = origin;
-            if (isNumberOfChilds)
+            if (isOdd)
             {
                 position.x += xOffset;
             }
@@ -251,7 +249,7 @@ public class SelectRowSubtask : RowSubtask
     }
 
 
-    public void RightObjectOnRightSpot(Transform pGameObject)
+    public void RightObjectOnRightSpot(Transform pMovedObject)
     {
         End();
     }
