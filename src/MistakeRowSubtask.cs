@@ -253,7 +253,7 @@ public class MistakeRowSubtask : RowSubtask {
     /// </summary>
     private void PutNotBelongingAway(SimpleMover.MoverAction pFinishedEvent = null)
     {
-        SimpleMover f = mObjectNotBelongingToOthers.AddComponent<SimpleMover>();
+        SimpleMover mover = mObjectNotBelongingToOthers.AddComponent<SimpleMover>();
 
         // Ensure the object will be infront of the others
         Vector3 pos = mObjectNotBelongingToOthers.transform.position;
@@ -262,17 +262,17 @@ public class MistakeRowSubtask : RowSubtask {
         pos.z = Singleton<RowGame>.INSTANCE.optionArea.transform.position.z;
         mObjectNotBelongingToOthers.transform.position = pos;
 
-        f.Init(mObjectNotBelongingToOthers.transform, Singleton<RowGame>.INSTANCE.optionArea.transform.position, 1);
-        if (pFinishedEvent != null) f.FinishedEvent += pFinishedEvent;
-        f.Play();
+        mover.Init(mObjectNotBelongingToOthers.transform, Singleton<RowGame>.INSTANCE.optionArea.transform.position, 1);
+        if (pFinishedEvent != null) mover.FinishedEvent += pFinishedEvent;
+        mover.Play();
     }
 
     private void PutBelongingOnItsSpot(Vector3 pPosition, SimpleMover.MoverAction pFinishedEvent = null)
     {
-        SimpleMover f = mBelongingObject.AddComponent<SimpleMover>();
-        f.Init(mBelongingObject.transform, pPosition, 0.7f);
-        if (pFinishedEvent != null) f.FinishedEvent += pFinishedEvent;
-        f.Play();
+        SimpleMover mover = mBelongingObject.AddComponent<SimpleMover>();
+        mover.Init(mBelongingObject.transform, pPosition, 0.7f);
+        if (pFinishedEvent != null) mover.FinishedEvent += pFinishedEvent;
+        mover.Play();
 
         mBelongingObject.SetActive(true);
     }
