@@ -23,9 +23,7 @@ public class ProtoDifficultySetting : FirstScript
 	/// <returns>The initiated subtasks.</returns>
 	public virtual List<Subtask> GetInitiatedSubtasks()
 	{
-		List<Subtask> allSubtasks = new List<Subtask> ();
-
-		return allSubtasks;
+		return new List<Subtask> ();
 	}
 
 	public string TrimTheResourceAssetPath(string pAssetPath)

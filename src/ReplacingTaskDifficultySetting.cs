@@ -26,17 +26,17 @@ public class ReplacingTaskDifficultySetting : ProtoDifficultySetting
 				int n = gameObjects.Length;
 				float cnt = 0f;
 				bool[] chooses = new bool[n];
-				int temp;
+				int startIdx;
 				int idx;
 				bool isFull = false;
 				while (cnt / n < Fraction)
 				{
-					temp = idx = rand.Next(0, n);
+					startIdx = idx = rand.Next(0, n);
 					// find a empty slot forward
 					while (chooses[idx])
 					{
 						idx = (idx + 1) % n;
-						if (temp == idx)
+						if (startIdx == idx)
 						{
 							// no more slot :-O
 							isFull = true;
@@ -113,8 +113,7 @@ public class ReplacingTaskDifficultySetting : ProtoDifficultySetting
 
 	protected List<string[]> ModelTypesPaths(HashSet<HashSet<GameObj>> setOfSets, int requiredNumberOfModels)
 	{
-		List<string[]> itemSetsWithModelTypes = new List<string[]>();
-		return itemSetsWithModelTypes;
+		return new List<string[]>();
 	}
 
 	protected List<string[]> ModelTypesPathsMergeArrays(List<GameObj[]> pSelectedPrefabs)
@@ -195,9 +194,6 @@ public class ReplacingTaskDifficultySetting : ProtoDifficultySetting
 	/// <returns></returns>
 	protected virtual ReplacingSubtask GetInitiatedSubtask(List<string[]> pModelTypesPaths, int pIndex)
 	{
-		ReplacingSubtask subtask;
-		subtask = new ReplacingSubtask();
-
-		return subtask;
+		return new ReplacingSubtask();
 	}
 }
