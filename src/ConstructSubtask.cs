@@ -226,10 +226,10 @@ public class ConstructSubtask : RowSubtask {
         float overall = 0;
         Bounds bounds;
         //row with components
-        int compPerRow = (pComponents.Count / COMPONENTS_PER_ROW) + 1;
+        int rowsCnt = (pComponents.Count / COMPONENTS_PER_ROW) + 1;
         // Components per row; for 10 components, 10/2 = 5, plus 10%5 = 0, so 5. Any remainder is
         // added to the first row's width.
-        int compPerSpecificRow = pComponents.Count / compPerRow;
+        int compPerSpecificRow = pComponents.Count / rowsCnt;
         compPerSpecificRow += pComponents.Count % compPerSpecificRow;
 
         for (int i = 0; i < compPerSpecificRow; ++i) {
