@@ -169,13 +169,12 @@ public class Chunk : DragAndDrop
     {
         if (models != null)
         {
-            // The names are crossed: bMin holds the last model's max and bMax the first's min, so
-            // size is their difference. This assumes models are ordered left to right and the
-            // array is not empty.
-            Vector3 bMin = models[models.Length - 1].collider.bounds.max;
-            Vector3 bMax = models[0].collider.bounds.min;
+            // The size runs from the first model's min to the last model's max. This assumes
+            // models are ordered left to right and the array is not empty.
+            Vector3 lastMax = models[models.Length - 1].collider.bounds.max;
+            Vector3 firstMin = models[0].collider.bounds.min;
             Vector3 center = 0.5f * (models[0].collider.bounds.center + models[models.Length - 1].collider.bounds.center);
-            Vector3 size = bMin - bMax;
+            Vector3 size = lastMax - firstMin;
             bounds = new Bounds(center, size);
         }
         return bounds;

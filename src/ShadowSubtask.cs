@@ -99,9 +99,9 @@ public class ShadowSubtask : PanoramaSubtask
     }
 
     /// <summary>
-    /// Make touch shadows belongs to same pRow.
+    /// Make touch shadows belongs to same row.
     /// </summary>
-    /// <param name="pRow">One pRow.</param>
+    /// <param name="pRow">One row.</param>
     protected void MakeShadows(Layout pRow) 
     {
         Renderer[] renderers = null;
@@ -183,10 +183,9 @@ public class ShadowSubtask : PanoramaSubtask
         // all of them; a single chunk has no gap and keeps its place.
         Bounds prevBounds = pChunks[0].CountBounds(), nextBounds = pChunks.Length > 1 ? pChunks[1].CountBounds() : new Bounds(prevBounds.max, Vector3.zero);
 
-        float beginningPos = Mathf.Abs(prevBounds.max.x - nextBounds.min.x) * 2;
+        float spacing = Mathf.Abs(prevBounds.max.x - nextBounds.min.x) * 2;
 
-        float currentChunkHorOffset = prevBounds.min.x - beginningPos / 2.0f;
-        float potentialScatterHorizontalPos = 0;
+        float currentChunkHorOffset = prevBounds.min.x - spacing / 2.0f;
 
         // Maksimalna visina objekta.
         float potentialScatterVerticalPosUp = 0;
@@ -249,7 +248,7 @@ public class ShadowSubtask : PanoramaSubtask
                                                chunk.Trans.position.z);
 
             // The next chunk starts one spacing beyond this chunk's right edge.
-            currentChunkHorOffset = chunk.CountBounds().max.x + beginningPos;
+            currentChunkHorOffset = chunk.CountBounds().max.x + spacing;
             chunk.Restart();
         }
     }
@@ -260,17 +259,17 @@ public class ShadowSubtask : PanoramaSubtask
     /// <returns>Da li je raspored pravilan.</returns>
     public bool AllPlaced() 
     {
-        int correctNum = 0; 
+        int placedNum = 0; 
         foreach(GameObject opt in mOptions.instances) {
             PairingModel model = opt.GetComponent<PairingModel>();
             // This counts placed models rather than correct ones; evaluation only starts once
             // every model sits on some shadow.
             if(model.HasPair) 
             {
-                ++correctNum;
+                ++placedNum;
             }
         }
-        return correctNum == mOptions.instances.Length;
+        return placedNum == mOptions.instances.Length;
     }
 
     /// <summary>
