@@ -65,11 +65,8 @@ public class HooverGame : Game<HooverGame> {
 	}
 	
 	private void AdjustDifficulty(){
-		string difficulty = SubtaskType.PreposHooverSubtask.ToString ();
 		// The task type name comes from the user's level; for example, a level string "2" gives
 		// "PreposHooverTask_2".
-		string taskType = "PreposHooverTask_" + UserManager.CurrentUser.GetDifficultyLevelString (difficulty);
-
-		this.taskType = taskType;
+		taskType = "PreposHooverTask_" + UserManager.CurrentUser.GetDifficultyLevelString (SubtaskType.PreposHooverSubtask.ToString ());
 	}
 }

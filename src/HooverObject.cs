@@ -63,9 +63,7 @@ public class HooverObject : FirstScript, ITouchable {
 
 	float MaxValue(float p1, float p2, float p3){
 		float max12 = p1 > p2 ? p1:p2;
-		float max123 = max12 > p3 ? max12:p3;
-
-		return max123;
+		return max12 > p3 ? max12:p3;
 	}
 
 	void MoveTowardSuckingSpot(){
@@ -73,8 +71,7 @@ public class HooverObject : FirstScript, ITouchable {
 				// fraction; above 1 Lerp clamps at the sucking spot.
 				mSuckingSpeed += mSuckingSpeed * mSuckingAcceleration;
 				mTimer += Time.deltaTime * mSuckingSpeed;
-				Vector3 v3T = Vector3.Lerp (mStartPosition, mSuckingSpot.transform.position, mTimer);
-				transform.position = v3T;
+				transform.position = Vector3.Lerp (mStartPosition, mSuckingSpot.transform.position, mTimer);
 	}
 
 	void OnTriggerEnter(Collider pOther){

@@ -157,8 +157,7 @@ public class MissingTopsSubtask : PanoramaSubtask
             }
         }
 
-        GameObject legLayout = new GameObject("staticInBottomRow");
-        Layout bottomRow = legLayout.AddComponent<Layout>();
+        Layout bottomRow = new GameObject("staticInBottomRow").AddComponent<Layout>();
         Transform bottomLayoutTrans = bottomRow.transform;
         bottomLayoutTrans.parent = this.Trans;
 

@@ -106,9 +106,7 @@ public class PanoramaSubtask : ReplacingSubtask
 	//practical
 	protected virtual int[] SelectRowPattern(int pRowLength, int pTypeCnt)
 	{
-		int[] pattern = RowSubtask.MaterializeAbstractPattern(GenerateAbstractRowPattern(pRowLength, MaxNumberOfDifferent), pTypeCnt);
-
-		return pattern;
+		return RowSubtask.MaterializeAbstractPattern(GenerateAbstractRowPattern(pRowLength, MaxNumberOfDifferent), pTypeCnt);
 	}
 
 	public override void End ()

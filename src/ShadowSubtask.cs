@@ -319,9 +319,7 @@ public class ShadowSubtask : PanoramaSubtask
     /// </summary>
     public override void PrepareShowSolution()
     {
-        AudioManager am = PersistentSingleton<AudioManager>.INSTANCE;
-        string audioName = "Game_Solution_LookThisIsCorrect";
-        am.AddAudio(audioName,new List<IAudioObserver>(new IAudioObserver[]{this, Singleton<MouseMouth>.INSTANCE}));
+        PersistentSingleton<AudioManager>.INSTANCE.AddAudio("Game_Solution_LookThisIsCorrect",new List<IAudioObserver>(new IAudioObserver[]{this, Singleton<MouseMouth>.INSTANCE}));
         return;
     }
 

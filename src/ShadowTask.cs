@@ -14,10 +14,8 @@ public class ShadowTask : PanoramaTask
     /// </summary>
     public override void Instruction()
     {
-        AudioManager am = PersistentSingleton<AudioManager>.INSTANCE;
-        AudioClip clip = App.Language.GetAudioClip("PanoramaGame_ShadowTask_Instruction");
         // The instruction is followed by half a second of silence, then the bell.
-        am.AddAudio(clip, 
+        PersistentSingleton<AudioManager>.INSTANCE.AddAudio(App.Language.GetAudioClip("PanoramaGame_ShadowTask_Instruction"), 
             new List<IAudioObserver>(new IAudioObserver[]{Singleton<MouseMouth>.INSTANCE}));
         PersistentSingleton<AudioManager>.INSTANCE.
             AddAudio(PersistentSingleton<AudioManager>.INSTANCE.silanceHalfSec);

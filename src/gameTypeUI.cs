@@ -44,7 +44,7 @@ public class gameTypeUI : FirstScript
             Categories.Add(name, category);
             // Each panel is named after the same enum entry so that the click handler can find it
             // by name.
-            GameObject panelInstance = CreatePanelPrefab(i);
+            CreatePanelPrefab(i);
         }
     }
     
@@ -55,8 +55,7 @@ public class gameTypeUI : FirstScript
     /// <param name="go">; Go.</param>
     public static Button AddButton(GameObject go)
     {
-        Button button = go.AddComponent<Button>();
-        return button;
+        return go.AddComponent<Button>();
     }
 
     /// <summary>
