@@ -158,10 +158,10 @@ public class HooverTask : MultiTask {
     {
         base.End();
 
-        foreach (HooverObject gameObject in HooverObjects)
+        foreach (HooverObject hooverObject in HooverObjects)
         {
-            if(gameObject != null)
-                Destroy(gameObject);
+            if(hooverObject != null)
+                Destroy(hooverObject);
         }
     }
 

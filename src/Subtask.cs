@@ -72,7 +72,7 @@ public class Subtask : MeasuredTask
 	
 	#endregion
 	
-	#region myMethod
+	#region Methods
 	
 	/// <summary>
 	/// Builds the default setting of the subtask.

@@ -85,11 +85,11 @@ public class gameTypeUI : FirstScript
     /// Changes the content of lower panel.
     /// </summary>
     /// <returns>The content lower panel.</returns>
-    /// <param name="argument">; Argument.</param>
-    public int ChangeContentLowerPanel(GameObject argument)
+    /// <param name="buttonObject">; Button object.</param>
+    public int ChangeContentLowerPanel(GameObject buttonObject)
     {
 		// Finds the panel by the button's name; a missing panel throws on .gameObject.
-		GameObject panel = buildingPanelParent.transform.FindChild(argument.transform.name).gameObject;
+		GameObject panel = buildingPanelParent.transform.FindChild(buttonObject.transform.name).gameObject;
         RectTransform rect = panel.GetComponent<RectTransform>();
         actualBuildingScrollRect.content = rect;
         panel.SetActive(true);
