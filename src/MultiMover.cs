@@ -30,13 +30,13 @@ public class MultiMover : FirstScript {
 		mMovers = new LinkedList<SimpleMover>();
 	}
 	
-	/// <summary>
-	/// Replaces any earlier listener rather than adding to it.
-	/// </summary>
 	public void Init() {
         mCurrent = mMovers.First;
     }
     
+    /// <summary>
+    /// Replaces any earlier listener rather than adding to it.
+    /// </summary>
     public void Init(MultiMoverEvent pFinishedEvent) {
         Init();
         FinishedEvent = pFinishedEvent;
