@@ -44,7 +44,7 @@ public class gameTypeUI : FirstScript
             Categories.Add(name, category);
             // Each panel is named after the same enum entry so that the click handler can find it
             // by name.
-            GameObject panelInstance = CreatePanelPrefab(i);
+            CreatePanelPrefab(i);
         }
     }
     
@@ -55,8 +55,7 @@ public class gameTypeUI : FirstScript
     /// <param name="go">; Go.</param>
     public static Button AddButton(GameObject go)
     {
-        Button button = go.AddComponent<Button>();
-        return button;
+        return go.AddComponent<Button>();
     }
 
     /// <summary>
@@ -86,11 +85,11 @@ public class gameTypeUI : FirstScript
     /// Changes the content of lower panel.
     /// </summary>
     /// <returns>The content lower panel.</returns>
-    /// <param name="argument">; Argument.</param>
-    public int ChangeContentLowerPanel(GameObject argument)
+    /// <param name="buttonObject">; Button object.</param>
+    public int ChangeContentLowerPanel(GameObject buttonObject)
     {
 		// Finds the panel by the button's name; a missing panel throws on .gameObject.
-		GameObject panel = buildingPanelParent.transform.FindChild(argument.transform.name).gameObject;
+		GameObject panel = buildingPanelParent.transform.FindChild(buttonObject.transform.name).gameObject;
         RectTransform rect = panel.GetComponent<RectTransform>();
         actualBuildingScrollRect.content = rect;
         panel.SetActive(true);
