@@ -49,9 +49,9 @@ public class OrderPlanetsSubtask : PlanetsSubtask {
 	//shuffle out the asteroids
 	public void ShuffleOrderTags(GameObject pLayout) {
 		// Swaps tags between random pairs of markers; with an odd count one marker keeps its tag.
-		Transform[] lalalyout = pLayout.GetComponentsInChildren<Transform>(true);
+		Transform[] layoutTransforms = pLayout.GetComponentsInChildren<Transform>(true);
 		List<Transform> tags = new List<Transform>();
-		foreach (Transform t in lalalyout) {
+		foreach (Transform t in layoutTransforms) {
 			//remember the original tags
 			if (t.name == "ObjToAsteroid") {
 				tags.Add(t);

@@ -88,7 +88,7 @@ public class SameShelfTask : MultiTask, IAudioObserver
         List<Subtask> subTasks = new List<Subtask>();
         // Subtasks are matched to layouts tagged LayoutShelf1, LayoutShelf2 and so on; the first
         // missing layout stops the loop, and the remaining subtasks are dropped.
-        foreach (Subtask pleaseLets in Subtasks)
+        foreach (Subtask listedSubtask in Subtasks)
         {
             subtaskCounter++;
             GameObject layoutObj = GameObject.FindGameObjectWithTag("LayoutShelf" + subtaskCounter);
@@ -106,7 +106,7 @@ public class SameShelfTask : MultiTask, IAudioObserver
                 break;
             }
 
-            Subtask subtask = pleaseLets;
+            Subtask subtask = listedSubtask;
 
             if (!subtask.IsContentSet)
             {
