@@ -67,8 +67,8 @@ public class OppositeCardsSubtask : CardsSubtask
 		if(mCards != null)
 		{
 			int numberOfRes = mCards.Length;
-			int numberOfRightCanvas = 0;
 			int numberOfLeftCanvas = 0;
+			int numberOfRightCanvas = 0;
 			CardOnLeft = null;
 			GameObject[] rightCanvases = new GameObject[CANVASES_ON_RIGHT];
 			int[] permutation = Rand.Permutation(CANVASES_ON_RIGHT);
@@ -77,14 +77,13 @@ public class OppositeCardsSubtask : CardsSubtask
 				if(mCards[i].transform.parent.transform.parent.tag == "Left")
 				{
 					CardOnLeft = mCards[i];
-					// Left and right counters are named crosswise; only the right one indexes an
-					// array.
-					numberOfRightCanvas++;
+					// Only the right counter indexes an array.
+					numberOfLeftCanvas++;
 				}
 				else
 				{
-					rightCanvases[numberOfLeftCanvas] = mCards[i];
-					numberOfLeftCanvas++;
+					rightCanvases[numberOfRightCanvas] = mCards[i];
+					numberOfRightCanvas++;
 				}
 				AttachScript(mCards[i]);
 			}

@@ -20,8 +20,8 @@ public class PairCardsSubtask : CardsSubtask
 		if(mCards != null)
 		{
 			int numberOfRes = mCards.Length;
-			int numberOfRightCanvas = 0;
 			int numberOfLeftCanvas = 0;
+			int numberOfRightCanvas = 0;
 			GameObject[] leftCanvases = new GameObject[NUMBER_OF_PAIRS];
 			GameObject[] rightCanvases = new GameObject[NUMBER_OF_PAIRS];
 			int[] leftCanvasesPermutation = Rand.Permutation(NUMBER_OF_PAIRS);
@@ -45,15 +45,14 @@ public class PairCardsSubtask : CardsSubtask
 			{
 				if(mCards[i].transform.parent.transform.parent.tag == "Left")
 				{
-					// Counter names are crosswise; each array is filled in the order cards are
-					// found.
-					leftCanvases[numberOfRightCanvas] = mCards[i];
-					numberOfRightCanvas++;
+					// Each array is filled in the order cards are found.
+					leftCanvases[numberOfLeftCanvas] = mCards[i];
+					numberOfLeftCanvas++;
 				}
 				else
 				{
-					rightCanvases[numberOfLeftCanvas] = mCards[i];
-					numberOfLeftCanvas++;
+					rightCanvases[numberOfRightCanvas] = mCards[i];
+					numberOfRightCanvas++;
 				}
 				AttachScript(mCards[i]);
 			}
