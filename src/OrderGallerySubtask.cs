@@ -221,17 +221,17 @@ public class OrderGallerySubtask : GallerySubtask
             Finished();
 
             int len = mCanvases.Length;
-            bool islastone = true;
+            bool isReversed = true;
             for (int i = 0; i < len; i++)
             {
                 // Checks whether the photos are in exactly reversed order; in that case no skill
                 // is lost and the "start on the other side" hint is played.
                 if (mCanvases[i].GetComponent<OrderGalleryObject>().MFrame.transform.parent.tag != ("Photo" + (len - 1 - i)))
                 {
-                    islastone = false;
+                    isReversed = false;
                 }
             }
-            if (islastone)
+            if (isReversed)
             {
                 // A reversed order is not counted: the stats are zeroed and evaluating stays true,
                 // so the learner can try again.
@@ -281,15 +281,15 @@ public class OrderGallerySubtask : GallerySubtask
                 mover.Init(BackInOptionArea);
                 for (int i = 0; i < mCanvases.Length; ++i)
                 {
-                    OrderGalleryObject derCurC = mCanvases[i].GetComponent<OrderGalleryObject>();
-                    if (!derCurC.MPlacedCorrectly)
+                    OrderGalleryObject photo = mCanvases[i].GetComponent<OrderGalleryObject>();
+                    if (!photo.MPlacedCorrectly)
                     {
 
                         // Each photo is brought back to its origin depth before moving, so it
                         // travels in the option plane.
-                        derCurC.transform.position = new Vector3(derCurC.transform.position.x, derCurC.transform.position.y, derCurC.Origin.z);
-                        SimpleMover scm = derCurC.gameObject.AddComponent<SimpleMover>();
-                        scm.Init(scm.transform, derCurC.Origin, 0.7f);
+                        photo.transform.position = new Vector3(photo.transform.position.x, photo.transform.position.y, photo.Origin.z);
+                        SimpleMover scm = photo.gameObject.AddComponent<SimpleMover>();
+                        scm.Init(scm.transform, photo.Origin, 0.7f);
                         mover.Movers.AddLast(scm);
                     }
                 }
@@ -309,13 +309,13 @@ public class OrderGallerySubtask : GallerySubtask
         pMultiMover.Init(EveryThingRight);
         for (int i = 0; i < mCanvases.Length; ++i)
         {
-            OrderGalleryObject derCurC = mCanvases[i].GetComponent<OrderGalleryObject>();
-            if (!derCurC.MPlacedCorrectly)
+            OrderGalleryObject photo = mCanvases[i].GetComponent<OrderGalleryObject>();
+            if (!photo.MPlacedCorrectly)
             {
-                SimpleMover scm = derCurC.gameObject.GetComponent<SimpleMover>();
+                SimpleMover scm = photo.gameObject.GetComponent<SimpleMover>();
                 if (scm == null)
-                    scm = derCurC.gameObject.AddComponent<SimpleMover>();
-                scm.Init(scm.transform, derCurC.RightFrame.transform.position, 0.5f);
+                    scm = photo.gameObject.AddComponent<SimpleMover>();
+                scm.Init(scm.transform, photo.RightFrame.transform.position, 0.5f);
                 pMultiMover.Movers.AddLast(scm);
             }
         }
