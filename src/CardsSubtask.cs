@@ -121,8 +121,7 @@ public class CardsSubtask : ReplacingSubtask
 	protected Texture2D[] GetPairOfTextures()
 	{
 		PrepareFreshObject();
-		Texture2D[] result = Resources.LoadAll<Texture2D>(mChosenPath);
-		return result;
+		return Resources.LoadAll<Texture2D>(mChosenPath);
 	}
 
 	protected virtual bool IsPreparedForEvaluation()
