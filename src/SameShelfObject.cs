@@ -82,7 +82,7 @@ public class SameShelfObject : FirstScript, ITouchable
         Vector3 force = Camera.main.transform.forward + Camera.main.transform.up * .2f + Camera.main.transform.right * diffHorizontal;
         rigidbody.AddForce(force * ADD_FORCE);
         // Once pushed, the toy is moved to layer 8.
-        this.gameObject.layer = 8;
+        this.gameObject.layer = TouchManager.LAYER_NOT_TOUCHABLE;
     }
 
     #endregion
