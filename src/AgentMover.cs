@@ -164,11 +164,11 @@ public class AgentMover : FirstScript
         }
 
         mTimer += Time.deltaTime * pSeed;
-        Quaternion a = Quaternion.Slerp(mFromRotation, mLookTowardRotation, mTimer);
+        Quaternion rotation = Quaternion.Slerp(mFromRotation, mLookTowardRotation, mTimer);
         if(mTimer >= 1)
         {
             mTimer = -1;
         }
-        return a;
+        return rotation;
     }
 }
