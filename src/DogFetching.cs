@@ -126,7 +126,7 @@ public class DogFetching : FirstScript
 			Puppy.Bark();
 		}
 		
-		Puppy.PlayAnim("tail_no_animation", 0.02f);
+		Puppy.PlayAnim(Puppy.TAIL_NOANIM, 0.02f);
 		Puppy.WalkingAnim();
 		
 		mMove = true;
@@ -142,7 +142,7 @@ public class DogFetching : FirstScript
 		Invoke("ChangeNose", 0.4f);
 		Invoke("ChangeNose", 0.8f);
 		Puppy.PlayEndAnim();
-		Puppy.PlayAnim("tail_no_animation", 0.02f);
+		Puppy.PlayAnim(Puppy.TAIL_NOANIM, 0.02f);
 		mLookAtReducedAxes = true;
 	}
 	
@@ -154,7 +154,7 @@ public class DogFetching : FirstScript
 			Puppy.Bark();
 		}
 		Puppy.SitAnim();
-		Puppy.PlayAnim("tail_no_animation", 0.02f);
+		Puppy.PlayAnim(Puppy.TAIL_NOANIM, 0.02f);
 		// Snaps to the spot's exact pose so the sitting dog faces the same way each time.
 		transform.position = GoodDogSpot.transform.position;
 		transform.rotation = GoodDogSpot.transform.rotation;

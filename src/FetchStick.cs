@@ -146,7 +146,7 @@ public class FetchStick : DragAndDrop
 			if (rand)
 				Mouse3D.SpeakS("FetchInterlude_StickWrong1", null, string.Empty, 0f);
 			else
-				Mouse3D.SpeakS("FetchInterlude_StickWrong2", null, "tailWhipRight", 0f);
+				Mouse3D.SpeakS("FetchInterlude_StickWrong2", null, Mouse3D.TAILWAVE_ANIM, 0f);
 			mLastEndangeredReactionTime = Time.time;
 		}
 	}

@@ -163,7 +163,7 @@ public class FireworkScene : PlayScene<FireworkScene>
 	
 	public void MouseTailWhip()
 	{
-		Singleton<Mouse3D>.INSTANCE.PlayAnim("tailWhipRight", 0.02f);
+		Singleton<Mouse3D>.INSTANCE.PlayAnim(Mouse3D.TAILWAVE_ANIM, 0.02f);
 		// The index only grows and the modulo keeps it in range; it would overflow only after
 		// about two billion calls.
 		Singleton<Mouse3D>.INSTANCE.TurnToward(HereThere[++mHereThereIndex % HereThere.Length]);
@@ -178,7 +178,7 @@ public class FireworkScene : PlayScene<FireworkScene>
 		MouseEyesTurning.TurnToward(awayDir);
 		
 		// This play clapping animation till the next audio is played
-		Singleton<Mouse3D>.INSTANCE.Animator.Play("clapping", -1, 0.45f);
+		Singleton<Mouse3D>.INSTANCE.Animator.Play(Mouse3D.CLAPPING_ANIM, -1, 0.45f);
 		// Speed 0 holds the clapping pose at 45 percent until Match sets the speed again.
 		Singleton<Mouse3D>.INSTANCE.Animator.speed = 0;
 	}

@@ -8,7 +8,7 @@ public class NeedToReturnScene : PlayScene<NeedToReturnScene>
 	/// <summary>
 	/// Static, so all instances share one list of clip names.
 	/// </summary>
-	private static string[] sActions = new string[] {"tail_waving", "head_up", "head_no" };
+	private static string[] sActions = new string[] {Puppy.TAIL_WAVING_ANIM, Puppy.HEAD_UP_ANIM, Puppy.HEAD_NO_ANIM };
 	
 	protected override void Start()
 	{

@@ -56,7 +56,7 @@ public class NivaCallScene : PlayScene<NivaCallScene>
 		// the matching branch.
 		if (pAudioBox.Name == "Storyline_NivaCall_WhoTheHellIsCalling")
         {
-            Singleton<Mouse3D>.INSTANCE.PlayAnim("tailWhipRight", 0.02f, 0);
+            Singleton<Mouse3D>.INSTANCE.PlayAnim(Mouse3D.TAILWAVE_ANIM, 0.02f, 0);
         }
 		else if (pAudioBox.Name == "Storyline_NivaCall_Niva_HiThereAdam")
         {

@@ -30,9 +30,9 @@ public class OutsideAtelierScene : PlayScene<OutsideAtelierScene>
     {
         base.Start();
         mMouse = Singleton<Mouse3D>.INSTANCE;
-        mMouse.Speak("Storyline_OutsideAtelier_WelcomeHere", null, "happyJump");
+        mMouse.Speak("Storyline_OutsideAtelier_WelcomeHere", null, Mouse3D.JUMP_ANIM);
         mMouse.Speak("Storyline_OutsideAtelier_LetsFindOutWhatsInside");
-        mMouse.Speak("Storyline_OutsideAtelier_WalkYourselvesAndWecanEnter", null, "tailWhipRight");
+        mMouse.Speak("Storyline_OutsideAtelier_WalkYourselvesAndWecanEnter", null, Mouse3D.TAILWAVE_ANIM);
         // Two one-second silences give a two-second pause before the catching instruction.
         PersistentSingleton<AudioManager>.INSTANCE.AddAudio(PersistentSingleton<AudioManager>.INSTANCE.silanceOneSec);
         PersistentSingleton<AudioManager>.INSTANCE.AddAudio(PersistentSingleton<AudioManager>.INSTANCE.silanceOneSec);

@@ -60,24 +60,24 @@ public class RestlessPuppiesScene : PlayScene<RestlessPuppiesScene>
         }
         // Helen stays louder than the others, which are turned down in steps as narration begins.
         Helen.ASource.volume = 0.7f;
-        Mastiff.PlayAnim("walking", 0.02f);
+        Mastiff.PlayAnim(Puppy.WALKING_ANIM, 0.02f);
         Mastiff.SetAnimatorSpeed(1.9f);
-        Wolfdog.PlayAnim("walking", 0.02f);
+        Wolfdog.PlayAnim(Puppy.WALKING_ANIM, 0.02f);
         Wolfdog.SetAnimatorSpeed(2f);
-        Poodle.PlayAnim("sit", 0.02f);
+        Poodle.PlayAnim(Puppy.SIT_ANIM, 0.02f);
         // The puppies play for eleven seconds before the narrator reacts.
         yield return new WaitForSeconds(11f);
         float v;
         // Chained assignment: v holds the volume for the following puppies.
         Poodle.ASource.volume = v = 0.4f;
         Mastiff.ASource.volume = Wolfdog.ASource.volume = v;
-        Singleton<Mouse3D>.INSTANCE.PlayAnim("happyJump", 0.02f);
+        Singleton<Mouse3D>.INSTANCE.PlayAnim(Mouse3D.JUMP_ANIM, 0.02f);
         yield return new WaitForSeconds(1f);
         // Dachshund and Pug join the quieter level set here; Helen is left at 0.7.
         Dachshund.ASource.volume = v = 0.2f;
         Mastiff.ASource.volume = Wolfdog.ASource.volume = Poodle.ASource.volume = Pug.ASource.volume = v;
         Singleton<Mouse3D>.INSTANCE.Speak("Storyline_RestlessPuppies_GladToSeeYou");
-        Singleton<Mouse3D>.INSTANCE.Speak("Storyline_RestlessPuppies_SoMuchNoise", null, "tailWhipRight", 3f);
+        Singleton<Mouse3D>.INSTANCE.Speak("Storyline_RestlessPuppies_SoMuchNoise", null, Mouse3D.TAILWAVE_ANIM, 3f);
         PersistentSingleton<AudioManager>.INSTANCE.AddAudio(PersistentSingleton<AudioManager>.INSTANCE.silanceOneSec);
         Singleton<Mouse3D>.INSTANCE.Speak("Storyline_RestlessPuppies_HavingPetIsJoyBut");
         Singleton<Mouse3D>.INSTANCE.Speak("Storyline_RestlessPuppies_NivaAskedMeForFavor", new List<IAudioObserver>() { this });
@@ -121,7 +121,7 @@ public class RestlessPuppiesScene : PlayScene<RestlessPuppiesScene>
 
     public void LetsGo()
     {
-        Singleton<Mouse3D>.INSTANCE.Speak("General_Good", null, "happyJump");
+        Singleton<Mouse3D>.INSTANCE.Speak("General_Good", null, Mouse3D.JUMP_ANIM);
         Singleton<Mouse3D>.INSTANCE.Speak("Storyline_RestlessPuppies_LetsFlyInOurAirship", new List<IAudioObserver>() { this });
     }
 }
