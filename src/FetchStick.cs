@@ -142,8 +142,7 @@ public class FetchStick : DragAndDrop
 			!PersistentSingleton<AudioManager>.INSTANCE.IsPlaying &&
 			Time.time - mLastEndangeredReactionTime > EndangeredReactionRepeat)
 		{
-			var rand = Rand.Bool();
-			if (rand)
+			if (Rand.Bool())
 				Mouse3D.SpeakS("FetchInterlude_StickWrong1", null, string.Empty, 0f);
 			else
 				Mouse3D.SpeakS("FetchInterlude_StickWrong2", null, Mouse3D.TAILWAVE_ANIM, 0f);

@@ -141,8 +141,7 @@ public class Mouse3D : Singleton<Mouse3D>, IAudioObserver, ITouchable
             pObservers.Add(Mouth);
             if(pAnimationName != string.Empty)
             {
-                PlayAnimation playAnim = new PlayAnimation(pAnimationName, pAnimationDelay, -1);
-                mWaitingAnimations[pMouseLineKey] = playAnim;
+                mWaitingAnimations[pMouseLineKey] = new PlayAnimation(pAnimationName, pAnimationDelay, -1);
             }
             else
             {
