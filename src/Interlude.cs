@@ -23,7 +23,7 @@ public class Interlude<T> : PlayScene<T> where T : FirstScript
         mWishToFinish = false;
         TouchManager.AllowedToTouch = true;
         App.InGame = true;
-        // Subscribed each Start and never removed in the shown code.
+        // Subscribed each Start and never removed.
         Bell.OnRang += OnBellRang;
         mStartTime = Time.time;
 	}

@@ -12,7 +12,7 @@ public class OutsideAtelierScene : PlayScene<OutsideAtelierScene>
     /// </summary>
     public GameObject[] Dogs;
     /// <summary>
-    /// Fallback radius passed on to every dog created here.
+    /// Set in the inspector; nothing in this scene reads it.
     /// </summary>
     public float TimeToGreet = 2f;
     /// <summary>
