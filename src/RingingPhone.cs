@@ -18,7 +18,7 @@ public class RingingPhone : FirstScript
     /// </summary>
     public Action OnCallAccepted;
     /// <summary>
-    /// Node in the hand
+    /// Node at Helen Rabbit's mouth
     /// </summary>
     public Transform MouthSpot;
     /// <summary>
