@@ -52,7 +52,7 @@ public class PlayField : Singleton<PlayField>, ITouchable {
 		mYCrossed = false;
 		mAvailableOptions = new bool[4];
 		// Everything except layer 8, which is the layer the tiles are put on in CreateOneTile.
-		mLayerMask = 1 << 8;
+		mLayerMask = 1 << TouchManager.LAYER_NOT_TOUCHABLE;
 		mLayerMask = ~mLayerMask;
 		// Tiles must exist before restrictions read their tags and renderers, hence this order of
 		// the three calls.
@@ -169,7 +169,7 @@ public class PlayField : Singleton<PlayField>, ITouchable {
 		newTile.transform.localScale = new Vector3(1, 0.01f, 1);
 		newTile.transform.parent = parent;
 		newTile.transform.position = new Vector3(x, 0, z);
-		newTile.layer = 8;
+		newTile.layer = TouchManager.LAYER_NOT_TOUCHABLE;
 
 		//nastavit material
 		if(z % 2 == x % 2){
