@@ -53,7 +53,7 @@ public class NavigationSubtask : Subtask
         Atom wayStart = null;
 
         AbsDirection direction = AbsDirection.NONE;
-        int attempt = 4;
+        int attempt = Directions.COUNT;
         // Tries up to four random directions for one leading closer to the finish; if none does,
         // the last direction tried is kept.
         for (int i = 0; i < attempt; ++i)

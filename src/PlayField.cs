@@ -404,7 +404,7 @@ public class PlayField : Singleton<PlayField>, ITouchable {
 		
 		// Both enums are shifted down by one and summed modulo 4, giving the grid step: 0 forward
 		// z, 1 minus x, 2 minus z, 3 plus x.
-		sum = (first + second) % 4;
+		sum = (first + second) % Directions.COUNT;
 		switch(sum){
 		case 0: return new FieldPosition(0, 1);
 		case 1: return new FieldPosition(-1, 0);
