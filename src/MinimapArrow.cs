@@ -43,12 +43,12 @@ public class MinimapArrow: FirstScript
 		Ray aRay = new Ray(MinimapCamera.transform.position, TargetTrans.position - MinimapCamera.transform.position);
 		
 		// The mask leaves out layers 1 and 3 from both rays.
-		Physics.Raycast(aRay, out aHit, Mathf.Infinity, ~((1 << 1) | (1 << 3)));
+		Physics.Raycast(aRay, out aHit, Mathf.Infinity, NavigationMinimap.MMAP_LAYER_MASK);
 		if(aHit.transform != null && aHit.transform.gameObject == RayCatcher)
 		{
 			Vector3 aTargetsecondProjectedPos = aHit.point;
 			aRay = new Ray(aTargetsecondProjectedPos, ArrowBounds.position - aTargetsecondProjectedPos);
-			Physics.Raycast(aRay, out aHit, Mathf.Infinity, ~((1 << 1) | (1 << 3)));
+			Physics.Raycast(aRay, out aHit, Mathf.Infinity, NavigationMinimap.MMAP_LAYER_MASK);
 			// If the second ray misses ArrowBounds the arrow stays where it was and its visibility
 			// does not change.
 			if(aHit.transform != null && aHit.transform == ArrowBounds)
