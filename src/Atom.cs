@@ -17,7 +17,7 @@ public class Atom
 	/// <summary>
 	/// Equal to int.MaxValue; tiles never given a distance keep this value.
 	/// </summary>
-	public const int UNREACHABLE_DIST = 2147483647;
+	public const int UNREACHABLE_DIST = int.MaxValue;
 	
 	//STORED DATA
 	public Type type;
