@@ -25,7 +25,7 @@ public class NavigationAvatar : Singleton<NavigationAvatar>, IAudioObserver, INa
     float mTParam; //Interpolation parameter
     bool mMaxReached;
     bool mMinReached;
-    bool sIsTouched;
+    bool mIsTouched;
 
     FieldPosition mPosition;
     AbsDirection mDirection;
@@ -36,8 +36,8 @@ public class NavigationAvatar : Singleton<NavigationAvatar>, IAudioObserver, INa
     {
         // Touch state drives FingerPrint directly: it is disabled while the puppy is held and
         // re-enabled on release.
-        set{ sIsTouched = value;  FingerPrint.INSTANCE.enabled = !sIsTouched; } 
-        get{ return sIsTouched; }
+        set{ mIsTouched = value;  FingerPrint.INSTANCE.enabled = !mIsTouched; } 
+        get{ return mIsTouched; }
     }
 
 
@@ -82,11 +82,11 @@ public class NavigationAvatar : Singleton<NavigationAvatar>, IAudioObserver, INa
             // Upper bound is exclusive here, so every index 0..Length-1 can be picked.
             int SelectionOfModel = Rand.Int (0, ModelsToBeAvatar.Length);
             GameObject ModelToBeInstantiated = ModelsToBeAvatar [SelectionOfModel];
-            Transform m = (Instantiate(ModelToBeInstantiated) as GameObject).transform;
-            m.parent = AvatarModelParent;
-            m.localPosition = Vector3.zero;
-            m.localRotation = Quaternion.identity;
-            Puppy = m.GetComponent<Puppy>();
+            Transform modelTrans = (Instantiate(ModelToBeInstantiated) as GameObject).transform;
+            modelTrans.parent = AvatarModelParent;
+            modelTrans.localPosition = Vector3.zero;
+            modelTrans.localRotation = Quaternion.identity;
+            Puppy = modelTrans.GetComponent<Puppy>();
         }
     }
     void Update()
