@@ -185,7 +185,7 @@ public class Command
                         val = valuesIt.Current;
                         // Snapshot before each trial value so a failed branch leaves no
                         // assignments behind.
-                        Dictionary<string, IntVar> mSolutionBackup = mSolution.Backup();
+                        Dictionary<string, IntVar> solutionBackup = mSolution.Backup();
 
                         Console.Log("Trying to assing: " + restriction.Name + " = " + val.Value, TestFlag);
                         mSolution.AssignVar(restriction.Name, val.Value);
@@ -197,7 +197,7 @@ public class Command
                             restriction.FitsCondition.Add(val);
                             return true;
                         }
-                        mSolution.Restore(mSolutionBackup);
+                        mSolution.Restore(solutionBackup);
                     }
                 }
             }
