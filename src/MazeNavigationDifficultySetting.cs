@@ -2,7 +2,6 @@ public class MazeNavigationDifficultySetting : NavigationDifficultySetting
 {
 	protected override NavigationSubtask GetInitiatedSubtask()
 	{
-		MazeNavigationSubtask subtask = new MazeNavigationSubtask();
-		return subtask;
+		return new MazeNavigationSubtask();
 	}
 }

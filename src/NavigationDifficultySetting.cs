@@ -26,8 +26,7 @@ public class NavigationDifficultySetting : ProtoDifficultySetting
 
 	protected virtual NavigationSubtask GetInitiatedSubtask()
 	{
-		NavigationSubtask subtask = new NavigationSubtask();
-		return subtask;
+		return new NavigationSubtask();
 	}
 
 }

@@ -13,7 +13,7 @@ public class NavigationSubtask : Subtask
     protected virtual void CreatePlayfield()
     {
 
-        GameObject prefab = (GameObject)Resources.Load(PlayfieldResPath) as GameObject;
+        GameObject prefab = (GameObject)Resources.Load(PlayfieldResPath);
 
         mPlayfield = (Instantiate(prefab) as GameObject).GetComponent<PlayField>();
         mPlayfield.transform.parent = Proxy.transform;

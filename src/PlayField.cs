@@ -330,8 +330,7 @@ public class PlayField : Singleton<PlayField>, ITouchable {
 	public Atom GetAtom(FieldPosition pPosition){
 
 		if(IsInField(pPosition)){
-			Atom returnAtom = Atoms[pPosition.x, pPosition.z];
-			return returnAtom;
+			return Atoms[pPosition.x, pPosition.z];
 		}else
 			return null;
 	}
