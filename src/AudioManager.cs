@@ -193,7 +193,7 @@ public class AudioManager : PersistentSingleton<AudioManager>
     /// </summary>
     public void RemoveAudio(string pAudioName = "defaultName", bool pNotifyObservers = true)
     {
-        if (mCurrentAudioBox != null && mCurrentAudioBox != null)
+        if (mCurrentAudioBox != null)
         {
             if (mCurrentAudioBox.Name == pAudioName || pAudioName == "defaultName")
             {
